@@ -1,0 +1,10 @@
+namespace DevExpress.DashboardCommon.Native.DashboardRestfulService {
+using System.Collections.Generic;
+using DevExpress.DashboardCommon.Native.DashboardRestfulService;
+public interface IServiceCustomParametersProvider {
+        /// <summary>
+        /// Returns a list, so an implementation may add, drop or replace parameters.
+        /// </summary>
+        List<DevExpress.Data.IParameter> CustomizeParameters(string dashboardId, List<DevExpress.Data.IParameter> parameters);
+    }
+}

@@ -1,0 +1,66 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Valrinor.Temel.Entity.Context;
+using Valrinor.Temel.Entity.Models;
+using Valrinor.Temel.Entity.UnitOfWork;
+using Valrinor.Temel.Service.Entity.Models;
+
+namespace Valrinor.Temel
+{
+    public class ValrinorClientService : IValrinorClientService
+    {
+        public bool Login(string userName, string password)
+        {
+            using (var unitOfWork = new EFUnitOfWork(new EFContext()))
+            {
+                var kullaniciRepository = unitOfWork.GetRepository<_Lannezo_Tml_tKullanici>();
+                var kullanici = kullaniciRepository.Get(m => m.KullaniciAdi == userName);
+
+                bool result = kullanici != null && kullanici.KullaniciSifresi == password;
+                return result;
+            }
+        }
+
+        public int GetKullaniciId (string kullaniciAdi, string sifre)
+        {
+            using (var w = new EFUnitOfWork(new EFContext()))
+            {
+                var kull = w.GetRepository<_Lannezo_Tml_tKullanici>();
+                var kullanici = kull.Get(m => m.KullaniciAdi == kullaniciAdi && m.KullaniciSifresi == sifre);
+                return kullanici.Id;
+            }
+        }
+
+        public List<DuyuruOzetLeri> DuyurulariGetir(int kullaniciId)
+        {
+            var duyurular = new List<DuyuruOzetLeri>();
+            using (var unitOfWork = new EFUnitOfWork(new EFContext()))
+            {
+                var ddal = unitOfWork.GetRepository<_Lannezo_Valrinor_tDuyuru>();
+                var kullanicilar = unitOfWork.GetRepository<_Lannezo_Tml_tKullanici>();
+                DateTime _simdikizaman = DateTime.Now.Date;
+                DateTime _simdikizamanson = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
+
+                int GYKullaniciTuru = (int)kullanicilar.GetById(kullaniciId).KullaniciTuru; //gelen kullanıcı id bilgisi ile duyuru için gelen kullanıcı 
+                var liste = ddal.GetAll(m => m.AktifMi == true
+                    && _simdikizaman >= m.DuyuruBaslangicTarihi && _simdikizamanson <= m.DuyuruBitisTarihi
+                  //Kullanıcı Türü ADMİN ise listeleme, DOKTOR ve TEKNİSYEN ise kullanıcı tipine gelen duyurular listelenecek
+                  && (GYKullaniciTuru == (int)EnumKullaniciTuru.AdminKullanici ? true : m.tDuyuruYetkileri.Any(d => d.YetkisiVarMi == 1 && d.KullaniciId == kullaniciId))
+
+                  );
+
+                duyurular = liste.Select(m => new DuyuruOzetLeri
+                {
+                    DuyuruId = m.Id,
+                    DuyuruBasligi = m.DuyuruBasligi,
+                    DuyuruOzeti = m.DuyuruOzeti,
+                    DuyuruIcerigi = m.DuyuruIcerigi
+                }).ToList();
+            }
+
+            return duyurular;
+        }
+
+    }
+}

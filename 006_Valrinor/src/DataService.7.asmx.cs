@@ -1,0 +1,364 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Data;
+using System.Dynamic;
+using System.Linq;
+using System.Linq.Dynamic;
+using System.Web;
+using Valrinor.Temel.Entity.Context;
+using Valrinor.Temel.Entity.Models;
+using Valrinor.Temel.Entity.Repositories;
+using Valrinor.Temel.Entity.UnitOfWork;
+using Valrinor.Web;
+using Newtonsoft.Json;
+using System.Web.Services;
+using System.IO.Compression;
+using Valrinor.Web.Classes;
+using System.Text;
+using Valrinor.Temel.Service.Entity.Models;
+
+namespace Valrinor
+{
+    public partial class DataService : WebService
+    {
+        [WebMethod]
+        public void SaveDuyuruYetkileri(List<object> valuesList, String Type)
+        {
+            using (var uow = new EFUnitOfWork(new EFContext()))
+            {
+                var rep = uow.GetRepository<_Lannezo_Valrinor_tDuyuruYetkileri>();
+
+                if (Type == "Kullanici")
+                {
+                    foreach (Dictionary<string, object> dictionary in valuesList)
+                    {
+                        int Id = (int)dictionary["Id"];
+                        int kullaniciId = (int)dictionary["KullaniciId"];
+                        int raporId = (int)dictionary["RaporId"];
+                        int YetkisiVarMi = (int)dictionary["YetkisiVarMi"];
+                        if (Id == 0)
+                        {
+                            _Lannezo_Valrinor_tDuyuruYetkileri duyuruYetkileri = new _Lannezo_Valrinor_tDuyuruYetkileri();
+                            duyuruYetkileri.KullaniciId = kullaniciId;
+                            duyuruYetkileri.DuyuruId = raporId;
+                            duyuruYetkileri.YetkisiVarMi = (byte)YetkisiVarMi;
+                            rep.Ekle(duyuruYetkileri);
+                            uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
+                        }
+                        else
+                        {
+                            var entity = rep.GetById(Id);
+                            entity.YetkisiVarMi = (byte)YetkisiVarMi;
+                            rep.Guncelle(entity);
+                            uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
+                        }
+                    }
+                }
+                else if (Type == "KullaniciGrup")
+                {
+                    var repKullanici = uow.GetRepository<_Lannezo_Tml_tKullanici>();
+
+                    foreach (var data in valuesList)
+                    {
+                        Dictionary<string, object> dictionary = (Dictionary<string, object>)data;
+                        int Id = (int)dictionary["Id"];
+                        int KullaniciGrupId = (int)dictionary["KullaniciId"];
+                        int RaporId = (int)dictionary["RaporId"];
+                        int YetkisiVarMi = (int)dictionary["YetkisiVarMi"];
+                        var kullanicilarListesi = repKullanici.GetAll(m => m.KullaniciTuru == (int)KullaniciTuruEnum.Kullanici && m.KullaniciGrupId == KullaniciGrupId).ToList();
+                        if (KullaniciGrupId != 0 && RaporId != 0)
+                        {
+                            foreach (var kullanici in kullanicilarListesi)
+                            {
+                                if (rep.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.DuyuruId == RaporId).Any())
+                                {
+                                    var entity = rep.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.DuyuruId == RaporId).FirstOrDefault();
+                                    entity.YetkisiVarMi = (byte)YetkisiVarMi;
+                                    rep.Guncelle(entity);
+                                    uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
+                                }
+                                else
+                                {
+                                    _Lannezo_Valrinor_tDuyuruYetkileri duyuruYetkileri = new _Lannezo_Valrinor_tDuyuruYetkileri();
+                                    duyuruYetkileri.KullaniciId = kullanici.Id;
+                                    duyuruYetkileri.DuyuruId = RaporId;
+                                    duyuruYetkileri.YetkisiVarMi = (byte)YetkisiVarMi;
+                                    rep.Ekle(duyuruYetkileri);
+                                    uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        [WebMethod]
+        public void GetRaporGrupList()
+        {
+            int offset = 0, limit = 0;
+            string search = "", sort = "", order = "";
+
+            var listeler = HttpContext.Current.Request.Params;
+            if (listeler.AllKeys.Any(m => m.Contains("offset")))
+                offset = Convert.ToInt32(listeler["offset"]);
+
+            if (listeler.AllKeys.Any(m => m.Contains("limit")))
+                limit = Convert.ToInt32(listeler["limit"]);
+
+            if (listeler.AllKeys.Any(m => m.Contains("search")))
+                search = listeler["search"];
+
+            if (listeler.AllKeys.Any(m => m.Contains("sort")))
+                sort = listeler["sort"];
+
+            if (listeler.AllKeys.Any(m => m.Contains("order")))
+                order = listeler["order"];
+
+            if (string.IsNullOrEmpty(sort))
+                sort = "Id";
+
+            if (string.IsNullOrEmpty(order))
+                order = "asc";
+
+            var whereText = GetWhereText(search, "GrupAdi");
+            try
+            {
+                using (EFUnitOfWork uow = new EFUnitOfWork(new EFContext()))
+                {
+                    var raporGrupList = uow.GetRepository<_Lannezo_Valrinor_tRaporGrup>().GetAll(whereText, search).Select(
+                        x => new
+                        {
+                            x.Id,
+                            x.GrupAdi,
+                            x.AnaSayfadaGozukecekMi,
+                            x.UstId,
+                            x.FileData
+                        })
+                        .OrderBy(sort + " " + order);
+                    var agirYuk = raporGrupList.Select(g => new
+                    {
+                        g.Id,
+                        g.GrupAdi,
+                        g.AnaSayfadaGozukecekMi,
+                        UstRaporGrup = g.UstId == 0 ? "Bu Üst Rapor Grubu" : raporGrupList.Where(u => u.Id == g.UstId).FirstOrDefault().GrupAdi,
+                        Resmi = g.FileData
+                    });
+                    string json = JsonConvert.SerializeObject(new
+                    {
+                        rows = agirYuk.Skip(offset).Take(limit).ToArray(),
+                        total = agirYuk.Count()
+                    });
+
+                    var response = HttpContext.Current.Response;
+                    response.AddHeader("Content-Type", "application/json");
+                    response.Filter = new GZipStream(response.Filter, CompressionMode.Compress);
+                    response.AppendHeader("Content-Encoding", "gzip");
+                    response.ContentEncoding = Encoding.UTF8;
+                    response.ContentType = "application/json; charset=UTF-8";
+                    response.Write(json);
+                }
+            }
+            catch (Exception ex)
+            {
+                var response = HttpContext.Current.Response;
+                response.AddHeader("Content-Type", "application/json");
+                response.Filter = new GZipStream(response.Filter, CompressionMode.Compress);
+                response.AppendHeader("Content-Encoding", "gzip");
+                response.ContentEncoding = Encoding.UTF8;
+                response.ContentType = "application/json; charset=UTF-8";
+                response.Write(ex.Message);
+            }
+
+        }
+
+        [WebMethod]
+        public void DeleteRaporGrup()
+        {
+            try
+            {
+                using (EFUnitOfWork uow = new EFUnitOfWork(new EFContext()))
+                {
+                    var id = Convert.ToInt32(HttpContext.Current.Request.Params["Id"]);
+                    var rep = uow.GetRepository<_Lannezo_Valrinor_tRaporGrup>();
+                    var repRapor = uow.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>();
+                    var response = HttpContext.Current.Response;
+                    response.AddHeader("Content-Type", "application/json");
+                    response.ContentEncoding = Encoding.UTF8;
+                    response.ContentType = "application/json; charset=UTF-8";
+                    if (repRapor.GetAll(m => m.RaporGrupId == id).Any())
+                    {
+                        var message = new
+                        {
+                            Durum = 0,
+                            Mesaj = "Rapor grubu silinemez.Bu rapor grubuna ait tanımlanmış raporlar bulunmaktadır !"
+                        };
+                        response.Write(JsonConvert.SerializeObject(message));
+                    }
+                    else
+                    {
+                        rep.Sil(id);
+                        uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
+
+                        var message = new
+                        {
+                            Durum = 1,
+                            Mesaj = "Kayıt başarılı bir şekilde silindi."
+                        };
+                        response.Write(JsonConvert.SerializeObject(message));
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                var response = HttpContext.Current.Response;
+                response.AddHeader("Content-Type", "application/json");
+                response.ContentEncoding = Encoding.UTF8;
+                response.ContentType = "application/json; charset=UTF-8";
+                var message = new
+                {
+                    Durum = 0,
+                    Mesaj = ex.Message
+                };
+                response.Write(JsonConvert.SerializeObject(message));
+            }
+        }
+
+        private class chart
+        {
+            public Array data { get; set; }
+            public string label { get; set; }
+            public bars bars { get; set; }
+        }
+
+        private class bars
+        {
+            public bool show { get; set; }
+            public double barWidth { get; set; }
+            public int order { get; set; }
+            public int lineWidth { get; set; }
+            public string fillColor { get; set; }
+        }
+
+        private class RaporArama
+        {
+            public string Turu { get; set; }
+            public int GrupId { get; set; }
+            public string GrupAdi { get; set; }
+            public int RaporId { get; set; }
+            public string RaporAdi { get; set; }
+        }
+
+        private static string GetWhereText(string searchText, params string[] paramList)
+        {
+            if (string.IsNullOrWhiteSpace(searchText) || !paramList.Any()) return "1 = 1";
+            return string.Join(" OR ", paramList.Select(x => $"({GetNullControlledString(x)}.Contains(@0))"));
+        }
+
+        private static string GetNullControlledString(string input)
+        {
+            string[] splitted = input.Split('.');
+            return string.Join(" != null && ", splitted.Select((value, index) => string.Join(".", splitted.Where((subValue, subIndex) => subIndex < index + 1))));
+        }
+
+        public static NameValueCollection GetQueryStringCollection(string url)
+        {
+            var urlParams = string.Empty;
+            var parameters = new NameValueCollection();
+            var keypair = url.Split('&');
+
+            if (keypair != null && keypair.Count() > 0)
+            {
+                for (int i = 0; i < keypair.Count(); i++)
+                {
+                    var pair = keypair[i].Split('=');
+                    parameters.Add(pair[0].Trim('?'), pair.Length > 1 ? pair[1] : string.Empty);
+                }
+            }
+            return parameters;
+        }
+
+        private sealed class DynamicRow : DynamicObject
+        {
+            private readonly DataRow _row;
+
+            internal DynamicRow(DataRow row) => _row = row;
+
+            public override bool TryGetMember(GetMemberBinder binder, out object result)
+            {
+                var found = _row.Table.Columns.Contains(binder.Name);
+                result = found ? _row[binder.Name] : null;
+                return found;
+            }
+        }
+
+        private static string SqlMetin(string deger)
+        {
+            return deger == null ? string.Empty : deger.Replace("'", "''");
+        }
+
+        private static string SqlAd(string ad)
+        {
+            return "[" + (ad ?? string.Empty).Trim('[', ']').Replace("]", "]]") + "]";
+        }
+
+        [WebMethod(EnableSession = true)]
+        public void ButonSqlCalistir()
+        {
+            var response = HttpContext.Current.Response;
+            response.AddHeader("Content-Type", "application/json");
+            response.ContentEncoding = Encoding.UTF8;
+            response.ContentType = "application/json; charset=UTF-8";
+
+            var raporId = Convert.ToInt32(HttpContext.Current.Request.Params["raporId"]);
+            var databaseName = HttpContext.Current.Request.Params["databaseName"];
+            var secilenSatirDegeri = HttpContext.Current.Request.Params["secilenSatirDegeri"];
+            var hangiButon = HttpContext.Current.Request.Params["hangiButon"];
+
+            int Durum = 0;
+            string Mesaj = "";
+            string sqlCumlesi = "";
+            if (raporId == 0 || secilenSatirDegeri == "" || hangiButon == "" || databaseName == "")
+            {
+                Durum = 0;
+                Mesaj = "Bu butonun çalışması için gerekli argümanlar mevcut değil. Daha sonra tekrar deneyiniz.";
+            }
+            try
+            {
+                using (var uow = new EFUnitOfWork(new EFContext()))
+                {
+                    var raporTanimlama = uow.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>().GetById(raporId);
+                    switch (hangiButon)
+                    {
+                        case "buton1":
+                            sqlCumlesi = "USE " + SqlAd(databaseName) + "; " + raporTanimlama.ButonSqlCumlesi1 + " WHERE [" + raporTanimlama.ButonSqlCumlesiEslesmeKolonu1 + "]='" + SqlMetin(secilenSatirDegeri) + "'";
+                            break;
+                        case "buton2":
+                            sqlCumlesi = "USE " + SqlAd(databaseName) + ";" + raporTanimlama.ButonSqlCumlesi2 + " WHERE [" + raporTanimlama.ButonSqlCumlesiEslesmeKolonu2 + "]='" + SqlMetin(secilenSatirDegeri) + "'";
+                            break;
+                        case "buton3":
+                            sqlCumlesi = "USE " + SqlAd(databaseName) + ";" + raporTanimlama.ButonSqlCumlesi3 + " WHERE [" + raporTanimlama.ButonSqlCumlesiEslesmeKolonu3 + "]='" + SqlMetin(secilenSatirDegeri) + "'";
+                            break;
+                    }
+                    uow.ExecuteSql(sqlCumlesi);
+                    Durum = 1;
+                    Mesaj = "İşlem başarılı bir şekilde gerçekleştirildi.";
+                }
+            }
+            catch (Exception ex)
+            {
+                Durum = 0;
+                Mesaj = "İşlem yürütülerken bir hata meydana geldi Hata şu:" + ex.InnerException;
+            }
+
+            var message = new
+            {
+                Durum = Durum,
+                Mesaj = Mesaj,
+                sqlCumlesi
+            };
+            response.Write(JsonConvert.SerializeObject(message));
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Valrinor
+{
+    public partial class DataService : System.Web.Services.WebService
+    {
+    }
+}
