@@ -1,4 +1,4 @@
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
 using Valrinor.Temel.Entity.Repositories;

@@ -16,7 +16,7 @@ using System.Web.Script.Serialization;
 using System.Web.Security;
 using System.Web.Services;
 using DevExpress.DataProcessing;
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
 using Valrinor.Temel.Entity.Repositories;

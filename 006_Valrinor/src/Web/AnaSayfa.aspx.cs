@@ -6,7 +6,7 @@ using System.Web.Security;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using DevExpress.XtraReports.Web.Extensions;
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
 using Valrinor.Temel.Entity.UnitOfWork;

@@ -16,7 +16,7 @@ namespace Valrinor.Temel.Entity.Context
     /// </summary>
     public class EFContext : DbContext
     {
-        public EFContext() : base(connectionString: GetConnectionString())
+        public EFContext() : base(nameOrConnectionString: GetConnectionString())
         {
 
         }

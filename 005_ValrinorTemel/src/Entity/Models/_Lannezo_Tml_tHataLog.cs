@@ -1,4 +1,4 @@
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 
 namespace Valrinor.Temel.Entity.Models
 {

@@ -1,4 +1,4 @@
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using MongoDB.Bson.Serialization.Attributes;
 using System;
 using System.Collections.Generic;

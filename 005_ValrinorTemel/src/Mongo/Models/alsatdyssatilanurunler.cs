@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace Valrinor.Temel.Mongo.Models
 {
-    using Araclar.Enums;
+    using static Valrinor.Temel.Araclar.Enums;
     /// <summary>
     /// Document for one sold item. Enum fields have text twins (UrunTipE, StokTipText,
     /// ItsResponseText, SonDurum) that are not derived from them, so callers must set each pair

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Linq.Expressions;
 using Valrinor.Temel.Araclar;
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Mongo.Context;
 using Valrinor.Temel.Mongo.Models;
 using MongoDB.Bson;

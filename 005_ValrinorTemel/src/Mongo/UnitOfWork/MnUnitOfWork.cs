@@ -1,5 +1,5 @@
 using System;
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Mongo.Context;
 using Valrinor.Temel.Mongo.Models;
 using Valrinor.Temel.Mongo.Repository;

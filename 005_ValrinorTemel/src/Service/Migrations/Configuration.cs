@@ -1,6 +1,6 @@
 namespace Valrinor.Temel.Service.Migrations
 {
-    using Araclar.Enums;
+    using static Valrinor.Temel.Araclar.Enums;
     using Valrinor.Temel.Entity.Context;
     using Valrinor.Temel.Entity.Models;
     using Service.Entity.Models;
@@ -162,7 +162,7 @@ namespace Valrinor.Temel.Service.Migrations
                 Parametre5.SinifAdi = "Parametre";
                 Parametre5.NesneAdi = "emailIleGiris";
                 // Takes the value that SessionParametreHelper holds at seed time.
-                Parametre5.NesneDegeri = Araclar.SessionParametreHelper.emailIleGiris;
+                Parametre5.NesneDegeri = Valrinor.Temel.Araclar.SessionParametreHelper.emailIleGiris;
                 Parametre5.NesneAciklama = "Kullanıcıların emailine gönderilen şifre ile giriş sağlayabilmesini aktif eder. Ör: Evet / Hayır";
                 context.tParametre.Add(Parametre5);
                 context.SaveChanges();
@@ -174,7 +174,7 @@ namespace Valrinor.Temel.Service.Migrations
                 Parametre6.ParametreTuru = ParametreTuru.Static;
                 Parametre6.SinifAdi = "Parametre";
                 Parametre6.NesneAdi = "ValrinorUrl";
-                Parametre6.NesneDegeri = Araclar.SessionParametreHelper.ValrinorUrl;
+                Parametre6.NesneDegeri = Valrinor.Temel.Araclar.SessionParametreHelper.ValrinorUrl;
                 Parametre6.NesneAciklama = "Valrinor'nın giriş linki";
                 context.tParametre.Add(Parametre6);
                 context.SaveChanges();

@@ -1,5 +1,5 @@
 using System.Web.Security;
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
 using Valrinor.Temel.Entity.Repositories;

@@ -12,7 +12,7 @@ using Valrinor.Web.Classes;
 using Valrinor.Web.MasterPages;
 using Valrinor.Web.Moduller.Lokasyon;
 using Valrinor.Temel.Service.Entity.Models;
-using Valrinor.Temel.Araclar.Enums;
+using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Entity.Models;
 using System.Data;
 using DevExpress.XtraReports.UI;
