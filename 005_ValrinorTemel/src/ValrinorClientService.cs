@@ -46,7 +46,7 @@ namespace Valrinor.Temel
                 var liste = ddal.GetAll(m => m.AktifMi == true
                     && _simdikizaman >= m.DuyuruBaslangicTarihi && _simdikizamanson <= m.DuyuruBitisTarihi
                   //Kullanıcı Türü ADMİN ise listeleme, DOKTOR ve TEKNİSYEN ise kullanıcı tipine gelen duyurular listelenecek
-                  && (GYKullaniciTuru == (int)KullaniciTuru.Admin ? true : m.tDuyuruYetkileri.Any(d => d.YetkisiVarMi == 1 && d.KullaniciId == kullaniciId))
+                  && (GYKullaniciTuru == (int)Araclar.Enums.KullaniciTuru.Admin ? true : m.tDuyuruYetkileri.Any(d => d.YetkisiVarMi == 1 && d.KullaniciId == kullaniciId))
 
                   );
 

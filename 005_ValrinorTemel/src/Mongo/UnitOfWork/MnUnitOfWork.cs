@@ -31,6 +31,14 @@ namespace Valrinor.Temel.Mongo.UnitOfWork
         #endregion
 
         #region Repository Methods
+        /// <summary>
+        /// Depo işlemleri yazmayı anında yapar; bekleyen değişiklik kalmaz.
+        /// </summary>
+        public int SaveChanges()
+        {
+            return 0;
+        }
+
         public IMnRepository<T> GetRepository<T>() where T : MnBase
         {
             return new MnRepository<T>(_dbContext);
