@@ -1,12 +1,11 @@
 using Valrinor.Temel.Entity.UnitOfWork;
-using Valrinor.Temel.Entity.UnitOfWork.Interfaces;
 using Valrinor.Web.Classes;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.IO.Compression;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Text;
 using System.Web;
 using System.Web.Script.Serialization;

@@ -4,13 +4,8 @@ using Valrinor.Temel.Entity.Models;
 using Valrinor.Temel.Entity.Repositories;
 using Valrinor.Temel.Entity.UnitOfWork;
 using Valrinor.Temel.Service.Entity.Models;
-using Valrinor.Temel.Service.Loggers;
-using Valrinor.Temel.Service.Services.Dashboard;
-using Valrinor.Temel.Service.Services.Dashboard.Response;
 using Valrinor.Web.Classes;
 
-using DevExpress.DataAccess.Sql;
-using DevExpress.XtraReports.Parameters;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,23 +13,14 @@ using System.Data.SqlClient;
 using System.Dynamic;
 using System.IO.Compression;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Web;
 using System.Web.Script.Serialization;
 using System.Web.Services;
 using System.Web.Services.Protocols;
-using System.Xml.Linq;
 using Valrinor.Temel.Araclar;
-using Valrinor.Web.App_Start;
-using Valrinor.Temel.Service.Entity.Enums;
-using Valrinor.Temel.Service.Services.Reports;
-using Valrinor.Temel.Service.Services.Reports.Response;
-using Valrinor.Temel.Service.Services.Tanimlama;
-using Valrinor.Temel.Service.Services.Tanimlama.Request;
-using Valrinor.Temel.Service.Services.Tanimlama.Response;
-using Valrinor.Web.Kurum.BdmEkranlari;
 
 namespace Valrinor
 {

@@ -10,7 +10,7 @@ using System.Data;
 using System.Dynamic;
 using System.IO.Compression;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Text;
 using System.Web;
 using System.Web.Script.Serialization;
@@ -79,7 +79,7 @@ namespace Valrinor
                 var myEnum = data.AsEnumerable().Select(row => new DynamicRow(row));
                 List<object> values = new List<object>();
                 int columnCount = data.Columns.Count;
-                if (kullanici.KullaniciTuru == Valrinor.Temel.Araclar.Enums.KullaniciTuru.Yönetici)
+                if (kullanici.KullaniciTuru == Valrinor.Temel.Araclar.Enums.KullaniciTuru.Admin)
                 {
                     foreach (DataRow row in data.Rows)
                     {

@@ -4,7 +4,7 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Dynamic;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Web;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
@@ -66,7 +66,7 @@ namespace Valrinor
                         int KullaniciGrupId = (int)dictionary["KullaniciId"];
                         int RaporId = (int)dictionary["RaporId"];
                         int YetkisiVarMi = (int)dictionary["YetkisiVarMi"];
-                        var kullanicilarListesi = repKullanici.GetAll(m => m.KullaniciTuru == (int)KullaniciTuruEnum.Kullanici && m.KullaniciGrupId == KullaniciGrupId).ToList();
+                        var kullanicilarListesi = repKullanici.GetAll(m => m.KullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.StandartKullanici && m.KullaniciGrupId == KullaniciGrupId).ToList();
                         if (KullaniciGrupId != 0 && RaporId != 0)
                         {
                             foreach (var kullanici in kullanicilarListesi)
@@ -239,15 +239,6 @@ namespace Valrinor
             public int order { get; set; }
             public int lineWidth { get; set; }
             public string fillColor { get; set; }
-        }
-
-        private class RaporArama
-        {
-            public string Turu { get; set; }
-            public int GrupId { get; set; }
-            public string GrupAdi { get; set; }
-            public int RaporId { get; set; }
-            public string RaporAdi { get; set; }
         }
 
         private static string GetWhereText(string searchText, params string[] paramList)

@@ -6,16 +6,13 @@ using System.Data.Entity;
 using System.Dynamic;
 using System.IO.Compression;
 using System.Linq;
-using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Script.Services;
-using DevExpress.Data.Filtering;
-using DevExpress.DataAccess.Sql;
 using System.Web.Script.Serialization;
 using System.Web.Security;
 using System.Web.Services;
-using DevExpress.DataProcessing;
 using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
@@ -148,7 +145,7 @@ namespace Valrinor
                     {
                         if (cariBazliRapor)
                         {
-                            if (kullanici.KullaniciTuru == KullaniciTuru.Cari)
+                            if (kullanici.KullaniciTuru == KullaniciTuru.StandartKullanici)
                             {
                                 where += " AND [" + CariAlanAdi + "] = '" + TedarikciKarti + "'";
 
@@ -168,7 +165,7 @@ namespace Valrinor
                     {
                         if (cariBazliRapor)
                         {
-                            if (kullanici.KullaniciTuru == KullaniciTuru.Cari)
+                            if (kullanici.KullaniciTuru == KullaniciTuru.StandartKullanici)
                             {
                                 where += " AND " + filter + " and [" + CariAlanAdi + "]='" + TedarikciKarti + "'";
 

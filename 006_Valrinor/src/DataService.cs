@@ -1,9 +1,6 @@
-using Valrinor.Temel.Cevrimici.Service.Entity.Models;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
-using Valrinor.Temel.Entity.Repositories.Concrete.EntityFramework;
 using Valrinor.Temel.Entity.UnitOfWork;
-using Valrinor.Temel.Service.Entity.Concrete;
 using Valrinor.Temel.Service.Entity.Models;
 using Valrinor.Web.Classes;
 using System;
@@ -235,7 +232,7 @@ namespace Valrinor
                         }
                         if (kullaniciId != 0 && raporId != 0)
                         {
-                            List<_Lannezo_Tml_tKullanici> kullaniciList = KullaniciRepo.GetAll(m=>m.KullaniciTuru==2 && m.KullaniciGrupId==kullaniciId).ToList();
+                            List<_Lannezo_Tml_tKullanici> kullaniciList = KullaniciRepo.GetAll(m=>m.KullaniciTuru==Temel.Araclar.Enums.KullaniciTuru.StandartKullanici && m.KullaniciGrupId==kullaniciId).ToList();
 
                             foreach (var kullanici in kullaniciList)
                             {

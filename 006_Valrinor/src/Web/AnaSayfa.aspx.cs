@@ -11,7 +11,6 @@ using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
 using Valrinor.Temel.Entity.UnitOfWork;
 using Valrinor.Web.Classes;
-using Valrinor.Web.Pano;
 using _Lannezo_Valrinor_tRaporTanimlama = Valrinor.Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporTanimlama;
 
 namespace Valrinor.Web
@@ -70,14 +69,14 @@ namespace Valrinor.Web
                         Response.Redirect(varsayilanSayfa, true);
                     }
 
-                    // Only the "Kullanici" type is checked against permission rows. Other types
+                    // Only the "StandartKullanici" type is checked against permission rows. Other types
                     // see every non-deleted home-page report. A null start or end date is replaced
                     // by Now, which leaves that side of the window open. Ordered by name before
                     // Take(2), since there are two panels.
                     List<_Lannezo_Valrinor_tRaporTanimlama> raporlar = unitOfWork.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>()
                         .GetAll(n => n.Silindi == false
                             && n.AnasayfadaGosterilsinMi == true
-                            && (GYKullaniciTuru == KullaniciTuru.Kullanici.ToString()
+                            && (GYKullaniciTuru == KullaniciTuru.StandartKullanici.ToString()
                                 ? n.tRaporYetkileri.Any(y =>
                                     Now >= (y.GoruntulenmeBaslangicTarihi == null ? (DateTime?)Now : y.GoruntulenmeBaslangicTarihi)
                                     && Now <= (y.GoruntulenmeBitisTarihi == null ? (DateTime?)Now : y.GoruntulenmeBitisTarihi)

@@ -11,7 +11,7 @@ namespace Valrinor.Web.UserControls
     public class BaseUserControlPage : System.Web.UI.UserControl
     {
         /// <summary>
-        /// Plain "Kullanici" users get an inline style that hides the markup. Every other type gets
+        /// Plain "StandartKullanici" users get an inline style that hides the markup. Every other type gets
         /// an empty string, which leaves it visible.
         /// </summary>
         protected string ModulYetkileri()
@@ -19,7 +19,7 @@ namespace Valrinor.Web.UserControls
             using (new EFUnitOfWork(new EFContext()))
             {
                 string kullaniciTuru = ((FormsIdentity)Page.User.Identity).Ticket.UserData;
-                if (kullaniciTuru == KullaniciTuru.Kullanici.ToString())
+                if (kullaniciTuru == KullaniciTuru.StandartKullanici.ToString())
                 {
                     return "style='display:none;'";
                 }

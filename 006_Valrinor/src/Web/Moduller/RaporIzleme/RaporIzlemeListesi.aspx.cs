@@ -9,8 +9,6 @@ using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Repositories;
 using System.Web.Security;
 using Valrinor.Web.Classes;
-using Valrinor.Web.MasterPages;
-using Valrinor.Web.Moduller.Lokasyon;
 using Valrinor.Temel.Service.Entity.Models;
 using static Valrinor.Temel.Araclar.Enums;
 using Valrinor.Temel.Entity.Models;
@@ -80,7 +78,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                         {
                             Classes.BaseUtils.notifyMessage(
                                                   "Lütfen menüden şirket seçimi yapınız.",
-                                                  Temel.Araclar.Enums.notifyMesajTipi.Yellow,
+                                                  Temel.Araclar.Enums.notifyMesajTipi.warning,
                                                   "", 2000);
                         }
                         else
@@ -170,12 +168,12 @@ namespace Valrinor.Web.Moduller.RaporIzleme
             {
 
                 IEFRepository<_Lannezo_Valrinor_tRaporTanimlama> RaporRepository = unitOfWork.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>();
-                // Customer (Cari) users see a report only if they hold a permission row with
+                // Standard (StandartKullanici) users see a report only if they hold a permission row with
                 // YetkisiVarMi == 1 whose date window contains today. A null start or end date
                 // counts as open on that side; for example, a null end date means the permission
                 // never expires. Other user types see every undeleted report. This uses the
                 // GYKullaniciTuru and GYKullaniciId fields, which are only set on the first load.
-                List<_Lannezo_Valrinor_tRaporTanimlama> raporlarModel = RaporRepository.GetAll(m => m.Silindi == false && m.ListelerdeGozukme == false && m.RaporGrupId == raporGrupId && (GYKullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.Cari.ToString() ? m.tRaporYetkileri.Any(y => Now >= (y.GoruntulenmeBaslangicTarihi ?? Now) && Now <= (y.GoruntulenmeBitisTarihi ?? Now) && y.RaporId == m.Id && y.YetkisiVarMi == 1 && y.KullaniciId == GYKullaniciId) : true)).OrderBy(m => m.GoruntulenmeSirasi).ToList();
+                List<_Lannezo_Valrinor_tRaporTanimlama> raporlarModel = RaporRepository.GetAll(m => m.Silindi == false && m.ListelerdeGozukme == false && m.RaporGrupId == raporGrupId && (GYKullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.StandartKullanici.ToString() ? m.tRaporYetkileri.Any(y => Now >= (y.GoruntulenmeBaslangicTarihi ?? Now) && Now <= (y.GoruntulenmeBitisTarihi ?? Now) && y.RaporId == m.Id && y.YetkisiVarMi == 1 && y.KullaniciId == GYKullaniciId) : true)).OrderBy(m => m.GoruntulenmeSirasi).ToList();
 
                 if (raporlarModel.Count != 0)
                 {
@@ -279,7 +277,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
         }
 
         /// <summary>
-        /// Opens a single report. Managers (Yonetici) only need the report to exist and not be
+        /// Opens a single report. Admins only need the report to exist and not be
         /// deleted. Everyone else also needs a permission row valid today. If either check fails,
         /// the page redirects back to the group listing.
         /// </summary>
@@ -298,7 +296,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                 IEFRepository<_Lannezo_Valrinor_tRaporTanimlama> _tRaporTanimlamaRepository = unitOfWork.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>();
                 // The user type here is read from the user row in the database, not from the
                 // ticket's UserData. GetById returning null would throw on this line.
-                if (loginKullanici.KullaniciTuru == KullaniciTuru.Yonetici)
+                if (loginKullanici.KullaniciTuru == KullaniciTuru.Admin)
                 {
                     if (_tRaporTanimlamaRepository.GetAll(m => m.Silindi == false && m.Id == raporId).Any())
                 {
@@ -323,7 +321,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                             ));
                         rptDokumanlar.DataSource = model;
                         rptDokumanlar.DataBind();
-                        FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Yonetici, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, veriTabaniAdı);
+                        FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Admin, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, veriTabaniAdı);
                         // When the report was opened from a master report, the header is replaced:
                         // the title becomes "master > report", and the back button steps back in
                         // browser history instead of returning to the group.
@@ -331,7 +329,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                             string URL = "#";
                             _Lannezo_Valrinor_tRaporTanimlama masterRapor = _tRaporTanimlamaRepository.GetById(Convert.ToInt32(Request.QueryString.Get("MasterRaporId")));
 
-                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Yonetici, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, veriTabaniAdı);
+                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Admin, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, veriTabaniAdı);
                         }
                         _Lannezo_Valrinor_tRaporTanimlama raporID = _tRaporTanimlamaRepository.GetById(raporId);
                     hdnSelectedTableName.Value = raporID.RaporViewAdi;
@@ -387,13 +385,13 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                                 ));
                             rptDokumanlar.DataSource = model;
                             rptDokumanlar.DataBind();
-                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Cari, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, veriTabaniAdı);
+                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.StandartKullanici, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, veriTabaniAdı);
                             if (Request.QueryString.AllKeys.Contains("MasterRaporId"))
                             {
                                 string URL = "#";
                                 _Lannezo_Valrinor_tRaporTanimlama masterRapor = _tRaporTanimlamaRepository.GetById(Convert.ToInt32(Request.QueryString.Get("MasterRaporId")));
 
-                                FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Cari, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, veriTabaniAdı);
+                                FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.StandartKullanici, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, veriTabaniAdı);
                             }
 
                             _Lannezo_Valrinor_tRaporTanimlama raporID = _tRaporTanimlamaRepository.GetById(raporId);
@@ -448,7 +446,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                 {
                     if (rapor.CariBazliRaporMu)
                     {
-                        if (GYKullaniciTuru != Temel.Araclar.Enums.KullaniciTuru.Yonetici.ToString())
+                        if (GYKullaniciTuru != Temel.Araclar.Enums.KullaniciTuru.Admin.ToString())
                         {
                             return;
                         }
@@ -585,7 +583,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                         // FieldAdi gets no input; every other column is shown. Managers always see
                         // all columns. The i in the id is the row index, so skipped columns leave
                         // gaps in the numbering.
-                        if (kullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.Yonetici || fieldAdi != dr || cariBazliRaporMu == false)
+                        if (kullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.Admin || fieldAdi != dr || cariBazliRaporMu == false)
                         {
                             AramaKriterleri += string.Format(@"<div class='col-sm-3'><p class='c-black f-500 m-b-20 m-t-20'>{0}</p> <div class='form-group fg-float'><div class='fg-line'><input id='kontrolsira_{1}' name='{2}' style='border: 1px solid #ddd;' data-tipi='{3}' type='text' class='{4}'></div></div></div>", HttpUtility.HtmlEncode(aramaAdi), i, HttpUtility.HtmlEncode(dr), HttpUtility.HtmlEncode(drDataType), ozelCSS + (drDataType == "datetime" ? "reportrange" : ""));
                         }
