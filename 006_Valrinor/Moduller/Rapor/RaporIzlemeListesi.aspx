@@ -1,0 +1,83 @@
+<%@ Page Language="C#" Inherits="Valrinor.Web.Moduller.RaporIzleme.RaporIzlemeListesi" %>
+<%@ Register TagPrefix="uc" TagName="Header" Src="~/UserControls/Header.ascx" %>
+<%@ Register TagPrefix="uc" TagName="Footer" Src="~/UserControls/Footer.ascx" %>
+<!DOCTYPE html>
+<html>
+<head runat="server">
+    <meta charset="utf-8" />
+    <title>Valrinor - Raporlar</title>
+</head>
+<body>
+    <form id="form1" runat="server">
+        <uc:Header ID="Header" runat="server" />
+        <ol class="breadcrumb"><asp:Literal ID="ltrlRaporYolu" runat="server" /></ol>
+        <asp:HiddenField ID="hdnToList" runat="server" />
+        <asp:HiddenField ID="hdnSelectedTableName" runat="server" />
+        <asp:HiddenField ID="hdnMasterRaporId" runat="server" />
+        <asp:HiddenField ID="hdnFiltreZorunluMu" runat="server" />
+        <asp:HiddenField ID="hdnFiltreGirildiMi" runat="server" />
+        <div id="cardRaporArama" runat="server" class="card"></div>
+        <div id="RaporGrupButonlariDiv" runat="server">
+            <div id="divMevcutRaporBilgisi" runat="server"></div>
+            <div id="divRaporGruplari" runat="server"></div>
+            <div id="divRaporlar" runat="server"></div>
+        </div>
+        <div id="cardRaporGorselleri" runat="server" class="card" visible="false">
+            <asp:Literal ID="ltrlGeri" runat="server" />
+            <asp:Repeater ID="rptDokumanlar" runat="server">
+                <ItemTemplate><a href="#" data-id='<%# Eval("Deger3") %>' data-image='<%# Eval("Deger1") %>' onclick="GrupResimGoster(this)"><img src='<%# Eval("Deger2") %>' /></a></ItemTemplate>
+            </asp:Repeater>
+        </div>
+        <div class="card"><div class="card-header"><div id="FilterDiv" runat="server" visible="false"></div></div></div>
+        <div id="cardRaporBilgi" runat="server" class="card" visible="false"><div class="row"><asp:Literal ID="ltrlRaporBilgi" runat="server" /></div></div>
+        <div id="divRaporIzleme" runat="server" visible="false">
+            <div id="ToListDiv" runat="server"><table id="tblRapor" class="table"></table></div>
+        </div>
+        <uc:Footer ID="Footer" runat="server" />
+    </form>
+    <script type="text/javascript">
+        // Shows a picture (the group's, or a report document's) at full size.
+        function GrupResimGoster(oge) {
+            var kaynak = oge.getAttribute('data-image') || oge.getAttribute('src');
+            var pencere = window.open('');
+            pencere.document.write('<img src="' + kaynak + '" />');
+        }
+        // Lists the opened report's rows through the data service, with the search fields as filter.
+        function ToList() {
+            var filtre = [];
+            document.querySelectorAll('#AramaDiv input').forEach(function (girdi) {
+                if (girdi.value !== '') {
+                    filtre.push('[' + girdi.name.replace(/]/g, ']]') + "] LIKE '%" + girdi.value.replace(/'/g, "''") + "%'");
+                }
+            });
+            document.getElementById('<%= hdnFiltreGirildiMi.ClientID %>').value = filtre.length > 0 ? '1' : '0';
+            if (document.getElementById('<%= hdnFiltreZorunluMu.ClientID %>').value === '1' && filtre.length === 0) {
+                return;
+            }
+            var raporId = new URLSearchParams(location.search).get('ToListRaporId');
+            var istek = new XMLHttpRequest();
+            istek.open('POST', '<%= ResolveUrl("~/DataService.asmx/GetDynamicReportList") %>');
+            istek.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+            istek.onload = function () {
+                var tablo = document.getElementById('tblRapor');
+                tablo.innerHTML = '';
+                var sonuc = JSON.parse(istek.responseText);
+                if (typeof sonuc === 'string') {
+                    tablo.insertRow().insertCell().textContent = sonuc;
+                    return;
+                }
+                sonuc.rows.forEach(function (satir, i) {
+                    if (i === 0) {
+                        var baslik = tablo.createTHead().insertRow();
+                        Object.keys(satir).forEach(function (kolon) { baslik.insertCell().textContent = kolon; });
+                    }
+                    var tr = tablo.insertRow();
+                    Object.keys(satir).forEach(function (kolon) { tr.insertCell().innerHTML = satir[kolon]; });
+                });
+            };
+            istek.send('ReportId=' + encodeURIComponent(raporId) + '&databaseName=' + encodeURIComponent('<%= HttpUtility.JavaScriptStringEncode(Convert.ToString(Session["SeciliSirket"])) %>')
+                + '&searchText=' + encodeURIComponent(filtre.join(' AND ')) + '&offset=1&limit=100');
+        }
+    </script>
+</body>
+</html>
