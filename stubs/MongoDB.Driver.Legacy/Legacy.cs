@@ -91,8 +91,9 @@ namespace MongoDB.Driver
         /// <summary>The id is written through the serializer of T's id member, as the document stores it.</summary>
         public TDocument FindOneByIdAs<TDocument>(BsonValue id)
         {
-            var filtre = id.IsString
-                ? Builders<T>.Filter.Eq("_id", id.AsString)
+            var idUyesi = BsonClassMap.LookupClassMap(typeof(T)).IdMemberMap;
+            var filtre = id.IsString && idUyesi != null
+                ? Builders<T>.Filter.Eq(idUyesi.MemberName, id.AsString)
                 : Builders<T>.Filter.Eq("_id", id);
             return _collection.Find(filtre).As<TDocument>().FirstOrDefault();
         }

@@ -19,12 +19,14 @@ namespace Valrinor.Temel.Mongo.Repository
 
         private readonly IMongoCollection<T> _icollection;
         private readonly IMongoCollection<StokPh> _icollectionStokPh;
+        private readonly MongoCollection<StokPh> _collectionStokPh;
 
         public MnRepository(MnContext dbContext)
         {
             _collection = dbContext.database.GetCollection<T>(typeof(T).Name);
             _icollection = dbContext.idatabase.GetCollection<T>(typeof(T).Name);
             _icollectionStokPh = dbContext.idatabase.GetCollection<StokPh>(typeof(StokPh).Name);
+            _collectionStokPh = dbContext.database.GetCollection<StokPh>(typeof(StokPh).Name);
 
         }
         public void Insert(T entity)
@@ -199,7 +201,7 @@ namespace Valrinor.Temel.Mongo.Repository
         {
             try
             {
-                var sil=_collection.Remove(Query.EQ("_id", entity.Id));
+                var sil=_collection.Remove(Query.EQ("_id", ObjectId.Parse(entity.Id)));
                 if (hataDon)
                     return sil;
 
@@ -234,7 +236,7 @@ namespace Valrinor.Temel.Mongo.Repository
         {
             try
             {
-                _collection.Remove(Query.EQ("_id", id));
+                _collection.Remove(Query.EQ("_id", ObjectId.Parse(id)));
                 return true;
             }
             catch (Exception ex)
@@ -352,7 +354,7 @@ namespace Valrinor.Temel.Mongo.Repository
                         var query = Query<StokPh>.EQ(o => o.Barkod, StokBarkod);
                         var update = Update<StokPh>.Replace(KayitliStokPhDetay);
 
-                        _collection.Update(query, update);
+                        _collectionStokPh.Update(query, update);
 
                     }
                 else
@@ -396,6 +398,7 @@ namespace Valrinor.Temel.Mongo.Repository
 
                     var query = Query<StokPh>.EQ(o => o.Barkod, StokBarkod);
                     var update = Update<StokPh>.Replace(KayitliStokPhDetay);
+                    _collectionStokPh.Update(query, update);
                 }
                
             }

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Specialized;
+using System.Configuration;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Xunit;
+
+namespace Valrinor.Tests.Mongo
+{
+    /// <summary>
+    /// Starts the MongoDB stand-in (stubs/MongoServer) on a free loopback port and points the appSettings
+    /// MongoDbConnectionString and MongoDbName, which MnContext reads, at it.
+    /// </summary>
+    public class MongoSunucuFixture : IDisposable
+    {
+        private readonly Process _sunucu;
+
+        public MongoSunucuFixture()
+        {
+            var kok = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+            while (!File.Exists(Path.Combine(kok.FullName, "Valrinor.sln"))) kok = kok.Parent;
+            var dll = Directory.GetFiles(Path.Combine(kok.FullName, "stubs", "MongoServer", "bin"), "MongoServer.dll", SearchOption.AllDirectories)
+                .OrderByDescending(File.GetLastWriteTimeUtc).First();
+
+            _sunucu = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --port 0") { UseShellExecute = false, RedirectStandardOutput = true });
+            var satir = _sunucu.StandardOutput.ReadLine();
+            Ayarla("MongoDbConnectionString", "mongodb://127.0.0.1:" + satir.Substring(satir.LastIndexOf(':') + 1));
+            Ayarla("MongoDbName", "ValrinorTest");
+        }
+
+        private static void Ayarla(string anahtar, string deger)
+        {
+            var ayar = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            ayar.AppSettings.Settings.Remove(anahtar);
+            ayar.AppSettings.Settings.Add(anahtar, deger);
+            ayar.Save(ConfigurationSaveMode.Modified);
+            ConfigurationManager.RefreshSection("appSettings");
+        }
+
+        public void Dispose()
+        {
+            _sunucu.Kill();
+            _sunucu.WaitForExit();
+            _sunucu.Dispose();
+        }
+    }
+
+    [CollectionDefinition("Mongo")]
+    public class MongoKoleksiyonu : ICollectionFixture<MongoSunucuFixture>
+    {
+    }
+}
