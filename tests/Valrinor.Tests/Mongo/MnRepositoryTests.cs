@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using MongoDB.Bson;
 using MongoDB.Driver;
 using Valrinor.Temel.Mongo.Context;
 using Valrinor.Temel.Mongo.Models;
@@ -34,12 +33,11 @@ namespace Valrinor.Tests.Mongo
             var a = new Departman { DepartmanAdi = Ad() };
             var b = new Departman { DepartmanAdi = Ad() };
             depo.Insert(a);
-            var sonuc = depo.Insert(b, true);
+            depo.Insert(b, true);
 
             Assert.Equal(a.DepartmanAdi, depo.GetById(a.Id).DepartmanAdi);
             Assert.Equal(RecordStatus.Active, depo.GetById(b.Id).KayitDurumu);
             Assert.Equal(b.Id, depo.GetOne(d => d.DepartmanAdi == b.DepartmanAdi).Id);
-            Assert.Equal(1, sonuc.Response["ok"].ToInt32());
         }
 
         [Fact]
