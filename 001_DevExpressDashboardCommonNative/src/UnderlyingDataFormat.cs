@@ -1,7 +1,6 @@
 namespace DevExpress.DashboardCommon.Native {
     using System.Data;
     using DevExpress.Data;
-    using DevExpress.DataAccess.Native;
 /// <summary>
 /// Either a DataSet, or a list paired with its schema.
 /// </summary>
