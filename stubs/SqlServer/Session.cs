@@ -800,8 +800,15 @@ namespace SqlServerStandIn
                         if (generic && aliasTypes != null && aliasTypes.TryGetValue(names[i], out var hint)) st = SqlType.Parse(hint);
                         if (st == null && !generic) st = SqlType.Parse(decl[i]);
                         if (st == null || (generic && st.Name == "int")) st = SqlType.FromValues(rows.Select(x => x[i]));
+                        // Microsoft.Data.Sqlite gives the declared type without "(p,s)": the scale comes from the values.
+                        if (st.Name == "decimal")
+                        {
+                            st.Precision = 38;
+                            st.Scale = (byte)Math.Min(10, rows.Select(x => x[i]).Where(v => v != null).Select(v => (decimal.GetBits(Convert.ToDecimal(v, CultureInfo.InvariantCulture) / 1.0000000000000000000000000000m)[3] >> 16) & 0xFF).DefaultIfEmpty(0).Max());
+                        }
                         types.Add(st);
                     }
+                    Program.Log("  columns: " + string.Join(", ", names.Select((x, i) => x + " " + decl[i] + "->" + types[i].Name + "(" + types[i].Length + "," + types[i].Precision + "," + types[i].Scale + ")")));
                     w.ColMetadata(names, types);
                     foreach (var row in rows) w.Row(row, types);
                     StatementDone(rows.Count, true, 0xC1);

@@ -293,7 +293,7 @@ namespace SqlServerStandIn
                 }
                 if (x.Is("COLLATE") && i + 1 < to) { i++; continue; }
                 if (x.Is("CLUSTERED") || x.Is("NONCLUSTERED")) continue;
-                if ((x.Is("INSERT") || x.Is("DELETE")) && i + 1 < to && t[i + 1].IsName && !t[i + 1].Is("INTO") && !t[i + 1].Is("FROM"))
+                if ((x.Is("INSERT") || x.Is("DELETE")) && !(prev != null && prev.Is("ON")) && i + 1 < to && t[i + 1].IsName && !t[i + 1].Is("INTO") && !t[i + 1].Is("FROM"))
                 {
                     Emit(sb, x.Text + (x.Is("INSERT") ? " INTO" : " FROM"), sp);
                     continue;
