@@ -362,14 +362,12 @@ namespace SqlServerStandIn
                         int max = UShort();
                         return max == 0xFFFF ? Plp() : Short();
                     }
-                case 0x63: case 0x23: case 0x22: // NTEXT TEXT IMAGE
+                case 0x63: case 0x23: case 0x22: // NTEXT TEXT IMAGE: in a request the value is a 4-byte length (-1: null) and the bytes, no text pointer
                     {
                         Int();
                         if (type != 0x22) Pos += 5;
-                        int tp = Byte();
-                        if (tp == 0) return null;
-                        Pos += tp + 8;
                         int n = Int();
+                        if (n == -1) return null;
                         byte[] b = Take(n);
                         return type == 0x22 ? b : type == 0x63 ? Encoding.Unicode.GetString(b) : (object)Encoding.Latin1.GetString(b);
                     }

@@ -106,7 +106,7 @@ namespace DevExpress.Web
             {
                 handler(this, e);
             }
-            return e.QueryableSource == null ? new object[0] : e.QueryableSource.Cast<object>().ToList();
+            return e.QueryableSource == null ? new object[0] : Enumerable.Cast<object>(e.QueryableSource).ToList();
         }
 
         private class SorguGorunumu : DataSourceView
