@@ -38,6 +38,8 @@ namespace Valrinor.Web
                 kullanici = unitOfWork.GetRepository<_Lannezo_Tml_tKullanici>().GetById(kullaniciId);
             }
 
+            // Mono fills Timeout and the cookie settings only here.
+            FormsAuthentication.Initialize();
             FormsAuthenticationTicket ticket = new FormsAuthenticationTicket(1, kullaniciId.ToString(), DateTime.Now, DateTime.Now.Add(FormsAuthentication.Timeout), false, kullanici.KullaniciTuru.ToString(), FormsAuthentication.FormsCookiePath);
             HttpCookie cookie = new HttpCookie(FormsAuthentication.FormsCookieName, FormsAuthentication.Encrypt(ticket));
             cookie.Path = FormsAuthentication.FormsCookiePath;
@@ -53,7 +55,9 @@ namespace Valrinor.Web
             }
             Session["SeciliSirket"] = sirket;
 
-            Response.Redirect(FormsAuthentication.GetRedirectUrl(kullaniciId.ToString(), false), false);
+            // Without a ReturnUrl, Mono's GetRedirectUrl gives /index.aspx instead of the defaultUrl.
+            string adres = Request.QueryString["ReturnUrl"] == null ? FormsAuthentication.DefaultUrl : FormsAuthentication.GetRedirectUrl(kullaniciId.ToString(), false);
+            Response.Redirect(adres, false);
         }
     }
 }
