@@ -119,7 +119,7 @@ namespace SqlServerStandIn
                 if (x.Is("CASE")) { caseDepth++; continue; }
                 if (x.Is("END") && caseDepth > 0) { caseDepth--; continue; }
                 if (x.Is("VALUES") || x.Is("DEFAULT")) seenValues = true;
-                if (!Starters.Contains(x.Text)) continue;
+                if (caseDepth > 0 || !Starters.Contains(x.Text)) continue;
                 var prev = t[j - 1];
                 if (x.Is("SELECT"))
                 {
@@ -171,6 +171,8 @@ namespace SqlServerStandIn
                 {
                     int open = OpenOf(t, i);
                     if (open > 0 && t[open - 1].Is("CAST")) type = CastType(t, open, i);
+                    else if (open > 0 && t[open - 1].Is("CONVERT")) type = string.Concat(t.Skip(open + 1).TakeWhile(x => !x.P(",")).Select(x => x.Value));
+                    else if (open > 0 && (t[open - 1].Is("GETDATE") || t[open - 1].Is("SYSDATETIME") || t[open - 1].Is("GETUTCDATE") || t[open - 1].Is("SYSUTCDATETIME"))) type = "datetime";
                 }
                 else if (t[i].Is("END"))
                 {
