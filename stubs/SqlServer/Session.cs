@@ -119,21 +119,21 @@ namespace SqlServerStandIn
             switch (schemaName + "." + view)
             {
                 case "information_schema.columns":
-                    return "(SELECT " + Tsql.Lit(dbName) + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name AS TABLE_NAME, p.name AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION, "
+                    return "(SELECT " + Tsql.Lit(dbName) + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, m.name COLLATE NOCASE AS TABLE_NAME, p.name COLLATE NOCASE AS COLUMN_NAME, p.cid + 1 AS ORDINAL_POSITION, "
                         + "p.dflt_value AS COLUMN_DEFAULT, CASE WHEN p.\"notnull\" THEN 'NO' ELSE 'YES' END AS IS_NULLABLE, tds_typename(p.type) AS DATA_TYPE, "
                         + "tds_charlen(p.type) AS CHARACTER_MAXIMUM_LENGTH FROM " + sc + ".sqlite_master AS m, pragma_table_info(m.name, " + Tsql.Lit(sc.Trim('"')) + ") AS p "
                         + "WHERE m.type IN ('table','view') AND m.name NOT LIKE 'sqlite[_]%' AND m.name <> '__tds_views')";
                 case "information_schema.tables":
-                    return "(SELECT " + Tsql.Lit(dbName) + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME, CASE type WHEN 'view' THEN 'VIEW' ELSE 'BASE TABLE' END AS TABLE_TYPE FROM (" + objects + "))";
+                    return "(SELECT " + Tsql.Lit(dbName) + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name COLLATE NOCASE AS TABLE_NAME, CASE type WHEN 'view' THEN 'VIEW' ELSE 'BASE TABLE' END AS TABLE_TYPE FROM (" + objects + "))";
                 case "information_schema.views":
-                    return "(SELECT " + Tsql.Lit(dbName) + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name AS TABLE_NAME FROM (" + objects + ") WHERE type = 'view')";
+                    return "(SELECT " + Tsql.Lit(dbName) + " AS TABLE_CATALOG, 'dbo' AS TABLE_SCHEMA, name COLLATE NOCASE AS TABLE_NAME FROM (" + objects + ") WHERE type = 'view')";
                 case "sys.views": case "sys.tables": case "sys.objects": case "sys.all_objects":
                     string filter = view == "views" ? " WHERE type = 'view'" : view == "tables" ? " WHERE type = 'table'" : "";
-                    return "(SELECT name, tds_object_id(name) AS object_id, 1 AS schema_id, CASE type WHEN 'view' THEN 'V' ELSE 'U' END AS type, "
+                    return "(SELECT name COLLATE NOCASE AS name, tds_object_id(name) AS object_id, 1 AS schema_id, CASE type WHEN 'view' THEN 'V' ELSE 'U' END AS type, "
                         + "CASE type WHEN 'view' THEN 'VIEW' ELSE 'USER_TABLE' END AS type_desc FROM (" + objects + ")" + filter + ")";
                 case "sys.databases":
                     var dbs = Databases();
-                    return "(" + string.Join(" UNION ALL ", dbs.Select((d, i) => "SELECT " + Tsql.Lit(d) + " AS name, " + (i + 1) + " AS database_id, 0 AS state, 0 AS is_read_only")) + ")";
+                    return "(" + string.Join(" UNION ALL ", dbs.Select((d, i) => "SELECT " + Tsql.Lit(d) + " COLLATE NOCASE AS name, " + (i + 1) + " AS database_id, 0 AS state, 0 AS is_read_only")) + ")";
                 case "sys.schemas":
                     return "(SELECT 'dbo' AS name, 1 AS schema_id)";
                 default:
@@ -448,9 +448,12 @@ namespace SqlServerStandIn
                         StatementDone(0, false);
                         return;
                     }
-                case "SET": case "DECLARE": case "PRINT":
+                case "SET": case "PRINT":
+                    if (w0 == "SET" && i + 1 < end && t[i + 1].Kind == K.Var) throw new SqlError(50000, "The stand-in does not keep T-SQL variables (SET " + t[i + 1].Text + ").");
                     StatementDone(0, false);
                     return;
+                case "DECLARE":
+                    throw new SqlError(50000, "The stand-in does not keep T-SQL variables (DECLARE).");
                 case "BEGIN": case "COMMIT": case "ROLLBACK":
                     {
                         if (w0 == "BEGIN") TranBegin();
@@ -766,8 +769,16 @@ namespace SqlServerStandIn
             using (var c = conn.CreateCommand())
             {
                 c.CommandText = sql;
-                foreach (var p in ParamsFor(sql)) c.Parameters.AddWithValue(p.Item1, p.Item2 ?? DBNull.Value);
-                using (var r = c.ExecuteReader())
+                var known = ParamsFor(sql);
+                foreach (var p in known) c.Parameters.AddWithValue(p.Item1, p.Item2 ?? DBNull.Value);
+                SqliteDataReader reader;
+                try { reader = c.ExecuteReader(); }
+                catch (InvalidOperationException e) when (e.Message.StartsWith("Must add values"))
+                {
+                    var missing = Regex.Matches(sql, @"(?<![@\w])@[\w#$]+").Select(m => m.Value).FirstOrDefault(v => !known.Any(k => k.Item1 == v));
+                    throw new SqlError(137, "Must declare the scalar variable \"" + missing + "\".");
+                }
+                using (var r = reader)
                 {
                     if (r.FieldCount == 0)
                     {
