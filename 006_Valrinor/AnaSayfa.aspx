@@ -9,25 +9,6 @@
     <title>Valrinor - Anasayfa</title>
 </head>
 <body>
-    <form id="form1" runat="server">
-        <uc:Header ID="Header" runat="server" />
-        <asp:HiddenField ID="hdnRapor1" runat="server" />
-        <asp:HiddenField ID="hdnRapor2" runat="server" />
-        <asp:HiddenField ID="hdnRapor3" runat="server" />
-        <asp:HiddenField ID="hdnRapor4" runat="server" />
-        <uc:DuyurularYatay ID="DuyurularYatay" runat="server" />
-        <div id="divRapor1" runat="server" class="card">
-            <div class="card-header"><h2><asp:Label ID="lblRapor1Adi" runat="server" /></h2></div>
-            <table id="tblRapor1" class="table"></table>
-            <asp:Literal ID="ltrlTumunuGorRapor1" runat="server" Visible="false" />
-        </div>
-        <div id="divRapor2" runat="server" class="card">
-            <div class="card-header"><h2><asp:Label ID="lblRapor2Adi" runat="server" /></h2></div>
-            <table id="tblRapor2" class="table"></table>
-            <asp:Literal ID="ltrlTumunuGorRapor2" runat="server" Visible="false" />
-        </div>
-        <uc:Footer ID="Footer" runat="server" />
-    </form>
     <script type="text/javascript">
         // Fills a report panel with the report's first rows, read from the data service.
         function RaporListele(raporId, tabloId) {
@@ -55,5 +36,24 @@
         function Rapor1Listele() { RaporListele(document.getElementById('<%= hdnRapor1.ClientID %>').value, 'tblRapor1'); }
         function Rapor2Listele() { RaporListele(document.getElementById('<%= hdnRapor2.ClientID %>').value, 'tblRapor2'); }
     </script>
+    <form id="form1" runat="server">
+        <uc:Header ID="Header" runat="server" />
+        <asp:HiddenField ID="hdnRapor1" runat="server" />
+        <asp:HiddenField ID="hdnRapor2" runat="server" />
+        <asp:HiddenField ID="hdnRapor3" runat="server" />
+        <asp:HiddenField ID="hdnRapor4" runat="server" />
+        <uc:DuyurularYatay ID="DuyurularYatay" runat="server" />
+        <div id="divRapor1" runat="server" class="card">
+            <div class="card-header"><h2><asp:Label ID="lblRapor1Adi" runat="server" /></h2></div>
+            <table id="tblRapor1" class="table"></table>
+            <asp:Literal ID="ltrlTumunuGorRapor1" runat="server" Visible="false" />
+        </div>
+        <div id="divRapor2" runat="server" class="card">
+            <div class="card-header"><h2><asp:Label ID="lblRapor2Adi" runat="server" /></h2></div>
+            <table id="tblRapor2" class="table"></table>
+            <asp:Literal ID="ltrlTumunuGorRapor2" runat="server" Visible="false" />
+        </div>
+        <uc:Footer ID="Footer" runat="server" />
+    </form>
 </body>
 </html>

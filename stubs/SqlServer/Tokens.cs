@@ -366,10 +366,9 @@ namespace SqlServerStandIn
                     {
                         Int();
                         if (type != 0x22) Pos += 5;
-                        int tp = Byte();
-                        if (tp == 0) return null;
-                        Pos += tp + 8;
+                        // An RPC value is its length and bytes, with no text pointer (SqlClient sends a long statement as NTEXT).
                         int n = Int();
+                        if (n == -1) return null;
                         byte[] b = Take(n);
                         return type == 0x22 ? b : type == 0x63 ? Encoding.Unicode.GetString(b) : (object)Encoding.Latin1.GetString(b);
                     }

@@ -8,33 +8,6 @@
     <title>Valrinor - Raporlar</title>
 </head>
 <body>
-    <form id="form1" runat="server">
-        <uc:Header ID="Header" runat="server" />
-        <ol class="breadcrumb"><asp:Literal ID="ltrlRaporYolu" runat="server" /></ol>
-        <asp:HiddenField ID="hdnToList" runat="server" />
-        <asp:HiddenField ID="hdnSelectedTableName" runat="server" />
-        <asp:HiddenField ID="hdnMasterRaporId" runat="server" />
-        <asp:HiddenField ID="hdnFiltreZorunluMu" runat="server" />
-        <asp:HiddenField ID="hdnFiltreGirildiMi" runat="server" />
-        <div id="cardRaporArama" runat="server" class="card"></div>
-        <div id="RaporGrupButonlariDiv" runat="server">
-            <div id="divMevcutRaporBilgisi" runat="server"></div>
-            <div id="divRaporGruplari" runat="server"></div>
-            <div id="divRaporlar" runat="server"></div>
-        </div>
-        <div id="cardRaporGorselleri" runat="server" class="card" visible="false">
-            <asp:Literal ID="ltrlGeri" runat="server" />
-            <asp:Repeater ID="rptDokumanlar" runat="server">
-                <ItemTemplate><a href="#" data-id='<%# Eval("Deger3") %>' data-image='<%# Eval("Deger1") %>' onclick="GrupResimGoster(this)"><img src='<%# Eval("Deger2") %>' /></a></ItemTemplate>
-            </asp:Repeater>
-        </div>
-        <div class="card"><div class="card-header"><div id="FilterDiv" runat="server" visible="false"></div></div></div>
-        <div id="cardRaporBilgi" runat="server" class="card" visible="false"><div class="row"><asp:Literal ID="ltrlRaporBilgi" runat="server" /></div></div>
-        <div id="divRaporIzleme" runat="server" visible="false">
-            <div id="ToListDiv" runat="server"><table id="tblRapor" class="table"></table></div>
-        </div>
-        <uc:Footer ID="Footer" runat="server" />
-    </form>
     <script type="text/javascript">
         // Shows a picture (the group's, or a report document's) at full size.
         function GrupResimGoster(oge) {
@@ -79,5 +52,32 @@
                 + '&searchText=' + encodeURIComponent(filtre.join(' AND ')) + '&offset=1&limit=100');
         }
     </script>
+    <form id="form1" runat="server">
+        <uc:Header ID="Header" runat="server" />
+        <ol class="breadcrumb"><asp:Literal ID="ltrlRaporYolu" runat="server" /></ol>
+        <asp:HiddenField ID="hdnToList" runat="server" />
+        <asp:HiddenField ID="hdnSelectedTableName" runat="server" />
+        <asp:HiddenField ID="hdnMasterRaporId" runat="server" />
+        <asp:HiddenField ID="hdnFiltreZorunluMu" runat="server" />
+        <asp:HiddenField ID="hdnFiltreGirildiMi" runat="server" />
+        <div id="cardRaporArama" runat="server" class="card"></div>
+        <div id="RaporGrupButonlariDiv" runat="server">
+            <div id="divMevcutRaporBilgisi" runat="server"></div>
+            <div id="divRaporGruplari" runat="server"></div>
+            <div id="divRaporlar" runat="server"></div>
+        </div>
+        <div id="cardRaporGorselleri" runat="server" class="card" visible="false">
+            <asp:Literal ID="ltrlGeri" runat="server" />
+            <asp:Repeater ID="rptDokumanlar" runat="server">
+                <ItemTemplate><a href="#" data-id='<%# Eval("Deger3") %>' data-image='<%# Eval("Deger1") %>' onclick="GrupResimGoster(this)"><img src='<%# Eval("Deger2") %>' /></a></ItemTemplate>
+            </asp:Repeater>
+        </div>
+        <div class="card"><div class="card-header"><div id="FilterDiv" runat="server" visible="false"></div></div></div>
+        <div id="cardRaporBilgi" runat="server" class="card" visible="false"><div class="row"><asp:Literal ID="ltrlRaporBilgi" runat="server" /></div></div>
+        <div id="divRaporIzleme" runat="server" visible="false">
+            <div id="ToListDiv" runat="server"><table id="tblRapor" class="table"></table></div>
+        </div>
+        <uc:Footer ID="Footer" runat="server" />
+    </form>
 </body>
 </html>

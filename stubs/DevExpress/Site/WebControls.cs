@@ -106,7 +106,15 @@ namespace DevExpress.Web
             {
                 handler(this, e);
             }
-            return e.QueryableSource == null ? new object[0] : e.QueryableSource.Cast<object>().ToList();
+            ArrayList satirlar = new ArrayList();
+            if (e.QueryableSource != null)
+            {
+                foreach (object satir in e.QueryableSource)
+                {
+                    satirlar.Add(satir);
+                }
+            }
+            return satirlar;
         }
 
         private class SorguGorunumu : DataSourceView
