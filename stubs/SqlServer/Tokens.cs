@@ -362,10 +362,11 @@ namespace SqlServerStandIn
                         int max = UShort();
                         return max == 0xFFFF ? Plp() : Short();
                     }
-                case 0x63: case 0x23: case 0x22: // NTEXT TEXT IMAGE: in a request the value is a 4-byte length (-1: null) and the bytes, no text pointer
+                case 0x63: case 0x23: case 0x22: // NTEXT TEXT IMAGE
                     {
                         Int();
                         if (type != 0x22) Pos += 5;
+                        // An RPC value is its length and bytes, with no text pointer (SqlClient sends a long statement as NTEXT).
                         int n = Int();
                         if (n == -1) return null;
                         byte[] b = Take(n);
