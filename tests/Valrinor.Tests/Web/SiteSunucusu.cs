@@ -23,6 +23,8 @@ namespace Valrinor.Tests.Web
         public const string Rapor2 = "0 Web Raporu 2";
         public string Adres { get; private set; }
         private Process sunucu;
+        /// <summary>The test data goes in once per run, however many test classes start a site.</summary>
+        private static bool veriEklendi;
 
         public void Baslat()
         {
@@ -30,7 +32,11 @@ namespace Valrinor.Tests.Web
             {
                 return;
             }
-            VeriEkle();
+            if (!veriEklendi)
+            {
+                VeriEkle();
+                veriEklendi = true;
+            }
             string kok = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(kok, "Valrinor.sln"))) kok = Path.GetDirectoryName(kok.TrimEnd(Path.DirectorySeparatorChar));
             TcpListener bos = new TcpListener(IPAddress.Loopback, 0);
@@ -51,7 +57,7 @@ namespace Valrinor.Tests.Web
         {
             using (EFContext context = new EFContext())
             {
-                _Lannezo_Valrinor_tRaporGrup grup = new _Lannezo_Valrinor_tRaporGrup { GrupAdi = "Web Testi" };
+                _Lannezo_Valrinor_tRaporGrup grup = new _Lannezo_Valrinor_tRaporGrup { GrupAdi = "Web Testi", FileData = new byte[] { 1 } };
                 context.tRaporGrup.Add(grup);
                 context.SaveChanges();
                 _Lannezo_Valrinor_tRaporTanimlama rapor2 = new _Lannezo_Valrinor_tRaporTanimlama { RaporGrupId = grup.Id, RaporAdi = Rapor2, RaporViewAdi = "vWeb", AnasayfadaGosterilsinMi = true };
