@@ -16,7 +16,7 @@ namespace Valrinor.Admin
         /// <summary>
         /// The folder of the running panel exe, used to find the service exe at install time.
         /// </summary>
-        public static string appPath = Path.GetDirectoryName(Process.GetCurrentProcess().MainModule.FileName);
+        public static string appPath = Path.GetDirectoryName(Application.ExecutablePath);
        
         public AdminPaneli()
         {
