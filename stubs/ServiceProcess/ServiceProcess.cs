@@ -107,6 +107,8 @@ namespace System.ServiceProcess
                 throw new InvalidOperationException("Service " + ServiceName + " was not found.");
             if (ServisKaydi.Pid(ServiceName) > 0)
                 throw new InvalidOperationException("An instance of the service is already running.");
+            // mono-service will not start while a lock file is left by an instance that ended
+            File.Delete(ServisKaydi.Kilit(ServiceName));
             var psi = new ProcessStartInfo("mono-service", "-l:" + ServisKaydi.Kilit(ServiceName) + " -d:" + Path.GetDirectoryName(program) + " " + program) { UseShellExecute = false };
             Process.Start(psi).WaitForExit();
             ServisKaydi.Bekle(() => ServisKaydi.Pid(ServiceName) > 0);
