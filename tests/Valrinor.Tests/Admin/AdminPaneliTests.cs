@@ -1,10 +1,6 @@
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
-using Microsoft.Win32;
 using Valrinor.Admin;
-using Valrinor.Temel.Entity.Context;
-using Valrinor.Temel.Service.Araclar;
 using Xunit;
 
 namespace Valrinor.Tests.Admin
@@ -15,11 +11,11 @@ namespace Valrinor.Tests.Admin
         // the test host is not the panel's exe: the service exe sits in the test output folder
         public AdminPaneliTests() { AdminPaneli.appPath = System.AppDomain.CurrentDomain.BaseDirectory; }
 
-        static Control Bul(Form f, string ad) { return f.Controls.Find(ad, true)[0]; }
+        internal static Control Bul(Form f, string ad) { return f.Controls.Find(ad, true)[0]; }
 
         static string Durum(Form f) { return Bul(f, "txtSerStatus").Text; }
 
-        static void Tikla(Form f, string ad) { ((Button)Bul(f, ad)).PerformClick(); }
+        internal static void Tikla(Form f, string ad) { ((Button)Bul(f, ad)).PerformClick(); }
 
         /// <summary>Kur: the firewall question is answered No.</summary>
         static void Kur(Form f)
@@ -33,11 +29,6 @@ namespace Valrinor.Tests.Admin
             t.Start();
             Tikla(f, "btnServisKur");
             t.Dispose();
-        }
-
-        static RegistryKey Anahtar()
-        {
-            return RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry64).CreateSubKey(@"SOFTWARE\SelteRia\Valrinor");
         }
 
         static AdminPaneli Panel()
@@ -99,38 +90,6 @@ namespace Valrinor.Tests.Admin
                     if (Bul(p, "btnServisDurdur").Enabled) Tikla(p, "btnServisDurdur");
                     Tikla(p, "btnServisKaldir");
                 }
-            }
-        }
-
-        [Fact]
-        public void Parametreler_kaydedilir_ve_okunur()
-        {
-            string[] alanlar = { "ServerName", "Catalog", "UserName", "Password" };
-            object[] eski;
-            using (RegistryKey anahtar = Anahtar())
-                eski = alanlar.Select(a => anahtar.GetValue(a)).ToArray();
-            try
-            {
-                using (var f = new Parametreler())
-                {
-                    f.Show();
-                    Bul(f, "txtServerName").Text = "127.0.0.1,1433";
-                    Bul(f, "txtCatalog").Text = "ValrinorDb";
-                    Bul(f, "txtUserName").Text = "sa";
-                    Bul(f, "txtPassword").Text = "Gizli1";
-                    Tikla(f, "btnKaydet");
-                }
-                Assert.Equal("Data Source=127.0.0.1,1433;Initial Catalog =ValrinorDb;User ID =sa;Password=Gizli1; MultipleActiveResultSets = True;", EFContext.GetConnectionString());
-                Assert.Equal("ValrinorDb", RegeditHelper.Oku("Catalog"));
-                Assert.Equal("470069007A006C0069003100", RegeditHelper.Oku("Password"));
-                using (var f = new Parametreler())
-                    Assert.Equal("Gizli1", Bul(f, "txtPassword").Text);
-            }
-            finally
-            {
-                using (RegistryKey anahtar = Anahtar())
-                    for (int i = 0; i < alanlar.Length; i++)
-                        if (eski[i] == null) anahtar.DeleteValue(alanlar[i], false); else anahtar.SetValue(alanlar[i], eski[i]);
             }
         }
     }
