@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Specialized;
 using System.Configuration;
 using System.Diagnostics;
 using System.IO;
@@ -30,13 +29,15 @@ namespace Valrinor.Tests.Mongo
             Ayarla("MongoDbName", "ValrinorTest");
         }
 
+        /// <summary>
+        /// Mono reads the configuration once and RefreshSection does not reload it, so the loaded settings are changed in place.
+        /// </summary>
         private static void Ayarla(string anahtar, string deger)
         {
-            var ayar = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
+            var sistem = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var ayar = (Configuration)sistem.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sistem);
             ayar.AppSettings.Settings.Remove(anahtar);
             ayar.AppSettings.Settings.Add(anahtar, deger);
-            ayar.Save(ConfigurationSaveMode.Modified);
-            ConfigurationManager.RefreshSection("appSettings");
         }
 
         public void Dispose()
