@@ -119,7 +119,7 @@ namespace SqlServerStandIn
                     }
                 }
             }
-            catch (Exception e) when (e is IOException || e is SocketException || e is ObjectDisposedException)
+            catch (Exception e)
             {
                 Program.Log("connection closed: " + e.Message);
             }
@@ -205,6 +205,7 @@ namespace SqlServerStandIn
             try
             {
                 if ((status & 0x18) != 0 && session != null) session.Reset();
+                if (session == null && (type == 0x01 || type == 0x03 || type == 0x0E)) throw new SqlError(18456, "Login failed: no LOGIN7 on this connection.");
                 switch (type)
                 {
                     case 0x12: PreLogin(data, w); break;
@@ -222,10 +223,11 @@ namespace SqlServerStandIn
                     default: throw new SqlError(50000, "Unsupported TDS message type " + type);
                 }
             }
-            catch (SqlError e)
+            catch (Exception e) when (!(e is IOException))
             {
+                var err = e as SqlError ?? new SqlError(50000, "SQL Server stand-in: " + e.Message);
                 w = new TokenWriter();
-                w.Error(e.Number, e.Message);
+                w.Error(err.Number, err.Message);
                 w.Done(0x02, 0, 0, false);
             }
             ch.Send(w.ToArray());

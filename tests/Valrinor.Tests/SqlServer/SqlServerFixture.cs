@@ -31,10 +31,9 @@ namespace Valrinor.Tests.SqlServer
             _sunucu = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --port 0 --data \"" + VeriKlasoru + "\"")
             {
                 UseShellExecute = false,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true
+                RedirectStandardOutput = true
             });
-            string satir = _sunucu.StandardOutput.ReadLine() ?? throw new InvalidOperationException("SQL Server stand-in did not start: " + _sunucu.StandardError.ReadToEnd());
+            string satir = _sunucu.StandardOutput.ReadLine() ?? throw new InvalidOperationException("SQL Server stand-in did not start: " + dll);
             Port = int.Parse(satir.Split(':')[1].Split(' ')[0]);
 
             // On Mono the registry is kept in files; a fresh folder keeps the machine's own settings untouched.

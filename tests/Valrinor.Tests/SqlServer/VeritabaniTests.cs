@@ -199,7 +199,7 @@ namespace Valrinor.Tests.SqlServer
             using (var context = new EFContext())
             {
                 DataTable dt = context.ExecuteSql("SELECT * FROM Sirket99.dbo.Yok");
-                Assert.Equal(0, dt.Columns.Count);
+                Assert.Empty(dt.Columns);
                 Assert.Equal(ConnectionState.Closed, context.Database.Connection.State);
                 var hata = Assert.Throws<SqlException>(() => context.Database.ExecuteSqlCommand("UPDATE dbo.YokTablo SET A = 1"));
                 Assert.Equal(208, hata.Number);
