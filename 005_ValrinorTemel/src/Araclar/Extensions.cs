@@ -83,9 +83,9 @@ namespace Valrinor.Temel.Araclar
             foreach (var f in frames)
             {
                 var x = f.GetMethod();
-                // Frames with no declaring type, such as dynamic methods, are left out of the
-                // list.
-                if (x.DeclaringType != null)
+                // Frames whose method the runtime cannot name (Mono has them in SqlClient's traces)
+                // or with no declaring type, such as dynamic methods, are left out of the list.
+                if (x != null && x.DeclaringType != null)
                     hataMetodAdi += x.DeclaringType.FullName + " -> " + x.Name + "\n";
             }
             hataMetodAdi += "----------------------";
