@@ -6,6 +6,7 @@ using Valrinor.Temel.Entity.UnitOfWork;
 using Valrinor.Temel.Service.Entity.Models;
 using Valrinor.Web.Classes;
 
+using DevExpress.DataAccess.Sql;
 using System;
 using System.Collections.Generic;
 using System.Data;

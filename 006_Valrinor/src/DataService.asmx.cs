@@ -10,6 +10,7 @@ using System.Linq.Dynamic.Core;
 using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.Script.Services;
+using DevExpress.DataAccess.Sql;
 using System.Web.Script.Serialization;
 using System.Web.Security;
 using System.Web.Services;
