@@ -38,15 +38,6 @@ namespace DevExpress.Web
             satirlar = data;
         }
 
-        protected override void OnPreRender(EventArgs e)
-        {
-            base.OnPreRender(e);
-            if (satirlar == null && (DataSourceID != "" || DataSource != null))
-            {
-                DataBind();
-            }
-        }
-
         protected override HtmlTextWriterTag TagKey
         {
             get { return HtmlTextWriterTag.Table; }
