@@ -28,7 +28,7 @@ namespace Valrinor.Tests.SqlServer
             VeriKlasoru = Path.Combine(Path.GetTempPath(), "valrinor-sql-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(VeriKlasoru);
 
-            _sunucu = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --port 0 --data \"" + VeriKlasoru + "\"")
+            _sunucu = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" --port 0 --data \"" + VeriKlasoru + "\" --owner-pid " + Process.GetCurrentProcess().Id)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true
