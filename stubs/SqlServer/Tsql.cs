@@ -162,10 +162,17 @@ namespace SqlServerStandIn
         /// <summary>Result types that CAST or a CASE of CASTs give to an alias: "[C1]" -> bit.</summary>
         public static Dictionary<string, string> AliasTypes(List<Tok> t)
         {
-            var map = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            // The outermost CAST or literal given to an alias decides (EF reuses C1 at several levels).
+            var found = new Dictionary<string, (int, string)>(StringComparer.OrdinalIgnoreCase);
+            int nest = 0;
             for (int i = 0; i + 2 < t.Count; i++)
             {
+                if (t[i].P("(")) nest++;
+                else if (t[i].P(")")) nest--;
                 if (!t[i + 1].Is("AS") || !t[i + 2].IsName || (i + 3 < t.Count && t[i + 3].P("("))) continue;
+                int level = nest;
+                if (found.TryGetValue(t[i + 2].Value, out var seen) && seen.Item1 <= level) continue;
+                if (t[i].Kind == K.Num || t[i].Kind == K.Str || t[i].Kind == K.NStr) { found[t[i + 2].Value] = (level, null); continue; }
                 string type = null;
                 if (t[i].P(")"))
                 {
@@ -189,8 +196,10 @@ namespace SqlServerStandIn
                         }
                     }
                 }
-                if (type != null) map[t[i + 2].Value] = type;
+                if (type != null) found[t[i + 2].Value] = (level, type);
             }
+            var map = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            foreach (var f in found) if (f.Value.Item2 != null) map[f.Key] = f.Value.Item2;
             return map;
         }
 
