@@ -29,7 +29,7 @@ namespace Valrinor.Tests.Admin
         {
             using (var c = new EFContext())
             {
-                var d = new _Lannezo_Valrinor_tDuyuru { DuyuruTarihi = DateTime.Today, DuyuruKullaniciId = 1, DuyuruBasligi = "WCF-duyuru", DuyuruIcerigi = "WCF içerik",
+                var d = new _Lannezo_Valrinor_tDuyuru { DuyuruTarihi = DateTime.Today, DuyuruKullaniciId = 1, DuyuruBasligi = "WCF-duyuru", DuyuruOzeti = "WCF özet", DuyuruIcerigi = "WCF içerik",
                     AktifMi = true, DuyuruBaslangicTarihi = DateTime.Today.AddDays(-1), DuyuruBitisTarihi = DateTime.Today.AddDays(1) };
                 d.tDuyuruYetkileri.Add(new _Lannezo_Valrinor_tDuyuruYetkileri { KullaniciId = 2, YetkisiVarMi = 1 });
                 c.tDuyuru.Add(d);
