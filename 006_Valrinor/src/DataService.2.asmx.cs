@@ -214,7 +214,7 @@ namespace Valrinor
                 order = param["order"];
 
             if (string.IsNullOrEmpty(sort))
-                sort = "Id";
+                sort = "RaporId";
             if (string.IsNullOrEmpty(order))
                 order = "asc";
 

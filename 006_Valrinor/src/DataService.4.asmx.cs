@@ -46,7 +46,7 @@ namespace Valrinor
                     gridName = "GridBlok_" + ddDetay.Id;
                     KolonIsmi = ddDetay.KolonIsmi;
 
-                    DataTable dt = unitOfWork.ExecuteSql(string.Format(@"SELECT COLUMN_NAME, DATA_TYPE FROM [{0}].INFORMATION_SCHEMA.COLUMNS WHERE table_name ='{1}' and COLUMN_NAME like '%arama=evet%'  AND COLUMN_NAME NOT LIKE '_%' ", (databaseName ?? "").Replace("]", "]]"), (ddDetay.Rapor.RaporViewAdi ?? "").Replace("'", "''")));
+                    DataTable dt = unitOfWork.ExecuteSql(string.Format(@"SELECT COLUMN_NAME, DATA_TYPE FROM [{0}].INFORMATION_SCHEMA.COLUMNS WHERE table_name ='{1}' and COLUMN_NAME like '%arama=evet%'  AND COLUMN_NAME NOT LIKE '[_]%' ", (databaseName ?? "").Replace("]", "]]"), (ddDetay.Rapor.RaporViewAdi ?? "").Replace("'", "''")));
 
                     string aramaDiv = "";
                     string aramaDivFinal = "";

@@ -243,8 +243,9 @@ namespace Valrinor
 
         private static string GetWhereText(string searchText, params string[] paramList)
         {
-            if (string.IsNullOrWhiteSpace(searchText) || !paramList.Any()) return "1 = 1";
-            return string.Join(" OR ", paramList.Select(x => $"({GetNullControlledString(x)}.Contains(@0))"));
+            // Deleted rows (Sil marks them) stay out of the lists.
+            if (string.IsNullOrWhiteSpace(searchText) || !paramList.Any()) return "Silindi == false";
+            return "Silindi == false && (" + string.Join(" OR ", paramList.Select(x => $"({GetNullControlledString(x)}.Contains(@0))")) + ")";
         }
 
         private static string GetNullControlledString(string input)
@@ -310,10 +311,12 @@ namespace Valrinor
             int Durum = 0;
             string Mesaj = "";
             string sqlCumlesi = "";
-            if (raporId == 0 || secilenSatirDegeri == "" || hangiButon == "" || databaseName == "")
+            if (raporId == 0 || string.IsNullOrEmpty(secilenSatirDegeri) || string.IsNullOrEmpty(hangiButon) || string.IsNullOrEmpty(databaseName))
             {
                 Durum = 0;
                 Mesaj = "Bu butonun çalışması için gerekli argümanlar mevcut değil. Daha sonra tekrar deneyiniz.";
+                response.Write(JsonConvert.SerializeObject(new { Durum, Mesaj, sqlCumlesi }));
+                return;
             }
             try
             {

@@ -497,7 +497,8 @@ namespace SqlServerStandIn
                     break;
             }
             var aliases = Tsql.AliasTypes(t.GetRange(i, end - i));
-            Query(new Translator(this, t).Run(i, end), aliases);
+            var st = Tsql.OuterApply(t.GetRange(i, end - i));
+            Query(new Translator(this, st).Run(0, st.Count), aliases);
         }
 
         void TranBegin()

@@ -159,6 +159,48 @@ namespace SqlServerStandIn
             throw new SqlError(102, "Incorrect syntax near '('.");
         }
 
+        /// <summary>SQLite has no APPLY: "OUTER APPLY (SELECT TOP (n) e AS c ... ) AS L" (Entity Framework's FirstOrDefault) goes, and each L.c becomes the scalar subquery (SELECT TOP (n) e ...).</summary>
+        public static List<Tok> OuterApply(List<Tok> t)
+        {
+            for (int a = 0; a + 4 < t.Count; a++)
+            {
+                if (!t[a].Is("OUTER") || !t[a + 1].Is("APPLY") || !t[a + 2].P("(") || !t[a + 3].Is("SELECT") || !t[a + 4].Is("TOP")) continue;
+                int close = Match(t, a + 2), al = close + 1 < t.Count && t[close + 1].Is("AS") ? close + 2 : close + 1;
+                int list = t[a + 5].P("(") ? Match(t, a + 5) + 1 : a + 6, from = list, depth = 0;
+                var cols = new Dictionary<string, List<Tok>>(StringComparer.OrdinalIgnoreCase);
+                for (int item = list; from < close; from++)
+                {
+                    if (t[from].P("(")) depth++;
+                    else if (t[from].P(")")) depth--;
+                    if (depth != 0 || !(t[from].P(",") || t[from].Is("FROM"))) continue;
+                    bool named = from - item >= 3 && t[from - 2].Is("AS");
+                    cols[t[from - 1].Value] = t.GetRange(item, (named ? from - 2 : from) - item);
+                    item = from + 1;
+                    if (t[from].Is("FROM")) break;
+                }
+                string alias = t[al].Value;
+                var top = t.GetRange(a + 3, list - a - 3);
+                var rest = t.GetRange(from, close - from);
+                var yeni = new List<Tok>();
+                for (int k = 0; k < t.Count; k++)
+                {
+                    if (k >= a && k <= al) continue;
+                    if (t[k].IsName && string.Equals(t[k].Value, alias, StringComparison.OrdinalIgnoreCase) && k + 2 < t.Count && t[k + 1].P(".") && cols.TryGetValue(t[k + 2].Value, out var e))
+                    {
+                        yeni.Add(new Tok { Kind = K.Punct, Text = "(", Value = "(", SpaceBefore = true });
+                        yeni.AddRange(top); yeni.AddRange(e); yeni.AddRange(rest);
+                        yeni.Add(new Tok { Kind = K.Punct, Text = ")", Value = ")" });
+                        k += 2;
+                        continue;
+                    }
+                    yeni.Add(t[k]);
+                }
+                t = yeni;
+                a = -1;
+            }
+            return t;
+        }
+
         /// <summary>Result types that CAST or a CASE of CASTs give to an alias: "[C1]" -> bit.</summary>
         public static Dictionary<string, string> AliasTypes(List<Tok> t)
         {
