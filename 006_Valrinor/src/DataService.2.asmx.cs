@@ -238,7 +238,7 @@ namespace Valrinor
                 {
                     using (IEFUnitOfWork unitofwork = new EFUnitOfWork(new Temel.Entity.Context.EFContext()))
                     {
-                        var result_tmp = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporTanimlama>().GetAll(b => b.RaporAdi.Contains(query) && b.ListelerdeGozukme == false).Select(x => new { RaporId = x.Id, x.RaporAdi, GrupId = x.RaporGrupId, GrupAdi = x.tRaporGrup.GrupAdi })
+                        var result_tmp = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporTanimlama>().GetAll(b => b.RaporAdi.Contains(query) && b.ListelerdeGozukme == false && b.Silindi == false).Select(x => new { RaporId = x.Id, x.RaporAdi, GrupId = x.RaporGrupId, GrupAdi = x.tRaporGrup.GrupAdi })
                           .OrderBy(sort + " " + order).ToList();
 
                         if (result_tmp.Count > 0)

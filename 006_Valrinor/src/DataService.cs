@@ -45,7 +45,7 @@ namespace Valrinor
                 using (EFUnitOfWork UOW = new EFUnitOfWork(new EFContext()))
                 {
                     var yetkiList = UOW.GetRepository<_Lannezo_Valrinor_tRaporYetkileri>().GetAll().Where(x => x.KullaniciId == Id).ToList();
-                    var tumRaporlar = UOW.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>().GetAll().ToList();
+                    var tumRaporlar = UOW.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>().GetAll(x => x.Silindi == false).ToList();
                     if (tumRaporlar == null)
                         throw new Exception("");
 
@@ -296,7 +296,7 @@ namespace Valrinor
                 using (EFUnitOfWork UOW = new EFUnitOfWork(new EFContext()))
                 {
                     var yetkiList = UOW.GetRepository<_Lannezo_Valrinor_tDuyuruYetkileri>().GetAll().Where(x => x.KullaniciId == Id).ToList();
-                    var tumDuyurular = UOW.GetRepository<_Lannezo_Valrinor_tDuyuru>().GetAll().ToList();
+                    var tumDuyurular = UOW.GetRepository<_Lannezo_Valrinor_tDuyuru>().GetAll(x => x.Silindi == false).ToList();
                     if (tumDuyurular == null)
                         throw new Exception("");
 

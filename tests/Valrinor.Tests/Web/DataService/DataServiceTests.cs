@@ -262,6 +262,7 @@ namespace Valrinor.Tests.Web.DataService
             int id = Duyuru("Silinecek Duyuru");
             Assert.Equal(1, (int)Post("DeleteDuyuru", "Id=" + id)["Hata"]);
             Assert.Equal(1, (int)Post("GetDuyuruList", "search=Silinecek+Duyuru&offset=0&limit=10")["total"]);
+            Assert.DoesNotContain(Post("GetDuyuruYayinlaList", "Id=" + _s.Bayi1 + "&current=1&rowCount=-1")["rows"], r => (int)r["DuyuruId"] == id);
         }
 
         [Fact]
@@ -270,6 +271,8 @@ namespace Valrinor.Tests.Web.DataService
             int id = Ekle(new _Lannezo_Valrinor_tRaporTanimlama { RaporGrupId = _s.RaporGrup, RaporAdi = "Silinecek Rapor" });
             Assert.Equal(1, (int)Post("DeleteRapor", "Id=" + id)["Result"]);
             Assert.Equal(0, (int)Post("GetRaporList", "search=Silinecek+Rapor&offset=0&limit=10")["total"]);
+            Assert.Empty(Post("GetRaporveRaporGrupList", "search=Silinecek+Rapor")["total"]);
+            Assert.DoesNotContain(Post("GetRaporYetkileriList", "Id=" + _s.Bayi1 + "&Type=Kullanici&current=1&rowCount=-1")["rows"], r => (int)r["RaporId"] == id);
         }
 
         [Fact]
