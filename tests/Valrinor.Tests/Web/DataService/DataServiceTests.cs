@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.IO.Compression;
+using System.Net.Http;
+using System.Text;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Valrinor.Temel.Entity.Context;
@@ -12,14 +15,15 @@ using static Valrinor.Temel.Araclar.Enums;
 
 namespace Valrinor.Tests.Web.DataService
 {
-    /// <summary>The site signed in as valrinor (Admin), with the rows the data service's tests share: the company database DsSirket, a dealer group with two users, a report on its view and a dashboard with one detail.</summary>
-    public class DataServiceSitesi : SiteIstemcisi
+    /// <summary>The rows the data service's tests share: the company database DsSirket, a dealer group with two users, a report on its view and a dashboard with one detail; and a browser signed in to the site as valrinor (Admin).</summary>
+    public class DataServiceVerisi
     {
         public int Bayiler, Bayi1, Bayi2, RaporGrup, Rapor, Pano, Detay;
+        private HttpClient _istemci;
 
-        public void Hazirla(SqlServerFixture sql)
+        public void Hazirla(SqlServerFixture sql, SiteSunucusu site)
         {
-            if (Rapor != 0) return;
+            if (_istemci != null) return;
             string[] parcalar = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Web", "DataService", "DsSirket.sql")).Split(new[] { "\nGO" }, StringSplitOptions.RemoveEmptyEntries);
             sql.Calistir("master", parcalar[0]);
             foreach (string parca in parcalar.Skip(1)) sql.Calistir("DsSirket", parca);
@@ -35,19 +39,30 @@ namespace Valrinor.Tests.Web.DataService
             });
             Pano = DataServiceTests.Ekle(new _Lannezo_Valrinor_tTekEkran { Baslik = "Satış Panosu", Aktif = true, MenudeGoster = true });
             Detay = DataServiceTests.Ekle(new _Lannezo_Valrinor_tTekEkranDetay { TekEkranID = Pano, RaporID = Rapor, Sira = 1, KolonIsmi = "_CariKod", KolonIsmiUst = "" });
-            Baslat("valrinor", "admin");
+            _istemci = site.Istemci();
+            site.GirisYap(_istemci, "valrinor", "admin");
+        }
+
+        /// <summary>A POST to the data service as the pages send it (form fields, or JSON for the rights tables); the gzipped answer as text.</summary>
+        public string Post(string metot, string govde, string icerikTuru = "application/x-www-form-urlencoded")
+        {
+            HttpResponseMessage yanit = _istemci.PostAsync("DataService.asmx/" + metot, new StringContent(govde, Encoding.UTF8, icerikTuru)).Result;
+            Stream akis = yanit.Content.ReadAsStreamAsync().Result;
+            if (yanit.Content.Headers.ContentEncoding.Contains("gzip")) akis = new GZipStream(akis, CompressionMode.Decompress);
+            using (var okuyucu = new StreamReader(akis, Encoding.UTF8)) return okuyucu.ReadToEnd();
         }
     }
 
     [Collection("SqlServer")]
-    public class DataServiceTests : IClassFixture<DataServiceSitesi>
+    public class DataServiceTests : IClassFixture<SiteSunucusu>, IClassFixture<DataServiceVerisi>
     {
-        private readonly DataServiceSitesi _s;
+        private readonly DataServiceVerisi _s;
 
-        public DataServiceTests(SqlServerFixture sql, DataServiceSitesi site)
+        public DataServiceTests(SqlServerFixture sql, SiteSunucusu site, DataServiceVerisi veri)
         {
-            _s = site;
-            _s.Hazirla(sql);
+            site.Baslat();
+            _s = veri;
+            _s.Hazirla(sql, site);
         }
 
         internal static int Ekle<T>(T kayit) where T : TemelModel
@@ -216,7 +231,7 @@ namespace Valrinor.Tests.Web.DataService
         public void SaveRaporYetkileri_KullaniciyaYetkiVerir()
         {
             string yetki = "{\"Id\":0,\"KullaniciId\":" + _s.Bayi2 + ",\"RaporId\":" + _s.Rapor + ",\"YetkisiVarMi\":1,\"YetkisiVarMiButon1\":1,\"YetkisiVarMiButon2\":0,\"YetkisiVarMiButon3\":0,\"GoruntulenmeBaslangicTarihi\":\"2026-01-15\",\"GoruntulenmeBitisTarihi\":\"\"}";
-            _s.PostJson("SaveRaporYetkileri", "{\"valuesList\":[" + yetki + "],\"Type\":\"Kullanici\"}");
+            _s.Post("SaveRaporYetkileri", "{\"valuesList\":[" + yetki + "],\"Type\":\"Kullanici\"}", "application/json");
             var satir = Post("GetRaporYetkileriList", "Id=" + _s.Bayi2 + "&Type=Kullanici&current=1&rowCount=-1")["rows"].Single(r => (int)r["RaporId"] == _s.Rapor);
             Assert.Equal(1, (int)satir["YetkisiVarMiButon1"]);
             Assert.Equal("15.01.2026", (string)satir["GoruntulenmeBaslangicTarihi"]);
@@ -226,7 +241,7 @@ namespace Valrinor.Tests.Web.DataService
         public void SaveDuyuruYetkileri_GrubunKullanicilarinaVerir()
         {
             int id = Duyuru("Grup Duyurusu");
-            _s.PostJson("SaveDuyuruYetkileri", "{\"valuesList\":[{\"Id\":0,\"KullaniciId\":" + _s.Bayiler + ",\"RaporId\":" + id + ",\"YetkisiVarMi\":1}],\"Type\":\"KullaniciGrup\"}");
+            _s.Post("SaveDuyuruYetkileri", "{\"valuesList\":[{\"Id\":0,\"KullaniciId\":" + _s.Bayiler + ",\"RaporId\":" + id + ",\"YetkisiVarMi\":1}],\"Type\":\"KullaniciGrup\"}", "application/json");
             foreach (int kullanici in new[] { _s.Bayi1, _s.Bayi2 })
                 Assert.Equal(1, (int)Post("GetDuyuruYayinlaList", "Id=" + kullanici + "&current=1&rowCount=-1")["rows"].Single(r => (int)r["DuyuruId"] == id)["YetkisiVarMi"]);
         }
