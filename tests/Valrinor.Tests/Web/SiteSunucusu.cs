@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -51,6 +52,11 @@ namespace Valrinor.Tests.Web
         {
             using (EFContext context = new EFContext())
             {
+                // Each test class serving the site has its own copy of this fixture; the rows go in once.
+                if (context.tRaporTanimlama.Any(r => r.RaporAdi == Rapor1))
+                {
+                    return;
+                }
                 _Lannezo_Valrinor_tRaporGrup grup = new _Lannezo_Valrinor_tRaporGrup { GrupAdi = "Web Testi" };
                 context.tRaporGrup.Add(grup);
                 context.SaveChanges();
