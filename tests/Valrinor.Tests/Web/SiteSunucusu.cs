@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -23,8 +24,6 @@ namespace Valrinor.Tests.Web
         public const string Rapor2 = "0 Web Raporu 2";
         public string Adres { get; private set; }
         private Process sunucu;
-        /// <summary>The test data goes in once per run, however many test classes start a site.</summary>
-        private static bool veriEklendi;
 
         public void Baslat()
         {
@@ -32,11 +31,7 @@ namespace Valrinor.Tests.Web
             {
                 return;
             }
-            if (!veriEklendi)
-            {
-                VeriEkle();
-                veriEklendi = true;
-            }
+            VeriEkle();
             string kok = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(kok, "Valrinor.sln"))) kok = Path.GetDirectoryName(kok.TrimEnd(Path.DirectorySeparatorChar));
             TcpListener bos = new TcpListener(IPAddress.Loopback, 0);
@@ -57,6 +52,11 @@ namespace Valrinor.Tests.Web
         {
             using (EFContext context = new EFContext())
             {
+                // Each test class serving the site has its own copy of this fixture; the rows go in once.
+                if (context.tRaporTanimlama.Any(r => r.RaporAdi == Rapor1))
+                {
+                    return;
+                }
                 _Lannezo_Valrinor_tRaporGrup grup = new _Lannezo_Valrinor_tRaporGrup { GrupAdi = "Web Testi", FileData = new byte[] { 1 } };
                 context.tRaporGrup.Add(grup);
                 context.SaveChanges();
