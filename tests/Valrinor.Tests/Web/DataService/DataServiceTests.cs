@@ -30,7 +30,7 @@ namespace Valrinor.Tests.Web.DataService
             Bayiler = DataServiceTests.Ekle(new _Lannezo_Tml_tKullaniciGrup { GrupAdi = "Bayiler" });
             Bayi1 = DataServiceTests.Ekle(new _Lannezo_Tml_tKullanici { KullaniciAdi = "bayi1", KullaniciSifresi = "b1", KullaniciTuru = KullaniciTuru.StandartKullanici, TamAdi = "Bayi Bir", KullaniciGrupId = Bayiler, CariKod = "C001" });
             Bayi2 = DataServiceTests.Ekle(new _Lannezo_Tml_tKullanici { KullaniciAdi = "bayi2", KullaniciSifresi = "b2", KullaniciTuru = KullaniciTuru.StandartKullanici, TamAdi = "Bayi İki", KullaniciGrupId = Bayiler, CariKod = "C002" });
-            RaporGrup = DataServiceTests.Ekle(new _Lannezo_Valrinor_tRaporGrup { GrupAdi = "Satış Raporları" });
+            RaporGrup = DataServiceTests.Ekle(new _Lannezo_Valrinor_tRaporGrup { GrupAdi = "Satış Raporları", FileData = new byte[] { 1 } });
             Rapor = DataServiceTests.Ekle(new _Lannezo_Valrinor_tRaporTanimlama
             {
                 RaporGrupId = RaporGrup, RaporAdi = "Sipariş Listesi", RaporVeriTabaniAdi = "DsSirket", RaporViewAdi = "vSiparis", CariBazliRaporMu = true, FieldAdi = "_CariKod",
