@@ -118,7 +118,6 @@ namespace SqlServerStandIn
                 if (x.Kind != K.Word) continue;
                 if (x.Is("CASE")) { caseDepth++; continue; }
                 if (x.Is("END") && caseDepth > 0) { caseDepth--; continue; }
-                if (x.Is("ELSE") && caseDepth > 0) continue;
                 if (x.Is("VALUES") || x.Is("DEFAULT")) seenValues = true;
                 if (caseDepth > 0 || !Starters.Contains(x.Text)) continue;
                 var prev = t[j - 1];
