@@ -1,6 +1,4 @@
 <%@ Page Language="C#" Inherits="Valrinor.Web.Moduller.RaporIzleme.RaporIzlemeListesi" %>
-<%@ Register TagPrefix="uc" TagName="Header" Src="~/UserControls/Header.ascx" %>
-<%@ Register TagPrefix="uc" TagName="Footer" Src="~/UserControls/Footer.ascx" %>
 <!DOCTYPE html>
 <html>
 <head runat="server">
@@ -53,7 +51,6 @@
         }
     </script>
     <form id="form1" runat="server">
-        <uc:Header ID="Header" runat="server" />
         <ol class="breadcrumb"><asp:Literal ID="ltrlRaporYolu" runat="server" /></ol>
         <asp:HiddenField ID="hdnToList" runat="server" />
         <asp:HiddenField ID="hdnSelectedTableName" runat="server" />
@@ -77,7 +74,6 @@
         <div id="divRaporIzleme" runat="server" visible="false">
             <div id="ToListDiv" runat="server"><table id="tblRapor" class="table"></table></div>
         </div>
-        <uc:Footer ID="Footer" runat="server" />
     </form>
 </body>
 </html>
