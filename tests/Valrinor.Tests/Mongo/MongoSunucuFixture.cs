@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Specialized;
 using System.Configuration;
+using System.Configuration.Internal;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -30,14 +32,25 @@ namespace Valrinor.Tests.Mongo
         }
 
         /// <summary>
-        /// Mono reads the configuration once and RefreshSection does not reload it, so the loaded settings are changed in place.
+        /// Mono reads the configuration once and RefreshSection does not reload it, so the loaded settings are changed in place:
+        /// in the program's configuration, or, once System.Web has taken over the configuration system, in its cached appSettings.
         /// </summary>
         private static void Ayarla(string anahtar, string deger)
         {
-            var sistem = typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
-            var ayar = (Configuration)sistem.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(sistem);
-            ayar.AppSettings.Settings.Remove(anahtar);
-            ayar.AppSettings.Settings.Add(anahtar, deger);
+            var sistem = (IInternalConfigSystem)typeof(ConfigurationManager).GetProperty("ConfigurationSystem", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            var ayarOzelligi = sistem.GetType().GetProperty("Configuration", BindingFlags.NonPublic | BindingFlags.Instance);
+            if (ayarOzelligi != null)
+            {
+                var ayar = (Configuration)ayarOzelligi.GetValue(sistem);
+                ayar.AppSettings.Settings.Remove(anahtar);
+                ayar.AppSettings.Settings.Add(anahtar, deger);
+            }
+            else
+            {
+                var ayarlar = (NameValueCollection)sistem.GetSection("appSettings");
+                typeof(NameObjectCollectionBase).GetProperty("IsReadOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ayarlar, false);
+                ayarlar[anahtar] = deger;
+            }
         }
 
         public void Dispose()
