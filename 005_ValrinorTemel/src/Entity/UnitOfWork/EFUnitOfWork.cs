@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Entity;
-using System.Data.Entity.Infrastructure;
+using System.Data.Entity.Core.Objects;
 using System.Linq;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
@@ -68,8 +68,7 @@ namespace Valrinor.Temel.Entity.UnitOfWork
                     KaynakId = degisen.Kayit.Id,
                     KullaniciId = kullaniciId,
                     LogTuru = degisen.LogTuru,
-                    TabloAdi = degisen.Kayit.GetType().BaseType != null && degisen.Kayit.GetType().Namespace == "System.Data.Entity.DynamicProxies"
-                        ? degisen.Kayit.GetType().BaseType.Name : degisen.Kayit.GetType().Name,
+                    TabloAdi = ObjectContext.GetObjectType(degisen.Kayit.GetType()).Name,
                     Kolonlar = string.Join(",", degisen.Kolonlar),
                     Degerler = string.Join(",", degisen.Degerler),
                     Tarih = DateTime.Now
