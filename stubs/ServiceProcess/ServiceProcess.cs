@@ -151,6 +151,9 @@ namespace System.ServiceProcess
             var d = ServisKaydi.Oku();
             if (!d.Remove(ServiceName))
                 throw new InvalidOperationException("The specified service does not exist as an installed service.");
+            // a running service is stopped before it is removed, as Windows does
+            if (ServisKaydi.Pid(ServiceName) > 0)
+                new ServiceController(ServiceName).Stop();
             ServisKaydi.Yaz(d);
         }
     }

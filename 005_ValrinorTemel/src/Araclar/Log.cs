@@ -30,7 +30,7 @@ namespace Valrinor.Temel.Araclar
             lock (_kilit)
             {
                 string dosyaYolu = DosyaYolu;
-                new FileOperation().CreateFolder(Path.GetDirectoryName(dosyaYolu));
+                Directory.CreateDirectory(Path.GetDirectoryName(dosyaYolu));
                 File.AppendAllText(dosyaYolu, DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + " " + logMessage + Environment.NewLine);
             }
         }

@@ -127,6 +127,22 @@ namespace Valrinor.Tests.Mongo
         }
 
         [Fact]
+        public void StokPhArtirVeAzalt_IkiMiadliBarkodda_HerKaydinBakiyesiAyriDegisir()
+        {
+            var depo = Depo<Departman>();
+            var barkod = Ad();
+            DateTime miad1 = new DateTime(2030, 1, 31), miad2 = new DateTime(2031, 6, 30);
+            Assert.True(depo.StokPhArtir(barkod, miad1, 5));
+            Assert.True(depo.StokPhArtir(barkod, miad2, 7));
+            Assert.True(depo.StokPhArtir(barkod, miad2, 3));
+            depo.StokPhAzalt(barkod, miad2, 4);
+
+            var stoklar = Depo<StokPh>().GetAllCol(s => s.Barkod == barkod).ToList();
+            Assert.Equal(5, stoklar.Single(s => s.Miad.ToLocalTime() == miad1).StokBakiye);
+            Assert.Equal(6, stoklar.Single(s => s.Miad.ToLocalTime() == miad2).StokBakiye);
+        }
+
+        [Fact]
         public void InsertLog_LogsBelgesiYazar()
         {
             var kullanici = Ad();

@@ -99,6 +99,8 @@ namespace Valrinor.Tests.SqlServer
             Assert.Equal(new[] { 2, 1, 1, 2 }, loglar.Select(l => l.KullaniciId));
             Assert.Contains("GrupAdi", loglar[1].Kolonlar.Split(','));
             Assert.Contains("Stok Raporları", loglar[1].Degerler.Split(','));
+            // the added row's values are those it was saved with, its new Id among them
+            Assert.Equal(id.ToString(), loglar[0].Degerler.Split(',')[Array.IndexOf(loglar[0].Kolonlar.Split(','), "Id")]);
         }
 
         [Fact]

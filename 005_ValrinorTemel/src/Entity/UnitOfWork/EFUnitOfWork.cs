@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Entity;
 using System.Data.Entity.Core.Objects;
+using System.Data.Entity.Infrastructure;
 using System.Linq;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
@@ -41,10 +42,13 @@ namespace Valrinor.Temel.Entity.UnitOfWork
         /// </summary>
         public int DegisiklikleriKaydet(int kullaniciId)
         {
+            List<string> Degerleri(DbPropertyValues degerler) => degerler.PropertyNames.Select(p => Convert.ToString(degerler[p])).ToList();
+
             var degisenler = _dbContext.ChangeTracker.Entries<TemelModel>()
                 .Where(e => !(e.Entity is _Lannezo_Tml_tLog) && (e.State == EntityState.Added || e.State == EntityState.Modified || e.State == EntityState.Deleted))
                 .Select(e => new
                 {
+                    Giris = e,
                     Kayit = e.Entity,
                     LogTuru = e.State == EntityState.Added ? LogTuru.Eklendi
                         : e.State == EntityState.Deleted || e.Entity.Silindi ? LogTuru.Silindi : LogTuru.Guncellendi,
@@ -52,10 +56,12 @@ namespace Valrinor.Temel.Entity.UnitOfWork
                 })
                 .Select(d => new
                 {
+                    d.Giris,
                     d.Kayit,
                     d.LogTuru,
                     Kolonlar = d.Degerler.PropertyNames.ToList(),
-                    Degerler = d.Degerler.PropertyNames.Select(p => Convert.ToString(d.Degerler[p])).ToList()
+                    // eklenen kaydın değerleri, veritabanının verdiği Id ile, kaydedildikten sonra okunur
+                    Degerler = d.LogTuru == LogTuru.Eklendi ? null : Degerleri(d.Degerler)
                 })
                 .ToList();
 
@@ -70,7 +76,7 @@ namespace Valrinor.Temel.Entity.UnitOfWork
                     LogTuru = degisen.LogTuru,
                     TabloAdi = ObjectContext.GetObjectType(degisen.Kayit.GetType()).Name,
                     Kolonlar = string.Join(",", degisen.Kolonlar),
-                    Degerler = string.Join(",", degisen.Degerler),
+                    Degerler = string.Join(",", degisen.Degerler ?? Degerleri(degisen.Giris.CurrentValues)),
                     Tarih = DateTime.Now
                 });
             }

@@ -351,7 +351,7 @@ namespace Valrinor.Temel.Mongo.Repository
 
                         KayitliStokPhDetay.StokBakiye = KayitliStokPhDetay.StokBakiye + ArtirilacakMiktar;
                     
-                        var query = Query<StokPh>.EQ(o => o.Barkod, StokBarkod);
+                        var query = Query<StokPh>.EQ(o => o.Id, KayitliStokPhDetay.Id);
                         var update = Update<StokPh>.Replace(KayitliStokPhDetay);
 
                         _collectionStokPh.Update(query, update);
@@ -396,7 +396,7 @@ namespace Valrinor.Temel.Mongo.Repository
 
                     KayitliStokPhDetay.StokBakiye = KayitliStokPhDetay.StokBakiye - AzaltilacakMiktar;
 
-                    var query = Query<StokPh>.EQ(o => o.Barkod, StokBarkod);
+                    var query = Query<StokPh>.EQ(o => o.Id, KayitliStokPhDetay.Id);
                     var update = Update<StokPh>.Replace(KayitliStokPhDetay);
                     _collectionStokPh.Update(query, update);
                 }
