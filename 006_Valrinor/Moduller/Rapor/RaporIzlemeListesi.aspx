@@ -4,6 +4,7 @@
 <head runat="server">
     <meta charset="utf-8" />
     <title>Valrinor - Raporlar</title>
+    <link rel="stylesheet" href="../../Content/site.css" />
 </head>
 <body>
     <script type="text/javascript">

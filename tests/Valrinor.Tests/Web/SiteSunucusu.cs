@@ -68,6 +68,9 @@ namespace Valrinor.Tests.Web
                 yetkili.tDuyuruYetkileri.Add(new _Lannezo_Valrinor_tDuyuruYetkileri { KullaniciId = 2, YetkisiVarMi = 1 });
                 context.tDuyuru.Add(yetkili);
                 context.tDuyuru.Add(Duyuru("W-yetkisiz"));
+                _Lannezo_Valrinor_tDuyuru anaSayfada = Duyuru("W-anasayfa");
+                anaSayfada.AnaSayfadaYayinlansinMi = true;
+                context.tDuyuru.Add(anaSayfada);
                 context.tKullanici.Add(new _Lannezo_Tml_tKullanici { KullaniciAdi = "webadmin", KullaniciSifresi = "w1", TamAdi = "Web Admin", KullaniciTuru = KullaniciTuru.Admin, KullaniciGrupId = 1, VarsayilanSirketi = "WebSirketi" });
                 context.SaveChanges();
             }

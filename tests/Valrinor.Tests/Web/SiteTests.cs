@@ -1,6 +1,7 @@
 using System.Net;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using System.Web;
 using Valrinor.Temel.Araclar;
 using Valrinor.Tests.SqlServer;
 using Xunit;
@@ -86,6 +87,30 @@ namespace Valrinor.Tests.Web
             Assert.Contains("<div class='lv-title'>W-yetkili</div>", sayfa);
             Assert.DoesNotContain("W-yetkisiz", sayfa);
             Assert.Contains("<div class='lv-title'>W-yetkisiz</div>", adminSayfasi);
+        }
+
+        [Fact]
+        public void DuyuruIzlemeListesi_KullanicininDuyurulariBaslikVeIcerikleriyle()
+        {
+            HttpClient demo = site.Istemci();
+            site.GirisYap(demo, "demo", "demo");
+            string sayfa = site.Sayfa(demo, "Moduller/Duyuru/DuyuruIzlemeListesi.aspx");
+
+            Assert.Contains("<h2>W-yetkili</h2></div><div class='card-body card-padding'>" + HttpUtility.HtmlEncode("içerik") + "</div>", sayfa);
+            Assert.DoesNotContain("W-yetkisiz", sayfa);
+            Assert.Contains("<li class=\"h-user\">", sayfa);
+        }
+
+        [Fact]
+        public void AnaSayfa_DuyurularYatay_YalnizAnaSayfadaYayinlananlar()
+        {
+            HttpClient admin = site.Istemci();
+            site.GirisYap(admin, "valrinor", "admin");
+            string sayfa = site.Sayfa(admin, "AnaSayfa.aspx");
+
+            Assert.Contains("<div class='card-header'><h2>W-anasayfa</h2>", sayfa);
+            Assert.DoesNotContain("<h2>W-yetkisiz</h2>", sayfa);
+            Assert.Contains("<div class='lv-title'>W-yetkisiz</div>", sayfa);
         }
     }
 }

@@ -1,9 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
 using Valrinor.Temel;
+using Valrinor.Temel.Entity.Context;
+using Valrinor.Temel.Entity.UnitOfWork;
+using Valrinor.Temel.Service.Entity.Models;
 using Valrinor.Web.Classes;
 
 namespace Valrinor.Web.UserControls
@@ -27,6 +31,12 @@ namespace Valrinor.Web.UserControls
                 return;
             }
             List<DuyuruOzetLeri> duyurular = new ValrinorClientService().DuyurulariGetir(kullaniciId);
+            // Yalnız ana sayfada yayınlanması istenen duyurular gösterilir.
+            using (EFUnitOfWork unitOfWork = new EFUnitOfWork(new EFContext()))
+            {
+                List<int> anaSayfadakiler = unitOfWork.GetRepository<_Lannezo_Valrinor_tDuyuru>().GetAll(d => d.AnaSayfadaYayinlansinMi).Select(d => d.Id).ToList();
+                duyurular = duyurular.Where(d => anaSayfadakiler.Contains(d.DuyuruId)).ToList();
+            }
             StringBuilder html = new StringBuilder();
             html.Append("<div class='row'>");
             foreach (DuyuruOzetLeri duyuru in duyurular)

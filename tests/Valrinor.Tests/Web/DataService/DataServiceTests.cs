@@ -229,11 +229,17 @@ namespace Valrinor.Tests.Web.DataService
         [Fact]
         public void SaveRaporYetkileri_KullaniciyaYetkiVerir()
         {
-            string yetki = "{\"Id\":0,\"KullaniciId\":" + _s.Bayi2 + ",\"RaporId\":" + _s.Rapor + ",\"YetkisiVarMi\":1,\"YetkisiVarMiButon1\":1,\"YetkisiVarMiButon2\":0,\"YetkisiVarMiButon3\":0,\"GoruntulenmeBaslangicTarihi\":\"2026-01-15\",\"GoruntulenmeBitisTarihi\":\"\"}";
+            string yetki = "{\"Id\":0,\"KullaniciId\":" + _s.Bayi2 + ",\"RaporId\":" + _s.Rapor + ",\"YetkisiVarMi\":1,\"YetkisiVarMiButon1\":1,\"YetkisiVarMiButon2\":0,\"YetkisiVarMiButon3\":0,\"GoruntulenmeBaslangicTarihi\":\"2026-03-01\",\"GoruntulenmeBitisTarihi\":\"\"}";
             _s.Post("SaveRaporYetkileri", "{\"valuesList\":[" + yetki + "],\"Type\":\"Kullanici\"}", "application/json");
             var satir = Post("GetRaporYetkileriList", "Id=" + _s.Bayi2 + "&Type=Kullanici&current=1&rowCount=-1")["rows"].Single(r => (int)r["RaporId"] == _s.Rapor);
             Assert.Equal(1, (int)satir["YetkisiVarMiButon1"]);
-            Assert.Equal("15.01.2026", (string)satir["GoruntulenmeBaslangicTarihi"]);
+            Assert.Equal("01.03.2026", (string)satir["GoruntulenmeBaslangicTarihi"]);
+
+            // the row as the list gives it, saved back: its dates read in the site's culture come back the same
+            satir["GoruntulenmeBitisTarihi"] = "25.06.2026";
+            _s.Post("SaveRaporYetkileri", "{\"valuesList\":[" + satir.ToString(Newtonsoft.Json.Formatting.None) + "],\"Type\":\"Kullanici\"}", "application/json");
+            satir = Post("GetRaporYetkileriList", "Id=" + _s.Bayi2 + "&Type=Kullanici&current=1&rowCount=-1")["rows"].Single(r => (int)r["RaporId"] == _s.Rapor);
+            Assert.Equal("01.03.2026 25.06.2026", satir["GoruntulenmeBaslangicTarihi"] + " " + satir["GoruntulenmeBitisTarihi"]);
         }
 
         [Fact]
