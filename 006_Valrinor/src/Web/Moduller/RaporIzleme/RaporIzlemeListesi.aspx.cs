@@ -38,7 +38,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
         string defaultImgPath = "";
         /// <summary>
         /// Placeholder until Page_Load overwrites it with the fallback picture; it is used wherever
-        /// a report has no document of its own.
+        /// a report has no document of its own or a group has no picture.
         /// </summary>
         byte[] defaultImgData = new byte[1];
         #endregion
@@ -141,7 +141,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                         string url = Page.ResolveUrl("~/Moduller/Rapor/RaporIzlemeListesi.aspx?RaporGrupId=" + item.Id);
                         html += @"<div class='col-sm-2'>
 	                        <div class='card blog-post'>
-		                        <div class='bp-header' style='overflow: hidden; text-align: center;' ><a href=" + url + @" ><img style='width: 100%;' src='data:image/* ;base64," + Convert.ToBase64String(ResimBoyutlandir(item.FileData,165,110)) + @"'></a><a href=" + url + @" class='bp-title bgm-bluegray'><h2 style='font-size:13px!important;'>" + HttpUtility.HtmlEncode(item.GrupAdi) + @" </h2></a>
+		                        <div class='bp-header' style='overflow: hidden; text-align: center;' ><a href=" + url + @" ><img style='width: 100%;' src='data:image/* ;base64," + Convert.ToBase64String(ResimBoyutlandir(item.FileData ?? defaultImgData,165,110)) + @"'></a><a href=" + url + @" class='bp-title bgm-bluegray'><h2 style='font-size:13px!important;'>" + HttpUtility.HtmlEncode(item.GrupAdi) + @" </h2></a>
 		                        </div>
 	                        </div>
                         </div>";
@@ -252,8 +252,8 @@ namespace Valrinor.Web.Moduller.RaporIzleme
 					html.Append("</div>");
                     html.Append("<div class='col-sm-2'>");
                     html.Append("<div class='profile-img-container'>");
-                    html.Append("<img class='img-thumbnail img-responsive' onClick='GrupResimGoster(this)' src='data:image/* ;base64," + Convert.ToBase64String(raporGrup.FileData) + "' >");
-                    html.Append("<a href='#' onClick='GrupResimGoster(this)' data-image='data:image/* ;base64," + Convert.ToBase64String(raporGrup.FileData) + "' ><span class='him-icon zmdi zmdi-search'></span></a>");
+                    html.Append("<img class='img-thumbnail img-responsive' onClick='GrupResimGoster(this)' src='data:image/* ;base64," + Convert.ToBase64String(raporGrup.FileData ?? defaultImgData) + "' >");
+                    html.Append("<a href='#' onClick='GrupResimGoster(this)' data-image='data:image/* ;base64," + Convert.ToBase64String(raporGrup.FileData ?? defaultImgData) + "' ><span class='him-icon zmdi zmdi-search'></span></a>");
                     html.Append("</div>");
                     html.Append("</div>");
                     html.Append("<div class='col-sm-7'>");
