@@ -16,5 +16,8 @@ namespace Valrinor.Temel
 
         [DataMember]
         public string DuyuruIcerigi { get; set; }
+
+        [DataMember]
+        public bool AnaSayfadaYayinlansinMi { get; set; }
     }
 }

@@ -55,7 +55,8 @@ namespace Valrinor.Temel
                     DuyuruId = m.Id,
                     DuyuruBasligi = m.DuyuruBasligi,
                     DuyuruOzeti = m.DuyuruOzeti,
-                    DuyuruIcerigi = m.DuyuruIcerigi
+                    DuyuruIcerigi = m.DuyuruIcerigi,
+                    AnaSayfadaYayinlansinMi = m.AnaSayfadaYayinlansinMi
                 }).ToList();
             }
 

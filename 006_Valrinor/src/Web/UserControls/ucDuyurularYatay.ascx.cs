@@ -5,9 +5,6 @@ using System.Text;
 using System.Web;
 using System.Web.UI.WebControls;
 using Valrinor.Temel;
-using Valrinor.Temel.Entity.Context;
-using Valrinor.Temel.Entity.UnitOfWork;
-using Valrinor.Temel.Service.Entity.Models;
 using Valrinor.Web.Classes;
 
 namespace Valrinor.Web.UserControls
@@ -30,13 +27,8 @@ namespace Valrinor.Web.UserControls
             {
                 return;
             }
-            List<DuyuruOzetLeri> duyurular = new ValrinorClientService().DuyurulariGetir(kullaniciId);
             // Yalnız ana sayfada yayınlanması istenen duyurular gösterilir.
-            using (EFUnitOfWork unitOfWork = new EFUnitOfWork(new EFContext()))
-            {
-                List<int> anaSayfadakiler = unitOfWork.GetRepository<_Lannezo_Valrinor_tDuyuru>().GetAll(d => d.AnaSayfadaYayinlansinMi).Select(d => d.Id).ToList();
-                duyurular = duyurular.Where(d => anaSayfadakiler.Contains(d.DuyuruId)).ToList();
-            }
+            List<DuyuruOzetLeri> duyurular = new ValrinorClientService().DuyurulariGetir(kullaniciId).Where(d => d.AnaSayfadaYayinlansinMi).ToList();
             StringBuilder html = new StringBuilder();
             html.Append("<div class='row'>");
             foreach (DuyuruOzetLeri duyuru in duyurular)
