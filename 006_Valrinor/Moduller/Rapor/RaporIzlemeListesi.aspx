@@ -14,7 +14,9 @@
             var pencere = window.open('');
             pencere.document.write('<img src="' + kaynak + '" />');
         }
-        // Lists the opened report's rows through the data service, with the search fields as filter.
+        var veritabani = '<%= HttpUtility.JavaScriptStringEncode(Convert.ToString(Session["SeciliSirket"])) %>';
+        // Lists the opened report's rows through the data service, with the search fields as filter
+        // and, for a sub-report opened from a master report's row, that row's key.
         function ToList() {
             var filtre = [];
             document.querySelectorAll('#AramaDiv input').forEach(function (girdi) {
@@ -26,7 +28,10 @@
             if (document.getElementById('<%= hdnFiltreZorunluMu.ClientID %>').value === '1' && filtre.length === 0) {
                 return;
             }
-            var raporId = new URLSearchParams(location.search).get('ToListRaporId');
+            var adres = new URLSearchParams(location.search);
+            var raporId = adres.get('ToListRaporId');
+            var ustRapor = adres.has('MasterRaporId') ? '&masterRaporId=' + encodeURIComponent(adres.get('MasterRaporId'))
+                + '&masterRaporValue=' + encodeURIComponent(adres.get('MasterRaporValue') || '') + '&altRaporBtn=' + encodeURIComponent(adres.get('altRaporBtn') || '') : '';
             var istek = new XMLHttpRequest();
             istek.open('POST', '<%= ResolveUrl("~/DataService.asmx/GetDynamicReportList") %>');
             istek.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
@@ -47,8 +52,20 @@
                     Object.keys(satir).forEach(function (kolon) { tr.insertCell().innerHTML = satir[kolon]; });
                 });
             };
-            istek.send('ReportId=' + encodeURIComponent(raporId) + '&databaseName=' + encodeURIComponent('<%= HttpUtility.JavaScriptStringEncode(Convert.ToString(Session["SeciliSirket"])) %>')
-                + '&searchText=' + encodeURIComponent(filtre.join(' AND ')) + '&offset=1&limit=100');
+            istek.send('ReportId=' + encodeURIComponent(raporId) + '&databaseName=' + encodeURIComponent(veritabani)
+                + '&searchText=' + encodeURIComponent(filtre.join(' AND ')) + '&offset=1&limit=100' + ustRapor);
+        }
+        // A row's action button: runs the report's button SQL on the row's link value, shows the answer and lists the rows again.
+        function ButonIslemYap(raporId, secilenSatirDegeri, hangiButon) {
+            var istek = new XMLHttpRequest();
+            istek.open('POST', '<%= ResolveUrl("~/DataService.asmx/ButonSqlCalistir") %>');
+            istek.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
+            istek.onload = function () {
+                alert(JSON.parse(istek.responseText).Mesaj);
+                ToList();
+            };
+            istek.send('raporId=' + encodeURIComponent(raporId) + '&databaseName=' + encodeURIComponent(veritabani)
+                + '&secilenSatirDegeri=' + encodeURIComponent(secilenSatirDegeri) + '&hangiButon=' + encodeURIComponent(hangiButon));
         }
     </script>
     <form id="form1" runat="server">

@@ -199,6 +199,22 @@ namespace Valrinor.Tests.Web.DataService
         }
 
         [Fact]
+        public void GetDynamicReportList_AltRaporSecilenSiparisinSatirlari()
+        {
+            Ekle(new _Lannezo_Valrinor_tRaporTanimlama { RaporGrupId = _s.RaporGrup, RaporAdi = "Sipariş Satırları", RaporVeriTabaniAdi = "DsSirket", RaporViewAdi = "vSiparisSatir", RaporViewSiralamaKolonuAdi = "Id", SiralamaDegeri = "ASC" });
+            int ana = Ekle(new _Lannezo_Valrinor_tRaporTanimlama
+            {
+                RaporGrupId = _s.RaporGrup, RaporAdi = "Siparişler", RaporVeriTabaniAdi = "DsSirket", RaporViewAdi = "vSiparis", RaporViewSiralamaKolonuAdi = "SiparisNo", SiralamaDegeri = "ASC",
+                AltRaporAdi1 = "Sipariş Satırları", AltRaporKeyKolonuMaster1 = "SiparisNo", AltRaporKeyKolonuDetail1 = "SiparisId", AltRaporAktiflik1 = true
+            });
+            // the second order's ALT RAPORLAR link, its query string passed on as the page's ToList() sends it
+            string link = (string)Post("GetDynamicReportList", "ReportId=" + ana + "&databaseName=DsSirket&offset=1&limit=10")["rows"][1]["ALT RAPORLAR"];
+            var adres = System.Web.HttpUtility.ParseQueryString(System.Text.RegularExpressions.Regex.Match(link, "href='[^?]*\\?([^']*)'").Groups[1].Value);
+            var j = Post("GetDynamicReportList", "ReportId=" + adres["ToListRaporId"] + "&databaseName=DsSirket&searchText=&offset=1&limit=100&masterRaporId=" + adres["MasterRaporId"] + "&masterRaporValue=" + adres["MasterRaporValue"] + "&altRaporBtn=" + adres["altRaporBtn"]);
+            Assert.Equal(new[] { "Kareli defter", "Çizgili defter" }, j["rows"].Select(r => (string)r["Urun"]));
+        }
+
+        [Fact]
         public void GetColumnNameList_GizliKolonlar()
         {
             var j = Post("GetColumnNameList", "ReportId=" + _s.Rapor + "&databaseName=DsSirket");
