@@ -50,7 +50,7 @@ namespace Valrinor
                 using (IEFUnitOfWork unitofwork = new EFUnitOfWork(new Temel.Entity.Context.EFContext()))
                 {
                     var result_tmp = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tDuyuru>().GetAll(criteria, query).Select(x => new { x.Id, x.DuyuruTarihi, x.DuyuruBaslangicTarihi, x.DuyuruBitisTarihi, x.DuyuruBasligi, x.DuyuruOzeti, x.AktifMi, x.AnaSayfadaYayinlansinMi })
-                          .OrderBy(sort + " " + order);
+                          .OrderBy(GetSiralama(sort, order));
                     var result = new
                     {
                         rows = result_tmp.Skip(offset).Take(limit).ToArray(),
@@ -67,7 +67,7 @@ namespace Valrinor
                     response.Write(responseBody);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 var response = HttpContext.Current.Response;
                 response.AddHeader("Content-Type", "application/json");
@@ -75,7 +75,7 @@ namespace Valrinor
                 response.AppendHeader("Content-Encoding", "gzip");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                response.Write("");
+                response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
             }
 
         }
@@ -145,7 +145,7 @@ namespace Valrinor
                 using (IEFUnitOfWork unitofwork = new EFUnitOfWork(new Temel.Entity.Context.EFContext()))
                 {
                     var result_tmp = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporTanimlama>().GetAll(criteria, query).Select(x => new { x.Id, x.RaporGrupId, GrupAdi = x.tRaporGrup.GrupAdi, x.RaporAdi, x.RaporViewAdi, x.RaporVeriTabaniAdi })
-                          .OrderBy(sort + " " + order);
+                          .OrderBy(GetSiralama(sort, order));
                     var result = new
                     {
                         rows = result_tmp.Skip(offset).Take(limit).ToArray(),
@@ -162,7 +162,7 @@ namespace Valrinor
                     response.Write(responseBody);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 var response = HttpContext.Current.Response;
                 response.AddHeader("Content-Type", "application/json");
@@ -170,7 +170,7 @@ namespace Valrinor
                 response.AppendHeader("Content-Encoding", "gzip");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                response.Write("");
+                response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
             }
         }
         #endregion
@@ -239,7 +239,7 @@ namespace Valrinor
                     using (IEFUnitOfWork unitofwork = new EFUnitOfWork(new Temel.Entity.Context.EFContext()))
                     {
                         var result_tmp = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporTanimlama>().GetAll(b => b.RaporAdi.Contains(query) && b.ListelerdeGozukme == false && b.Silindi == false).Select(x => new { RaporId = x.Id, x.RaporAdi, GrupId = x.RaporGrupId, GrupAdi = x.tRaporGrup.GrupAdi })
-                          .OrderBy(sort + " " + order).ToList();
+                          .OrderBy(GetSiralama(sort, order)).ToList();
 
                         if (result_tmp.Count > 0)
                         {
@@ -279,9 +279,9 @@ namespace Valrinor
                         response.Write(responseBody2);
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-                    response.Write("");
+                    response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
                 }
 
             }

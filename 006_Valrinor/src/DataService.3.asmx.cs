@@ -186,7 +186,7 @@ namespace Valrinor
 
                     var list =
                         dashboardRepos.Select(x => new { x.Id, x.Baslik, x.Aktif, x.MenudeGoster })
-                            .OrderBy(sort + " " + order)
+                            .OrderBy(GetSiralama(sort, order))
                             .Select(x => new { x.Id, x.Baslik, Aktif = x.Aktif ? "Aktif" : "Pasif", MenudeGoster = x.MenudeGoster ? "Aktif" : "Pasif" });
                     var dataList = new { rows = list.Skip(offset).Take(limit).ToArray(), total = list.Count() };
                     var value = JsonConvert.SerializeObject(dataList);
@@ -198,14 +198,14 @@ namespace Valrinor
                     HttpContext.Current.Response.Write(value);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 HttpContext.Current.Response.AddHeader("Content-Type", "application/json");
                 HttpContext.Current.Response.Filter = new GZipStream(HttpContext.Current.Response.Filter, CompressionMode.Compress);
                 HttpContext.Current.Response.AppendHeader("Content-Encoding", "gzip");
                 HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.UTF8;
                 HttpContext.Current.Response.ContentType = "application/json; charset=UTF-8";
-                HttpContext.Current.Response.Write("");
+                HttpContext.Current.Response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
             }
         }
 
@@ -268,7 +268,7 @@ namespace Valrinor
                         unitOfWork.GetRepository<_Lannezo_Valrinor_tTekEkranDetay>()
                             .GetAll(whereText, search)
                             .Where(w => w.TekEkranID == dashID)
-                            .OrderBy(sort + " " + order);
+                            .OrderBy(GetSiralama(sort, order));
 
                     var value = DashboardDetayRepos.Select(t =>
                         new
@@ -300,7 +300,7 @@ namespace Valrinor
                 HttpContext.Current.Response.AppendHeader("Content-Encoding", "gzip");
                 HttpContext.Current.Response.ContentEncoding = System.Text.Encoding.UTF8;
                 HttpContext.Current.Response.ContentType = "application/json; charset=UTF-8";
-                HttpContext.Current.Response.Write("Hata: " + ex.Message);
+                HttpContext.Current.Response.Write(JsonConvert.SerializeObject("Hata: " + ex.Message));
             }
         }
 

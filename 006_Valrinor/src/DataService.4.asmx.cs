@@ -36,7 +36,7 @@ namespace Valrinor
                 using (var unitOfWork = new EFUnitOfWork(new EFContext()))
                 {
                     var ddDetay = unitOfWork.GetRepository<_Lannezo_Valrinor_tTekEkranDetay>().Get(x => x.Id == DDID && x.Dashboard.Aktif == true && x.Dashboard.Silindi == false);
-                    if (ddDetay == null) { return; }
+                    if (ddDetay == null) { throw new Exception("Pano detayı bulunamadı."); }
                     raporId = ddDetay.Rapor.Id;
                     tabloAdi = "table_" + ddDetay.Id;
                     raporAdi = ddDetay.Rapor.RaporAdi;
@@ -46,7 +46,7 @@ namespace Valrinor
                     gridName = "GridBlok_" + ddDetay.Id;
                     KolonIsmi = ddDetay.KolonIsmi;
 
-                    DataTable dt = unitOfWork.ExecuteSql(string.Format(@"SELECT COLUMN_NAME, DATA_TYPE FROM [{0}].INFORMATION_SCHEMA.COLUMNS WHERE table_name ='{1}' and COLUMN_NAME like '%arama=evet%'  AND COLUMN_NAME NOT LIKE '_%' ", (databaseName ?? "").Replace("]", "]]"), (ddDetay.Rapor.RaporViewAdi ?? "").Replace("'", "''")));
+                    DataTable dt = unitOfWork.ExecuteSql(string.Format(@"SELECT COLUMN_NAME, DATA_TYPE FROM [{0}].INFORMATION_SCHEMA.COLUMNS WHERE table_name ='{1}' and COLUMN_NAME like '%arama=evet%'  AND COLUMN_NAME NOT LIKE '\_%' ESCAPE '\' ", (databaseName ?? "").Replace("]", "]]"), (ddDetay.Rapor.RaporViewAdi ?? "").Replace("'", "''")));
 
                     string aramaDiv = "";
                     string aramaDivFinal = "";
@@ -128,7 +128,7 @@ namespace Valrinor
                 response.AppendHeader("Content-Encoding", "gzip");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                response.Write("GridGetir Hata:" + exception.Message);
+                response.Write(JsonConvert.SerializeObject("GridGetir Hata:" + exception.Message));
             }
 
 

@@ -15,6 +15,7 @@ using System.Dynamic;
 using System.IO.Compression;
 using System.Linq;
 using System.Linq.Dynamic.Core;
+using Newtonsoft.Json;
 using System.Runtime.Serialization.Json;
 using System.Text;
 using System.Web;
@@ -180,7 +181,7 @@ namespace Valrinor
                     butonAktiflik3 = RaporTanimlamaData.ButonAktiflik3;
 
                     // DATA COLUMNLAR BELİRLENİYOR.
-                    DataTable dtraporKolon = UOW.ExecuteSql("SELECT COLUMN_NAME,DATA_TYPE,ORDINAL_POSITION FROM " + databaseName + ".INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME='" + rapView + "' ");
+                    DataTable dtraporKolon = UOW.ExecuteSql("SELECT COLUMN_NAME,DATA_TYPE,ORDINAL_POSITION FROM " + SqlAd(databaseName) + ".INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME='" + rapView + "' ");
 
                     #region  SIRALAMA İSTENEN KOLONDAN YAPILIYOR.
                     // Eğer sıralama order yapılmamışsa default sıralama atanıyor.
@@ -204,7 +205,7 @@ namespace Valrinor
                     else
                     {
                         var colon = dtraporKolon.AsEnumerable().Where(b => ((string)b[0]).Contains(sort)).FirstOrDefault();
-                        sort = " [" + colon["COLUMN_NAME"].ToString() + "] ";
+                        sort = colon == null ? "1" : " [" + colon["COLUMN_NAME"].ToString() + "] ";
                     }
                     #endregion
                     // CariBazlıRapor mu kontrolüde buradan sağlanıyorç
@@ -212,6 +213,11 @@ namespace Valrinor
                     var repoKullanici = UOW.GetRepository<_Lannezo_Tml_tKullanici>();
                     var userLogin = repoKullanici.GetById(kullaniciId);
                     string kullaniciMusterisi = repoKullanici.GetById(kullaniciId).CariKod;
+                    var bugun = DateTime.Now.Date;
+                    if (userLogin.KullaniciTuru != KullaniciTuru.Admin && !rYRepository.GetAll(y => y.Silindi == false && y.RaporId == raporId && y.KullaniciId == kullaniciId && y.YetkisiVarMi == 1 && bugun >= (y.GoruntulenmeBaslangicTarihi ?? bugun) && bugun <= (y.GoruntulenmeBitisTarihi ?? bugun)).Any())
+                    {
+                        throw new Exception("Bu raporu görüntüleme yetkiniz yok.");
+                    }
 
                     if (!String.IsNullOrEmpty(sort))
                     {
@@ -266,14 +272,22 @@ namespace Valrinor
 
                     // ANALİTİK RAPORU, ÜST RAPOR OLARAK DÖNÜŞTÜRÜYOURUZ.
                     string komut = "";
+                    var aramaParametreleri = new List<SqlParameter>();
                     if (filter == "")
                     {
-                        filter = " 1=1 ";
+                        filter = "{}";
                     }
 
                     #region ÜST SQL CUMLESI QUERYSİ
 
-                    where += " AND " + filter;
+                    // ARAMA ALANLARI {"kolon adı": "aranan metin"} OLARAK GELİR: KOLON VIEW'IN KOLONU OLMALI, METİN PARAMETRE OLUR.
+                    foreach (var arama in JsonConvert.DeserializeObject<Dictionary<string, string>>(filter))
+                    {
+                        if (!dtraporKolon.AsEnumerable().Any(k => (string)k["COLUMN_NAME"] == arama.Key))
+                            throw new Exception("Geçersiz arama alanı: " + arama.Key);
+                        where += " AND [" + arama.Key.Replace("]", "]]") + "] LIKE @arama" + aramaParametreleri.Count;
+                        aramaParametreleri.Add(new SqlParameter("@arama" + aramaParametreleri.Count, "%" + arama.Value + "%"));
+                    }
                     if (CariBazliRaporMu && userLogin.KullaniciTuru == KullaniciTuru.StandartKullanici)
                     {
                         where += " AND [" + cariBazliRaporAdi + "]='" + kullaniciMusterisi + "'";
@@ -283,12 +297,12 @@ namespace Valrinor
                     if (!String.IsNullOrWhiteSpace(order) && !new[] { "ASC", "DESC" }.Contains(order.Trim().ToUpperInvariant()))
                         order = "";
 
-                    komut = "SELECT * FROM " + databaseName + ".dbo." + rapView + where + " Order by " + sort + " " + order;
+                    komut = "SELECT * FROM " + SqlAd(databaseName) + ".dbo." + rapView + where + " Order by " + sort + " " + order;
                     #endregion
 
                     //SQL SELECT KOMUTU OLUŞUR VE FİLL İŞLEMİ YAPILIR.
-                    dtRapor = UOW.ExecuteSql(komut);
-                    sorguMetni = sorguMetni + sorguMetni + komut;
+                    dtRapor = UOW.ExecuteSql(komut, aramaParametreleri.ToArray());
+                    sorguMetni = sorguMetni + komut;
                     //Analitik Rapor hazırlanması bitti.
 
                     #region Alt Rapor Aktifliğin kolon gösterimi
@@ -373,7 +387,7 @@ namespace Valrinor
                         {
                             i++;
                             string columnname = dr.Table.Columns[j].ColumnName.ToString();
-                            string value = dr[columnname].ToString();
+                            string value = HttpUtility.HtmlEncode(dr[columnname].ToString());
 
                             if (columnname == "BAGLANTIDEGERI" || columnname.StartsWith("_")) //baglanti stildekullanilmiyorsa bunu otomatik gizle
                                 continue;
@@ -427,15 +441,15 @@ namespace Valrinor
                                 // AKTİFLİĞİ SET EDİLMİŞ Mİ ONA BAKILIYOR
                                 if (altRaporAktiflik1 && altRaporId1 != 0 && altRaporKeyKolonuMaster1 != "")
                                 {
-                                    value += string.Format("<a class='btn btn-default' href='RaporIzlemeListesi.aspx?RaporGrupId={0}&ToListRaporId={1}&MasterRaporId={2}&MasterRaporValue={3}&altRaporBtn=1' data-toggle='tooltip' data-placement='top' title='Alt Rapor: {4}'><i class='zmdi zmdi-view-list'></i></a>&nbsp;", raporGrupId, altRaporId1, raporId, dr[altRaporKeyKolonuMaster1].ToString(), altRaporAdi1);
+                                    value += string.Format("<a class='btn btn-default' href='RaporIzlemeListesi.aspx?RaporGrupId={0}&ToListRaporId={1}&MasterRaporId={2}&MasterRaporValue={3}&altRaporBtn=1' data-toggle='tooltip' data-placement='top' title='Alt Rapor: {4}'><i class='zmdi zmdi-view-list'></i></a>&nbsp;", raporGrupId, altRaporId1, raporId, HttpUtility.UrlEncode(dr[altRaporKeyKolonuMaster1].ToString()), altRaporAdi1);
                                 }
                                 if (altRaporAktiflik2 && altRaporId2 != 0 && altRaporKeyKolonuMaster2 != "")
                                 {
-                                    value += string.Format("<a class='btn btn-default' href='RaporIzlemeListesi.aspx?RaporGrupId={0}&ToListRaporId={1}&MasterRaporId={2}&MasterRaporValue={3}&altRaporBtn=2' data-toggle='tooltip' data-placement='top' title='Alt Rapor: {4}'><i class='zmdi zmdi-view-list'></i></a>&nbsp;", raporGrupId, altRaporId2, raporId, dr[altRaporKeyKolonuMaster2].ToString(), altRaporAdi2);
+                                    value += string.Format("<a class='btn btn-default' href='RaporIzlemeListesi.aspx?RaporGrupId={0}&ToListRaporId={1}&MasterRaporId={2}&MasterRaporValue={3}&altRaporBtn=2' data-toggle='tooltip' data-placement='top' title='Alt Rapor: {4}'><i class='zmdi zmdi-view-list'></i></a>&nbsp;", raporGrupId, altRaporId2, raporId, HttpUtility.UrlEncode(dr[altRaporKeyKolonuMaster2].ToString()), altRaporAdi2);
                                 }
                                 if (altRaporAktiflik3 && altRaporId3 != 0 && altRaporKeyKolonuMaster3 != "")
                                 {
-                                    value += string.Format("<a class='btn btn-default' href='RaporIzlemeListesi.aspx?RaporGrupId={0}&ToListRaporId={1}&MasterRaporId={2}&MasterRaporValue={3}&altRaporBtn=3' data-toggle='tooltip' data-placement='top' title='Alt Rapor: {4}'><i class='zmdi zmdi-view-list'></i></a>&nbsp;", raporGrupId, altRaporId3, raporId, dr[altRaporKeyKolonuMaster3].ToString(), altRaporAdi3);
+                                    value += string.Format("<a class='btn btn-default' href='RaporIzlemeListesi.aspx?RaporGrupId={0}&ToListRaporId={1}&MasterRaporId={2}&MasterRaporValue={3}&altRaporBtn=3' data-toggle='tooltip' data-placement='top' title='Alt Rapor: {4}'><i class='zmdi zmdi-view-list'></i></a>&nbsp;", raporGrupId, altRaporId3, raporId, HttpUtility.UrlEncode(dr[altRaporKeyKolonuMaster3].ToString()), altRaporAdi3);
                                 }
                                 row[columnname] = value;
                             }
@@ -445,21 +459,21 @@ namespace Valrinor
                                 if (butonAktiflik1 && butonYetki1)
                                 {
                                     if (dr.Table.Columns.Contains("BAGLANTIDEGERI"))
-                                        value = string.Format("<a class='btn btn-default islem' onClick='ButonIslemYap({0}, \"{1}\", \"{2}\");' data-toggle='tooltip' data-placement='top' title='İşlem: {3}'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", raporId, dr["BAGLANTIDEGERI"], "buton1", butonAdi1);
+                                        value = string.Format("<a class='btn btn-default islem' onClick='ButonIslemYap({0}, \"{1}\", \"{2}\");' data-toggle='tooltip' data-placement='top' title='İşlem: {3}'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", raporId, HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["BAGLANTIDEGERI"].ToString())), "buton1", butonAdi1);
                                     else
                                         value += string.Format("<a class='btn btn-default islem' data-toggle='tooltip' data-placement='top' title='{0} butonuna bağlı viewde işlem parametresi eksik'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", butonAdi1);
                                 }
                                 if (butonAktiflik2 && butonYetki2)
                                 {
                                     if (dr.Table.Columns.Contains("BAGLANTIDEGERI"))
-                                        value += string.Format("<a class='btn btn-default islem' id='btn' onClick='ButonIslemYap({0}, \"{1}\", \"{2}\");' data-toggle='tooltip' data-placement='top' title='İşlem: {3}'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", raporId, dr["BAGLANTIDEGERI"], "buton2", butonAdi2);
+                                        value += string.Format("<a class='btn btn-default islem' id='btn' onClick='ButonIslemYap({0}, \"{1}\", \"{2}\");' data-toggle='tooltip' data-placement='top' title='İşlem: {3}'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", raporId, HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["BAGLANTIDEGERI"].ToString())), "buton2", butonAdi2);
                                     else
                                         value += string.Format("<a class='btn btn-default islem' data-toggle='tooltip' data-placement='top' title='{0} butonuna bağlı viewde işlem parametresi eksik'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", butonAdi2);
                                 }
                                 if (butonAktiflik3 && butonYetki3)
                                 {
                                     if (dr.Table.Columns.Contains("BAGLANTIDEGERI"))
-                                        value += string.Format("<a class='btn btn-default islem' onClick='ButonIslemYap({0}, \"{1}\", \"{2}\");' data-toggle='tooltip' data-placement='top' title='İşlem: {3}'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", raporId, dr["BAGLANTIDEGERI"], "buton3", butonAdi3);
+                                        value += string.Format("<a class='btn btn-default islem' onClick='ButonIslemYap({0}, \"{1}\", \"{2}\");' data-toggle='tooltip' data-placement='top' title='İşlem: {3}'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", raporId, HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr["BAGLANTIDEGERI"].ToString())), "buton3", butonAdi3);
                                     else
                                         value += string.Format("<a class='btn btn-default islem' data-toggle='tooltip' data-placement='top' title='{0} butonuna bağlı viewde işlem parametresi eksik'><i class='zmdi zmdi-flash islem'></i></a>&nbsp;", butonAdi3);
                                 }
@@ -473,7 +487,7 @@ namespace Valrinor
                                 {
                                     foreach (_Lannezo_Valrinor_tTekEkranDetay Dd in DdList)
                                     {
-                                        value += string.Format("<a class='btn btn-default secim' onClick='GridGetir({0},\"{1}\" ); ' data-toggle='tooltip' data-placement='top' title='Detay Görüntüle : {2}'><i class='zmdi zmdi-view-list secim'></i></a>&nbsp;", Dd.Id, dr[Dd.KolonIsmiUst].ToString(), Dd.Rapor.RaporAdi);
+                                        value += string.Format("<a class='btn btn-default secim' onClick='GridGetir({0},\"{1}\" ); ' data-toggle='tooltip' data-placement='top' title='Detay Görüntüle : {2}'><i class='zmdi zmdi-view-list secim'></i></a>&nbsp;", Dd.Id, HttpUtility.HtmlAttributeEncode(HttpUtility.JavaScriptStringEncode(dr[Dd.KolonIsmiUst].ToString())), Dd.Rapor.RaporAdi);
                                     }
                                     row[columnname] = value;
                                 }
@@ -535,15 +549,13 @@ namespace Valrinor
                         #endregion
                     }
 
-                    if (String.IsNullOrEmpty(search))
-                    {
-                        var Response = new DataResult<int, int, Object[], int, String, List<chart>>(offset, limit,
-                            results.Skip(offsetResult).Take(limit).ToArray(), results.Count(), sorguMetni, JSdata
-                        );
-                        json.MaxJsonLength = Int32.MaxValue;
+                    results = SatirlardaAra(results, search);
+                    var Response = new DataResult<int, int, Object[], int, String, List<chart>>(offset, limit,
+                        results.Skip(offsetResult).Take(limit).ToArray(), results.Count(), sorguMetni, JSdata
+                    );
+                    json.MaxJsonLength = Int32.MaxValue;
 
-                        Result = json.Serialize(Response);
-                    }
+                    Result = json.Serialize(Response);
                     #region STRİNG İŞLEMİ GZIP-HTTP POST PROTOKOLÜ
                     var httpResponse = HttpContext.Current.Response;
                     httpResponse.AddHeader("Content-Type", "application/json");

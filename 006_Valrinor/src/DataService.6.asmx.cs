@@ -121,16 +121,14 @@ namespace Valrinor
                 JavaScriptSerializer js = new JavaScriptSerializer();
                 int starRow = offset == 1 ? 0 : limit * (offset - 1);
                 string responseText = "";
-                if (string.IsNullOrEmpty(text))
+                values = SatirlardaAra(values, text);
+                responseText = js.Serialize(new
                 {
-                    responseText = js.Serialize(new
-                    {
-                        offset,
-                        limit,
-                        rows = values.Skip(starRow).Take(limit).ToArray(),
-                        total = values.Count()
-                    });
-                }
+                    offset,
+                    limit,
+                    rows = values.Skip(starRow).Take(limit).ToArray(),
+                    total = values.Count()
+                });
                 var response = HttpContext.Current.Response;
                 response.AddHeader("Content-Type", "application/json");
                 response.Filter = new GZipStream(response.Filter, CompressionMode.Compress);
@@ -139,8 +137,10 @@ namespace Valrinor
                 response.ContentType = "application/json; charset=UTF-8";
                 response.Write(responseText);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                HttpContext.Current.Response.ContentType = "application/json; charset=UTF-8";
+                HttpContext.Current.Response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
             }
         }
         [WebMethod]
@@ -195,7 +195,7 @@ namespace Valrinor
                         x.NesneDegeri,
                         x.NesneAciklama
                     }).OrderBy(
-                sort + " " + order);
+                GetSiralama(sort, order));
 
                 string jsonText = JsonConvert.SerializeObject(new
                 {
@@ -210,7 +210,7 @@ namespace Valrinor
                 response.ContentType = "application/json; charset=UTF-8";
                 response.Write(jsonText);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 var response = HttpContext.Current.Response;
                 response.AddHeader("Content-Type", "application/json");
@@ -218,7 +218,7 @@ namespace Valrinor
                 response.AppendHeader("Content-Encoding", "gzip");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                response.Write("");
+                response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
             }
         }
         [WebMethod]
@@ -303,7 +303,7 @@ namespace Valrinor
                         x.Id,
                         x.GrupAdi
                     }).OrderBy(
-                sort + " " + order);
+                GetSiralama(sort, order));
 
                 string jsonText = JsonConvert.SerializeObject(new
                 {
@@ -318,7 +318,7 @@ namespace Valrinor
                 response.ContentType = "application/json; charset=UTF-8";
                 response.Write(jsonText);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 var response = HttpContext.Current.Response;
                 response.AddHeader("Content-Type", "application/json");
@@ -326,7 +326,7 @@ namespace Valrinor
                 response.AppendHeader("Content-Encoding", "gzip");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                response.Write("");
+                response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
             }
         }
 

@@ -5,6 +5,7 @@ using System.Data;
 using System.Dynamic;
 using System.Linq;
 using System.Linq.Dynamic.Core;
+using System.Text.RegularExpressions;
 using System.Web;
 using Valrinor.Temel.Entity.Context;
 using Valrinor.Temel.Entity.Models;
@@ -136,7 +137,7 @@ namespace Valrinor
                             x.UstId,
                             x.FileData
                         })
-                        .OrderBy(sort + " " + order);
+                        .OrderBy(GetSiralama(sort, order));
                     var agirYuk = raporGrupList.Select(g => new
                     {
                         g.Id,
@@ -168,7 +169,7 @@ namespace Valrinor
                 response.AppendHeader("Content-Encoding", "gzip");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                response.Write(ex.Message);
+                response.Write(JsonConvert.SerializeObject(ex.Message));
             }
 
         }
@@ -254,6 +255,21 @@ namespace Valrinor
             return string.Join(" != null && ", splitted.Select((value, index) => string.Join(".", splitted.Where((subValue, subIndex) => subIndex < index + 1))));
         }
 
+        // The list's order as the request gives it: a field name (or a path of them) and asc or desc; anything else is refused.
+        private static string GetSiralama(string sort, string order)
+        {
+            if (!Regex.IsMatch(sort ?? "", @"^\w+(\.\w+)*$") || !Regex.IsMatch(order ?? "", "^(asc|desc)$", RegexOptions.IgnoreCase))
+                throw new Exception("Geçersiz sıralama.");
+            return sort + " " + order;
+        }
+
+        // The rows (ExpandoObject) that hold the search text in one of their values; all of them when there is none.
+        private static List<object> SatirlardaAra(List<object> satirlar, string search)
+        {
+            if (string.IsNullOrEmpty(search)) return satirlar;
+            return satirlar.Where(s => ((IDictionary<string, object>)s).Values.Any(d => Convert.ToString(d).IndexOf(search, StringComparison.CurrentCultureIgnoreCase) >= 0)).ToList();
+        }
+
         public static NameValueCollection GetQueryStringCollection(string url)
         {
             var urlParams = string.Empty;
@@ -334,6 +350,10 @@ namespace Valrinor
                         case "buton3":
                             sqlCumlesi = "USE " + SqlAd(databaseName) + ";" + raporTanimlama.ButonSqlCumlesi3 + " WHERE [" + raporTanimlama.ButonSqlCumlesiEslesmeKolonu3 + "]='" + SqlMetin(secilenSatirDegeri) + "'";
                             break;
+                        default:
+                            Mesaj = "Bu butonun çalışması için gerekli argümanlar mevcut değil. Daha sonra tekrar deneyiniz.";
+                            response.Write(JsonConvert.SerializeObject(new { Durum, Mesaj, sqlCumlesi }));
+                            return;
                     }
                     uow.ExecuteSql(sqlCumlesi);
                     Durum = 1;

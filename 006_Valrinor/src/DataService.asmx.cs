@@ -137,6 +137,11 @@ namespace Valrinor
                             ((FormsIdentity)HttpContext.Current.User.Identity).Ticket.Name);
                     var kullaniciRepository = uow.GetRepository<_Lannezo_Tml_tKullanici>();
                     var kullanici = kullaniciRepository.GetById(KullaniciId);
+                    var bugun = DateTime.Now.Date;
+                    if (kullanici.KullaniciTuru != KullaniciTuru.Admin && !KullaniciOlanakRepo.GetAll(y => y.Silindi == false && y.RaporId == raporId && y.KullaniciId == KullaniciId && y.YetkisiVarMi == 1 && bugun >= (y.GoruntulenmeBaslangicTarihi ?? bugun) && bugun <= (y.GoruntulenmeBitisTarihi ?? bugun)).Any())
+                    {
+                        throw new Exception("Bu raporu görüntüleme yetkiniz yok.");
+                    }
                     var TedarikciKarti = (kullaniciRepository.GetById(KullaniciId).CariKod ?? "").Replace("'", "''");
                     var where = " WHERE 1=1 ";
 
@@ -150,16 +155,16 @@ namespace Valrinor
                             {
                                 where += " AND [" + CariAlanAdi + "] = '" + TedarikciKarti + "'";
 
-                                dt = uow.ExecuteSql("SELECT TOP 5 * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
                             }
                             else
                             {
-                                dt = uow.ExecuteSql("SELECT TOP 5 * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
                             }
                         }
                         else
                         {
-                            dt = uow.ExecuteSql("SELECT TOP 5 * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                            dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
                         }
                     }
                     else
@@ -170,18 +175,18 @@ namespace Valrinor
                             {
                                 where += " AND " + filter + " and [" + CariAlanAdi + "]='" + TedarikciKarti + "'";
 
-                                dt = uow.ExecuteSql("SELECT TOP 5 * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
                             }
                             else
                             {
                                 where += " AND " + filter;
-                                dt = uow.ExecuteSql("SELECT TOP 5 * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
                             }
                         }
                         else
                         {
                             where += " AND " + filter;
-                            dt = uow.ExecuteSql("SELECT TOP 5 * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                            dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
                         }
                     }
 
@@ -262,18 +267,16 @@ namespace Valrinor
                     var javaScriptSerializer = new JavaScriptSerializer();
                     var start = offset == 1 ? 0 : (limit * (offset - 1));
                     var rapordatas = "";
-                    if (string.IsNullOrEmpty(search))
+                    dyn = SatirlardaAra(dyn, search);
+                    var datasource = new
                     {
-                        var datasource = new
-                        {
-                            offset,
-                            limit,
-                            Raporlar = dyn.Skip(start).Take(limit).ToArray(),
-                            Toplam = dyn.Count()
-                        };
-                        javaScriptSerializer.MaxJsonLength = Int32.MaxValue;
-                        rapordatas = javaScriptSerializer.Serialize(datasource);
-                    }
+                        offset,
+                        limit,
+                        Raporlar = dyn.Skip(start).Take(limit).ToArray(),
+                        Toplam = dyn.Count()
+                    };
+                    javaScriptSerializer.MaxJsonLength = Int32.MaxValue;
+                    rapordatas = javaScriptSerializer.Serialize(datasource);
 
                     HttpResponse response = HttpContext.Current.Response;
 
@@ -380,7 +383,7 @@ namespace Valrinor
                         c.tKullaniciGrup.GrupAdi,
                         c.VarsayilanSirketi,
 
-                    }).OrderBy(sortField + " " + sortOrder);
+                    }).OrderBy(GetSiralama(sortField, sortOrder));
 
                     var count = list.Count();
                     var listeSonuc = list.Skip(offset).Take(limit);
@@ -405,7 +408,7 @@ namespace Valrinor
                     response.Write(final);
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
                 HttpResponse response = HttpContext.Current.Response;
 
@@ -419,7 +422,7 @@ namespace Valrinor
 
                 response.ContentType = "application/json; charset=UTF-8";
 
-                response.Write("");
+                response.Write(JsonConvert.SerializeObject("Bir hata oluştu. Hata: " + ex.Message));
             }
         }
 

@@ -139,7 +139,7 @@ namespace Valrinor
                 raw.AppendHeader("Content-Encoding", "gzip");
                 raw.ContentEncoding = System.Text.Encoding.UTF8;
                 raw.ContentType = "application/json; charset=UTF-8";
-                raw.Write(ex.Message);
+                raw.Write(new JavaScriptSerializer().Serialize(ex.Message));
             }
         }
         [WebMethod]
@@ -371,7 +371,7 @@ namespace Valrinor
                 raw.AppendHeader("Content-Encoding", "gzip");
                 raw.ContentEncoding = System.Text.Encoding.UTF8;
                 raw.ContentType = "application/json; charset=UTF-8";
-                raw.Write("");
+                raw.Write(new JavaScriptSerializer().Serialize("Bir hata oluştu. Hata: " + ex.Message));
             }
 
         }

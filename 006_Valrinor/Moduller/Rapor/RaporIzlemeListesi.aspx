@@ -15,17 +15,18 @@
             pencere.document.write('<img src="' + kaynak + '" />');
         }
         var veritabani = '<%= HttpUtility.JavaScriptStringEncode(Convert.ToString(Session["SeciliSirket"])) %>';
-        // Lists the opened report's rows through the data service, with the search fields as filter
+        // Lists the opened report's rows through the data service, with the search fields' texts by column name
         // and, for a sub-report opened from a master report's row, that row's key.
         function ToList() {
-            var filtre = [];
+            var filtre = {};
             document.querySelectorAll('#AramaDiv input').forEach(function (girdi) {
                 if (girdi.value !== '') {
-                    filtre.push('[' + girdi.name.replace(/]/g, ']]') + "] LIKE '%" + girdi.value.replace(/'/g, "''") + "%'");
+                    filtre[girdi.name] = girdi.value;
                 }
             });
-            document.getElementById('<%= hdnFiltreGirildiMi.ClientID %>').value = filtre.length > 0 ? '1' : '0';
-            if (document.getElementById('<%= hdnFiltreZorunluMu.ClientID %>').value === '1' && filtre.length === 0) {
+            var girildi = Object.keys(filtre).length > 0;
+            document.getElementById('<%= hdnFiltreGirildiMi.ClientID %>').value = girildi ? '1' : '0';
+            if (document.getElementById('<%= hdnFiltreZorunluMu.ClientID %>').value === '1' && !girildi) {
                 return;
             }
             var adres = new URLSearchParams(location.search);
@@ -53,7 +54,7 @@
                 });
             };
             istek.send('ReportId=' + encodeURIComponent(raporId) + '&databaseName=' + encodeURIComponent(veritabani)
-                + '&searchText=' + encodeURIComponent(filtre.join(' AND ')) + '&offset=1&limit=100' + ustRapor);
+                + '&searchText=' + encodeURIComponent(JSON.stringify(filtre)) + '&offset=1&limit=100' + ustRapor);
         }
         // A row's action button: runs the report's button SQL on the row's link value, shows the answer and lists the rows again.
         function ButonIslemYap(raporId, secilenSatirDegeri, hangiButon) {

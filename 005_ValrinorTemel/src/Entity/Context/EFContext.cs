@@ -153,9 +153,9 @@ namespace Valrinor.Temel.Entity.Context
 
         /// <summary>
         /// Runs raw SQL on the context's own connection and returns the first result set as a
-        /// DataTable.
+        /// DataTable; the parameters go with the command.
         /// </summary>
-        public DataTable ExecuteSql(string sql)
+        public DataTable ExecuteSql(string sql, params System.Data.Common.DbParameter[] parametreler)
         {
             DataTable resultDt = new DataTable();
 
@@ -170,6 +170,7 @@ namespace Valrinor.Temel.Entity.Context
                 using (var cmd = Database.Connection.CreateCommand())
                 {
                     cmd.CommandText = sql;
+                    cmd.Parameters.AddRange(parametreler);
                     var rdr = cmd.ExecuteReader();
                     resultDt.Load(rdr);
                     rdr.Close();

@@ -89,9 +89,9 @@ namespace Valrinor.Temel.Entity.UnitOfWork
         /// <summary>
         /// Ham SQL'i bağlamın kendi bağlantısında çalıştırır.
         /// </summary>
-        public DataTable ExecuteSql(string sql)
+        public DataTable ExecuteSql(string sql, params System.Data.Common.DbParameter[] parametreler)
         {
-            return _dbContext.ExecuteSql(sql);
+            return _dbContext.ExecuteSql(sql, parametreler);
         }
 
         #endregion

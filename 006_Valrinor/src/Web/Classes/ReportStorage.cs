@@ -8,15 +8,23 @@ namespace Valrinor.Web.Classes
 {
     /// <summary>
     /// Keeps each user's report layouts as files under App_Data/Raporlar/&lt;kullanıcı adı&gt;; a
-    /// layout's url is its file name.
+    /// layout's url is its file name. It is registered for the whole application, so the user's
+    /// name is kept in the user's session and each call reads it from the request it serves.
     /// </summary>
     public class ReportStorage : ReportStorageWebExtension
     {
-        private readonly string klasor;
+        private const string OturumAnahtari = "sesRaporKullaniciAdi";
+        private readonly string anaKlasor;
 
         public ReportStorage(HttpContext context, string kullaniciAdi)
         {
-            klasor = Path.Combine(context.Server.MapPath("~/App_Data/Raporlar"), Path.GetFileName(kullaniciAdi ?? ""));
+            anaKlasor = context.Server.MapPath("~/App_Data/Raporlar");
+            context.Session[OturumAnahtari] = Path.GetFileName(kullaniciAdi ?? "");
+        }
+
+        private string klasor
+        {
+            get { return Path.Combine(anaKlasor, System.Convert.ToString(HttpContext.Current.Session[OturumAnahtari])); }
         }
 
         private string Dosya(string url)

@@ -44,9 +44,9 @@ namespace Valrinor.Tests.Web.DataService
         }
 
         /// <summary>A POST to the data service as the pages send it (form fields, or JSON for the rights tables); the gzipped answer as text.</summary>
-        public string Post(string metot, string govde, string icerikTuru = "application/x-www-form-urlencoded")
+        public string Post(string metot, string govde, string icerikTuru = "application/x-www-form-urlencoded", HttpClient istemci = null)
         {
-            HttpResponseMessage yanit = _istemci.PostAsync("DataService.asmx/" + metot, new StringContent(govde, Encoding.UTF8, icerikTuru)).Result;
+            HttpResponseMessage yanit = (istemci ?? _istemci).PostAsync("DataService.asmx/" + metot, new StringContent(govde, Encoding.UTF8, icerikTuru)).Result;
             Stream akis = yanit.Content.ReadAsStreamAsync().Result;
             if (yanit.Content.Headers.ContentEncoding.Contains("gzip")) akis = new GZipStream(akis, CompressionMode.Decompress);
             using (var okuyucu = new StreamReader(akis, Encoding.UTF8)) return okuyucu.ReadToEnd();
@@ -57,10 +57,12 @@ namespace Valrinor.Tests.Web.DataService
     public class DataServiceTests : IClassFixture<SiteSunucusu>, IClassFixture<DataServiceVerisi>
     {
         private readonly DataServiceVerisi _s;
+        private readonly SiteSunucusu _site;
 
         public DataServiceTests(SqlServerFixture sql, SiteSunucusu site, DataServiceVerisi veri)
         {
             site.Baslat();
+            _site = site;
             _s = veri;
             _s.Hazirla(sql, site);
         }
@@ -198,6 +200,34 @@ namespace Valrinor.Tests.Web.DataService
             Assert.Contains("ButonIslemYap(" + _s.Rapor + ", \"1\", \"buton1\")", (string)satir["İŞLEMLER"]);
         }
 
+        private int SatirRaporu() => Ekle(new _Lannezo_Valrinor_tRaporTanimlama { RaporGrupId = _s.RaporGrup, RaporAdi = "Tüm Satırlar", RaporVeriTabaniAdi = "DsSirket", RaporViewAdi = "vSiparisSatir", RaporViewSiralamaKolonuAdi = "Id", SiralamaDegeri = "ASC" });
+
+        [Fact]
+        public void GetRapor_TumSatirlarAramaVeYetki()
+        {
+            int rapor = SatirRaporu();
+            string form = "RaporId=" + rapor + "&databaseName=DsSirket&offset=1&limit=10";
+            Assert.Equal(6, (int)Post("GetRapor", form)["Toplam"]);
+            Assert.Equal(new[] { "Kalem ucu", "Kalem & Silgi" }, Post("GetRapor", form + "&search=kalem")["Raporlar"].Select(r => (string)r["Urun"]));
+
+            // a standard user reads a report only with a right on it
+            var bayi = _site.Istemci();
+            _site.GirisYap(bayi, "bayi2", "b2");
+            Assert.Equal("Bir hata oluştu. Hata: Bu raporu görüntüleme yetkiniz yok.", (string)JToken.Parse(_s.Post("GetRapor", form, istemci: bayi)));
+            Assert.Equal("Bir hata oluştu. Hata: Bu raporu görüntüleme yetkiniz yok.", (string)JToken.Parse(_s.Post("GetDynamicReportList", form.Replace("RaporId", "ReportId"), istemci: bayi)));
+            Ekle(new _Lannezo_Valrinor_tRaporYetkileri { RaporId = rapor, KullaniciId = _s.Bayi2, YetkisiVarMi = 1 });
+            Assert.Equal(6, (int)JToken.Parse(_s.Post("GetRapor", form, istemci: bayi))["Toplam"]);
+        }
+
+        [Fact]
+        public void GetDynamicReportList_AramaAlanlariVeHtml()
+        {
+            string form = "ReportId=" + SatirRaporu() + "&databaseName=DsSirket&offset=1&limit=10";
+            var j = Post("GetDynamicReportList", form + "&searchText=" + Uri.EscapeDataString("{\"Urun\":\"kalem\"}"));
+            Assert.Equal(new[] { "Kalem ucu", "Kalem &amp; Silgi" }, j["rows"].Select(r => (string)r["Urun"]));
+            Assert.Equal("Kitap ayracı", System.Net.WebUtility.HtmlDecode((string)Post("GetDynamicReportList", form + "&searchText=&search=ayra")["rows"].Single()["Urun"]));
+        }
+
         [Fact]
         public void GetDynamicReportList_AltRaporSecilenSiparisinSatirlari()
         {
@@ -211,7 +241,7 @@ namespace Valrinor.Tests.Web.DataService
             string link = (string)Post("GetDynamicReportList", "ReportId=" + ana + "&databaseName=DsSirket&offset=1&limit=10")["rows"][1]["ALT RAPORLAR"];
             var adres = System.Web.HttpUtility.ParseQueryString(System.Text.RegularExpressions.Regex.Match(link, "href='[^?]*\\?([^']*)'").Groups[1].Value);
             var j = Post("GetDynamicReportList", "ReportId=" + adres["ToListRaporId"] + "&databaseName=DsSirket&searchText=&offset=1&limit=100&masterRaporId=" + adres["MasterRaporId"] + "&masterRaporValue=" + adres["MasterRaporValue"] + "&altRaporBtn=" + adres["altRaporBtn"]);
-            Assert.Equal(new[] { "Kareli defter", "Çizgili defter" }, j["rows"].Select(r => (string)r["Urun"]));
+            Assert.Equal(new[] { "Kareli defter", "Çizgili defter" }, j["rows"].Select(r => System.Net.WebUtility.HtmlDecode((string)r["Urun"])));
         }
 
         [Fact]
@@ -227,6 +257,7 @@ namespace Valrinor.Tests.Web.DataService
             var j = Post("GetDashboardGridText", "DDID=" + _s.Detay + "&databaseName=DsSirket");
             Assert.Equal(_s.Rapor, (int)j["raporId"]);
             Assert.Contains("<h2>Sipariş Listesi</h2>", (string)j["liste"]);
+            Assert.Contains("name='Urun:arama=evet'", (string)j["liste"]);
         }
 
         [Fact]
@@ -382,6 +413,13 @@ namespace Valrinor.Tests.Web.DataService
         }
 
         [Fact]
+        public void Liste_GecersizSiralama_HataYazar()
+        {
+            Assert.Equal("Bir hata oluştu. Hata: Geçersiz sıralama.", (string)Post("GetDashboardList", "sort=Baslik+desc,+Id&offset=0&limit=10"));
+            Assert.Equal("Hata: Geçersiz sıralama.", (string)Post("GetDashboardDetayList", "dashID=" + _s.Pano + "&sort=Sira+desc,+Id&offset=0&limit=10"));
+        }
+
+        [Fact]
         public void Silme_IdYok_HataYazar()
         {
             var j = Post("DeleteDuyuru", "");
@@ -401,6 +439,8 @@ namespace Valrinor.Tests.Web.DataService
         public void ButonSqlCalistir_ArgumanEksik_HataYazar()
         {
             var j = Post("ButonSqlCalistir", "databaseName=DsSirket&secilenSatirDegeri=1&hangiButon=buton1");
+            Assert.Equal("Bu butonun çalışması için gerekli argümanlar mevcut değil. Daha sonra tekrar deneyiniz.", (string)j["Mesaj"]);
+            j = Post("ButonSqlCalistir", "raporId=" + _s.Rapor + "&databaseName=DsSirket&secilenSatirDegeri=1&hangiButon=buton9");
             Assert.Equal("Bu butonun çalışması için gerekli argümanlar mevcut değil. Daha sonra tekrar deneyiniz.", (string)j["Mesaj"]);
         }
 

@@ -9,6 +9,6 @@ CREATE VIEW dbo.vSiparis AS SELECT Id AS SiparisNo, CariKod AS _CariKod, Urun AS
 GO
 CREATE TABLE dbo.SiparisSatir (Id int IDENTITY(1,1) PRIMARY KEY, SiparisId int, Urun nvarchar(50))
 GO
-INSERT INTO dbo.SiparisSatir (SiparisId, Urun) VALUES (1, N'Kalem ucu'), (2, N'Kareli defter'), (2, N'Çizgili defter')
+INSERT INTO dbo.SiparisSatir (SiparisId, Urun) VALUES (1, N'Kalem ucu'), (2, N'Kareli defter'), (2, N'Çizgili defter'), (3, N'Silgi'), (3, N'Kalem & Silgi'), (4, N'Kitap ayracı')
 GO
 CREATE VIEW dbo.vSiparisSatir AS SELECT Id, SiparisId, Urun FROM dbo.SiparisSatir
