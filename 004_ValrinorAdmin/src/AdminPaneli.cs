@@ -58,6 +58,7 @@ namespace Valrinor.Admin
                     btnServisBaslat.Enabled = true;
                     btnServisDurdur.Enabled = false;
                 }
+                swController.Dispose();
 
             }
             else // servis kurulu değil ise
@@ -68,11 +69,13 @@ namespace Valrinor.Admin
                 btnServisDurdur.Enabled = false;
                 btnServisBaslat.Enabled = false;
             }
+            foreach (ServiceController sc in scServices)
+                sc.Dispose();
         }
 
         private void btnServisBaslat_Click(object sender, EventArgs e)
         {
-            // If the call throws, the refresh is skipped and the cursor is still reset.
+            // If the call throws, the error is shown, the status refreshed and the cursor reset.
             this.Cursor = Cursors.WaitCursor;
             try
             {
@@ -83,15 +86,18 @@ namespace Valrinor.Admin
                 if (servis != null)
                 {
                     servis.Start();
-                    // Start returns before the service is up. After one second the refresh may
-                    // still show it as not running.
-                    System.Threading.Thread.Sleep(1000);
+                    // Start returns before the service is up, so the refresh waits for Running.
+                    servis.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromSeconds(30));
                     ServisiKontrolEt();
                 }
+                foreach (ServiceController sc in scServices)
+                    sc.Dispose();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("Servis başlatılamadı: " + ex.Message, "Hata");
+                ServisiKontrolEt();
             }
             this.Cursor = Cursors.Arrow;
         }
@@ -108,13 +114,17 @@ namespace Valrinor.Admin
                 if (servis != null)
                 {
                     servis.Stop();
-                    System.Threading.Thread.Sleep(1000);
+                    servis.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromSeconds(30));
                     ServisiKontrolEt();
                 }
+                foreach (ServiceController sc in scServices)
+                    sc.Dispose();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("Servis durdurulamadı: " + ex.Message, "Hata");
+                ServisiKontrolEt();
             }
             this.Cursor = Cursors.Arrow;
 
@@ -159,8 +169,10 @@ namespace Valrinor.Admin
                 ServisiKontrolEt();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("Servis kurulamadı: " + ex.Message, "Hata");
+                ServisiKontrolEt();
             }
             this.Cursor = Cursors.Arrow;
         }
@@ -180,8 +192,10 @@ namespace Valrinor.Admin
                 ServisiKontrolEt();
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("Servis kaldırılamadı: " + ex.Message, "Hata");
+                ServisiKontrolEt();
             }
             this.Cursor = Cursors.Arrow;
 

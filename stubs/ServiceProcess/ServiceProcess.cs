@@ -84,7 +84,12 @@ namespace System.ServiceProcess
         }
     }
 
-    public class ServiceController
+    public class TimeoutException : SystemException
+    {
+        public TimeoutException(string message) : base(message) { }
+    }
+
+    public class ServiceController : Component
     {
         public ServiceController(string name) { ServiceName = name; }
 
@@ -112,6 +117,18 @@ namespace System.ServiceProcess
             var psi = new ProcessStartInfo("mono-service", "-l:" + ServisKaydi.Kilit(ServiceName) + " -d:" + Path.GetDirectoryName(program) + " " + program) { UseShellExecute = false };
             Process.Start(psi).WaitForExit();
             ServisKaydi.Bekle(() => ServisKaydi.Pid(ServiceName) > 0);
+        }
+
+        /// <summary>Polls Status until it is desiredStatus; TimeoutException when timeout passes first.</summary>
+        public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
+        {
+            DateTime son = DateTime.UtcNow + timeout;
+            while (Status != desiredStatus)
+            {
+                if (DateTime.UtcNow >= son)
+                    throw new TimeoutException("Time out has expired and the operation has not been completed.");
+                Thread.Sleep(250);
+            }
         }
 
         public void Stop()
