@@ -81,6 +81,13 @@ namespace Valrinor.Tests.DevExpress
         }
 
         [Fact]
+        public void Hafif_UcDegerinBaglamiSablon()
+        {
+            var sablon = (CardLightweightLayoutTemplate)new CardLightweightLayoutTemplate().CreateInstance();
+            Assert.All(new[] { sablon.MainValue, sablon.SubValue, sablon.BottomValue }, d => Assert.Same(sablon, d.Context));
+        }
+
+        [Fact]
         public void Genis_XmlGidisDonus_AltDegerAdiBottomValue1()
         {
             var sablon = new CardStretchedLayoutTemplate { MaxWidth = 300 };

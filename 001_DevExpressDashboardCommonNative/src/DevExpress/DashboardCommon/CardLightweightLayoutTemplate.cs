@@ -73,12 +73,13 @@ namespace DevExpress.DashboardCommon {
         CardLayoutTemplateElement sparkline = new CardLayoutTemplateElement() { Visible = false };
 
         /// <summary>
-        /// Context is assigned to the main and sub values only.
+        /// Context is assigned to the main, sub and bottom values.
         /// </summary>
         public CardLightweightLayoutTemplate()
             : base() {
             mainValue.Context = this;
             subValue.Context = this;
+            bottomValue.Context = this;
         }
 
         /// <summary>
