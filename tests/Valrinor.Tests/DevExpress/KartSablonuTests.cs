@@ -81,10 +81,10 @@ namespace Valrinor.Tests.DevExpress
         }
 
         [Fact]
-        public void Hafif_UcDegerinBaglamiSablon()
+        public void Hafif_ButunOgelerinBaglamiSablon()
         {
             var sablon = (CardLightweightLayoutTemplate)new CardLightweightLayoutTemplate().CreateInstance();
-            Assert.All(new[] { sablon.MainValue, sablon.SubValue, sablon.BottomValue }, d => Assert.Same(sablon, d.Context));
+            Assert.All(new CardLayoutTemplateElement[] { sablon.MainValue, sablon.SubValue, sablon.BottomValue, sablon.DeltaIndicator, sablon.Sparkline }, d => Assert.Same(sablon, d.Context));
         }
 
         [Fact]

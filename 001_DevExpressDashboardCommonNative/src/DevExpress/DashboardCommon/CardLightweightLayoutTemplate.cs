@@ -73,13 +73,15 @@ namespace DevExpress.DashboardCommon {
         CardLayoutTemplateElement sparkline = new CardLayoutTemplateElement() { Visible = false };
 
         /// <summary>
-        /// Context is assigned to the main, sub and bottom values.
+        /// Context is assigned to every element: the main, sub and bottom values, the indicator and the trend line.
         /// </summary>
         public CardLightweightLayoutTemplate()
             : base() {
             mainValue.Context = this;
             subValue.Context = this;
             bottomValue.Context = this;
+            deltaIndicator.Context = this;
+            sparkline.Context = this;
         }
 
         /// <summary>
