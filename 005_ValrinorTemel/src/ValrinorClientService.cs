@@ -28,7 +28,7 @@ namespace Valrinor.Temel
             {
                 var kull = w.GetRepository<_Lannezo_Tml_tKullanici>();
                 var kullanici = kull.Get(m => m.KullaniciAdi == kullaniciAdi && m.KullaniciSifresi == sifre);
-                return kullanici.Id;
+                return kullanici == null ? 0 : kullanici.Id;
             }
         }
 
@@ -44,7 +44,7 @@ namespace Valrinor.Temel
 
                 int GYKullaniciTuru = (int)kullanicilar.GetById(kullaniciId).KullaniciTuru; //gelen kullanıcı id bilgisi ile duyuru için gelen kullanıcı 
                 var liste = ddal.GetAll(m => m.AktifMi == true
-                    && _simdikizaman >= m.DuyuruBaslangicTarihi && _simdikizamanson <= m.DuyuruBitisTarihi
+                    && _simdikizamanson >= m.DuyuruBaslangicTarihi && _simdikizaman <= m.DuyuruBitisTarihi
                   //Kullanıcı Türü ADMİN ise listeleme, DOKTOR ve TEKNİSYEN ise kullanıcı tipine gelen duyurular listelenecek
                   && (GYKullaniciTuru == (int)Araclar.Enums.KullaniciTuru.Admin ? true : m.tDuyuruYetkileri.Any(d => d.YetkisiVarMi == 1 && d.KullaniciId == kullaniciId))
 

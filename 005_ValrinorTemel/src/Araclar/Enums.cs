@@ -117,7 +117,7 @@ namespace Valrinor.Temel.Araclar
             Success = 4,
             [Description("success-url")]
             SuccessUrl = 5,
-            [Description("error-ulr")]
+            [Description("error-url")]
             ErrorUrl = 6,
             [Description("info-url")]
             InfoUrl = 7,

@@ -107,12 +107,11 @@ namespace Valrinor.Temel.Araclar
                     {
                         IEFRepository<_Lannezo_Tml_tHataLog> hataLogRepository = unitOfWork.GetRepository<_Lannezo_Tml_tHataLog>();
 
-                        // The record's KullaniciId comes from a lookup by user name, while the
-                        // kullaniciId parameter goes only to DegisiklikleriKaydet.
+                        // The record and its change log both carry the kullaniciId parameter.
                         _Lannezo_Tml_tHataLog modelHataLog = new _Lannezo_Tml_tHataLog
                         {
                             HataLogTuru = hataLogTuru,
-                            KullaniciId = KullaniciHelper.Getir("ornekkullanici").Id,
+                            KullaniciId = kullaniciId,
                             HataDetayi = message
                         };
                         // The record is written in its own unit of work, separate from any the
@@ -141,7 +140,7 @@ namespace Valrinor.Temel.Araclar
                         _Lannezo_Tml_tHataLog modelHataLog = new _Lannezo_Tml_tHataLog
                         {
                             HataLogTuru = hataLogTuru,
-                            KullaniciId = KullaniciHelper.Getir("admin").Id,
+                            KullaniciId = kullaniciId,
                             HataninOlustuguMetod = metod,
                             HataDetayi = message
                         };

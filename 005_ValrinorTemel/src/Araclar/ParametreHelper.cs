@@ -52,14 +52,15 @@ namespace Valrinor.Temel.Araclar
         }
 
         /// <summary>
-        /// Same filter as the three-argument Getir; only NesneDegeri of the match is returned.
+        /// Same filter as the three-argument Getir; only NesneDegeri of the match is returned, or
+        /// null when nothing matches.
         /// </summary>
         public static string DegerGetir(Enums.ParametreTuru tur, string sinifAdi, string nesneAdi)
         {
             using (var unitOfWork = new EFUnitOfWork(new EFContext()))
             {
                 IEFRepository<_Lannezo_Tml_tParametre> parametreRepository = unitOfWork.GetRepository<_Lannezo_Tml_tParametre>();
-                return parametreRepository.Get(x => x.ParametreTuru == tur && x.SinifAdi == sinifAdi && x.NesneAdi == nesneAdi).NesneDegeri;
+                return parametreRepository.Get(x => x.ParametreTuru == tur && x.SinifAdi == sinifAdi && x.NesneAdi == nesneAdi)?.NesneDegeri;
             }
         }
     }

@@ -82,6 +82,22 @@ namespace Valrinor.Tests.Mongo
         }
 
         [Fact]
+        public void HataDonFalse_IslemYineYapilir()
+        {
+            var depo = Depo<Departman>();
+            var d = new Departman { DepartmanAdi = Ad(), DepartmanId = 1 };
+            depo.Insert(d, false);
+            Assert.Equal(1, depo.GetById(d.Id).DepartmanId);
+
+            d.DepartmanId = 2;
+            depo.Update(d, false);
+            Assert.Equal(2, depo.GetById(d.Id).DepartmanId);
+
+            depo.DeletePassive(d, false);
+            Assert.Equal(RecordStatus.Deleted, depo.GetById(d.Id).KayitDurumu);
+        }
+
+        [Fact]
         public void Sorgular_KosulaUyanlariVerir()
         {
             var depo = Depo<Departman>();

@@ -133,9 +133,13 @@ namespace Valrinor.Tests.SqlServer
             Kaydet(Duyuru("D-yetkisiz", true, 0, 1, 0), 1);
             Kaydet(Duyuru("D-pasif", false, -1, 1, 1), 1);
             Kaydet(Duyuru("D-bitmis", true, -5, -1, 1), 1);
+            Kaydet(Duyuru("D-sonGun", true, -2, 0), 1);
+            var ilkGun = Duyuru("D-ilkGun", true, 0, 2);
+            ilkGun.DuyuruBaslangicTarihi = bugun.AddHours(23);
+            Kaydet(ilkGun, 1);
 
             var servis = new ValrinorClientService();
-            Assert.Equal(new[] { "D-yetkili", "D-yetkisiz" }, servis.DuyurulariGetir(1).Select(d => d.DuyuruBasligi).Where(b => b.StartsWith("D-")).OrderBy(b => b));
+            Assert.Equal(new[] { "D-ilkGun", "D-sonGun", "D-yetkili", "D-yetkisiz" }, servis.DuyurulariGetir(1).Select(d => d.DuyuruBasligi).Where(b => b.StartsWith("D-")).OrderBy(b => b));
             var demo = servis.DuyurulariGetir(2);
             Assert.Equal(new[] { "D-yetkili" }, demo.Select(d => d.DuyuruBasligi).Where(b => b.StartsWith("D-")));
             Assert.Equal("içerik", demo.First(d => d.DuyuruBasligi == "D-yetkili").DuyuruIcerigi);
@@ -151,23 +155,24 @@ namespace Valrinor.Tests.SqlServer
             Assert.Equal("~/Content/img/logo.png", ParametreHelper.Getir(ParametreTuru.Static, "Parametre", "FirmaLogosuYolu").NesneDegeri);
             Assert.Null(ParametreHelper.Getir(ParametreTuru.Parametre, "Parametre", "FirmaLogosuYolu"));
             Assert.Equal("#003363", ParametreHelper.DegerGetir(ParametreTuru.Static, "Parametre", "TemaRenkKodu"));
+            Assert.Null(ParametreHelper.DegerGetir(ParametreTuru.Static, "Parametre", "Yok"));
         }
 
         [Fact]
-        public void HataLogYaz_VeritabaninaYazar()
+        public void HataLogYaz_VeritabaninaKullaniciylaYazar()
         {
-            if (KullaniciHelper.Getir("ornekkullanici") == null)
-                Kaydet(new _Lannezo_Tml_tKullanici { KullaniciAdi = "ornekkullanici", KullaniciSifresi = "x", KullaniciTuru = KullaniciTuru.StandartKullanici, KullaniciGrupId = 2 }, 1);
-            int ornekId = KullaniciHelper.Getir("ornekkullanici").Id;
-
             new Exception("bozuk").HataLogYaz(HataLogYazTuru.Database, HataLogTuru.UygulamaHatasi, "Test hatası 42", 2);
+            new Exception("bozuk").HataLogYaz(HataLogYazTuru.Database, HataLogTuru.UygulamaHatasi, "Test hatası 43", "Metod", 1);
 
             using (var uow = new EFUnitOfWork(new EFContext()))
             {
                 var hata = uow.GetRepository<_Lannezo_Tml_tHataLog>().Get(h => h.HataDetayi == "Test hatası 42");
                 Assert.Equal(HataLogTuru.UygulamaHatasi, hata.HataLogTuru);
-                Assert.Equal(ornekId, hata.KullaniciId);
+                Assert.Equal(2, hata.KullaniciId);
                 Assert.Equal(2, Loglar(hata.Id, "_Lannezo_Tml_tHataLog").Single().KullaniciId);
+                hata = uow.GetRepository<_Lannezo_Tml_tHataLog>().Get(h => h.HataDetayi == "Test hatası 43");
+                Assert.Equal(1, hata.KullaniciId);
+                Assert.Equal("Metod", hata.HataninOlustuguMetod);
             }
         }
 
@@ -196,12 +201,11 @@ namespace Valrinor.Tests.SqlServer
         }
 
         [Fact]
-        public void ExecuteSql_HataliCumle_BosTabloVeSqlHatasi()
+        public void ExecuteSql_HataliCumle_SqlHatasi()
         {
             using (var context = new EFContext())
             {
-                DataTable dt = context.ExecuteSql("SELECT * FROM Sirket99.dbo.Yok");
-                Assert.Empty(dt.Columns);
+                Assert.Throws<SqlException>(() => context.ExecuteSql("SELECT * FROM Sirket99.dbo.Yok"));
                 Assert.Equal(ConnectionState.Closed, context.Database.Connection.State);
                 var hata = Assert.Throws<SqlException>(() => context.Database.ExecuteSqlCommand("UPDATE dbo.YokTablo SET A = 1"));
                 Assert.Equal(208, hata.Number);

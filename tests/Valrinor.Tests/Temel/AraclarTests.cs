@@ -69,6 +69,7 @@ namespace Valrinor.Tests.Temel
         {
             Assert.Equal("Eczane", Enums.MusteriTipi.Eczane.GetEnumDescription());
             Assert.Equal("Admin", Enums.KullaniciTuru.Admin.GetEnumDescription());
+            Assert.Equal("error-url", Enums.MesajTuru.ErrorUrl.GetEnumDescription());
         }
 
         [Fact]

@@ -153,7 +153,7 @@ namespace Valrinor.Temel.Entity.Context
 
         /// <summary>
         /// Runs raw SQL on the context's own connection and returns the first result set as a
-        /// DataTable.
+        /// DataTable. A failing query throws its error to the caller.
         /// </summary>
         public DataTable ExecuteSql(string sql)
         {
@@ -178,7 +178,7 @@ namespace Valrinor.Temel.Entity.Context
             catch (Exception)
             {
 
-                
+                throw;
             }
             finally
             {

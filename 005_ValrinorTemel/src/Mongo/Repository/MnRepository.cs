@@ -163,8 +163,9 @@ namespace Valrinor.Temel.Mongo.Repository
                 entity.KayitTarihi = DateTime.Now.AddHours(3);
                 entity.KayitDurumu = RecordStatus.Active;
 
+                var ekle = _collection.Insert(entity);
                 if (hataDon)
-                    return _collection.Insert(entity);
+                    return ekle;
 
                 return new WriteConcernResult(new MongoDB.Bson.BsonDocument());
                
@@ -185,8 +186,9 @@ namespace Valrinor.Temel.Mongo.Repository
                 var query = Query<T>.EQ(o => o.Id, entity.Id);
                 var update = Update<T>.Replace(entity);
 
+                var guncelle = _collection.Update(query, update);
                 if (hataDon)
-                    return _collection.Update(query, update);
+                    return guncelle;
 
                 return new WriteConcernResult(new MongoDB.Bson.BsonDocument());
             }
@@ -219,8 +221,9 @@ namespace Valrinor.Temel.Mongo.Repository
             {
                 entity.KayitDurumu = RecordStatus.Deleted;
 
+                var guncelle = Update(entity, true);
                 if (hataDon)
-                    return Update(entity, true);
+                    return guncelle;
 
                 return new WriteConcernResult(new MongoDB.Bson.BsonDocument());
             }
