@@ -153,7 +153,7 @@ namespace Valrinor.Temel.Entity.Context
 
         /// <summary>
         /// Runs raw SQL on the context's own connection and returns the first result set as a
-        /// DataTable; the parameters go with the command.
+        /// DataTable; the parameters go with the command. A failing query throws its error to the caller.
         /// </summary>
         public DataTable ExecuteSql(string sql, params System.Data.Common.DbParameter[] parametreler)
         {
@@ -179,7 +179,7 @@ namespace Valrinor.Temel.Entity.Context
             catch (Exception)
             {
 
-                
+                throw;
             }
             finally
             {
