@@ -381,6 +381,9 @@ namespace Valrinor
 
                     foreach (DataRow dr in dtRapor.Rows)
                     {
+                        // ARAMA, HTML'E ÇEVRİLMEDEN ÖNCE VIEW'IN KENDİ DEĞERLERİNDE YAPILIR.
+                        if (!AramayaUyar(dr.ItemArray, search))
+                            continue;
                         IDictionary<string, Object> row = new ExpandoObject() as IDictionary<string, Object>;
                         int i = -1;
                         for (int j = 0; j < columncount; j++)
@@ -549,7 +552,6 @@ namespace Valrinor
                         #endregion
                     }
 
-                    results = SatirlardaAra(results, search);
                     var Response = new DataResult<int, int, Object[], int, String, List<chart>>(offset, limit,
                         results.Skip(offsetResult).Take(limit).ToArray(), results.Count(), sorguMetni, JSdata
                     );

@@ -263,11 +263,16 @@ namespace Valrinor
             return sort + " " + order;
         }
 
-        // The rows (ExpandoObject) that hold the search text in one of their values; all of them when there is none.
+        // Whether one of the values holds the search text; every row does when there is none.
+        private static bool AramayaUyar(IEnumerable<object> degerler, string search)
+        {
+            return string.IsNullOrEmpty(search) || degerler.Any(d => Convert.ToString(d).IndexOf(search, StringComparison.CurrentCultureIgnoreCase) >= 0);
+        }
+
+        // The rows (ExpandoObject) that hold the search text in one of their values.
         private static List<object> SatirlardaAra(List<object> satirlar, string search)
         {
-            if (string.IsNullOrEmpty(search)) return satirlar;
-            return satirlar.Where(s => ((IDictionary<string, object>)s).Values.Any(d => Convert.ToString(d).IndexOf(search, StringComparison.CurrentCultureIgnoreCase) >= 0)).ToList();
+            return satirlar.Where(s => AramayaUyar(((IDictionary<string, object>)s).Values, search)).ToList();
         }
 
         public static NameValueCollection GetQueryStringCollection(string url)

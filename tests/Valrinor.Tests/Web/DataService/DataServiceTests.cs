@@ -226,6 +226,7 @@ namespace Valrinor.Tests.Web.DataService
             var j = Post("GetDynamicReportList", form + "&searchText=" + Uri.EscapeDataString("{\"Urun\":\"kalem\"}"));
             Assert.Equal(new[] { "Kalem ucu", "Kalem &amp; Silgi" }, j["rows"].Select(r => (string)r["Urun"]));
             Assert.Equal("Kitap ayracı", System.Net.WebUtility.HtmlDecode((string)Post("GetDynamicReportList", form + "&searchText=&search=ayra")["rows"].Single()["Urun"]));
+            Assert.Single(Post("GetDynamicReportList", form + "&searchText=&search=%C3%87izgili")["rows"]);
         }
 
         [Fact]
