@@ -213,8 +213,7 @@ namespace Valrinor
                     var repoKullanici = UOW.GetRepository<_Lannezo_Tml_tKullanici>();
                     var userLogin = repoKullanici.GetById(kullaniciId);
                     string kullaniciMusterisi = repoKullanici.GetById(kullaniciId).CariKod;
-                    var bugun = DateTime.Now.Date;
-                    if (userLogin.KullaniciTuru != KullaniciTuru.Admin && !rYRepository.GetAll(y => y.Silindi == false && y.RaporId == raporId && y.KullaniciId == kullaniciId && y.YetkisiVarMi == 1 && bugun >= (y.GoruntulenmeBaslangicTarihi ?? bugun) && bugun <= (y.GoruntulenmeBitisTarihi ?? bugun)).Any())
+                    if (userLogin.KullaniciTuru != KullaniciTuru.Admin && !BaseUtils.RaporYetkisiVarMi(UOW, raporId, kullaniciId))
                     {
                         throw new Exception("Bu raporu görüntüleme yetkiniz yok.");
                     }

@@ -137,8 +137,7 @@ namespace Valrinor
                             ((FormsIdentity)HttpContext.Current.User.Identity).Ticket.Name);
                     var kullaniciRepository = uow.GetRepository<_Lannezo_Tml_tKullanici>();
                     var kullanici = kullaniciRepository.GetById(KullaniciId);
-                    var bugun = DateTime.Now.Date;
-                    if (kullanici.KullaniciTuru != KullaniciTuru.Admin && !KullaniciOlanakRepo.GetAll(y => y.Silindi == false && y.RaporId == raporId && y.KullaniciId == KullaniciId && y.YetkisiVarMi == 1 && bugun >= (y.GoruntulenmeBaslangicTarihi ?? bugun) && bugun <= (y.GoruntulenmeBitisTarihi ?? bugun)).Any())
+                    if (kullanici.KullaniciTuru != KullaniciTuru.Admin && !BaseUtils.RaporYetkisiVarMi(uow, raporId, KullaniciId))
                     {
                         throw new Exception("Bu raporu görüntüleme yetkiniz yok.");
                     }

@@ -3,7 +3,10 @@ using System.Data;
 using System.Data.Common;
 using System.Web;
 using System.Web.UI;
+using System.Linq;
 using Valrinor.Temel.Entity.Context;
+using Valrinor.Temel.Entity.UnitOfWork;
+using Valrinor.Temel.Service.Entity.Models;
 using static Valrinor.Temel.Araclar.Enums;
 
 namespace Valrinor.Web.Classes
@@ -22,6 +25,16 @@ namespace Valrinor.Web.Classes
 
     public static class BaseUtils
     {
+        /// <summary>
+        /// Whether the user has a right row on the report (not deleted, YetkisiVarMi 1) whose date
+        /// window holds today; a null start or end date leaves that side open.
+        /// </summary>
+        public static bool RaporYetkisiVarMi(IEFUnitOfWork unitOfWork, int raporId, int kullaniciId)
+        {
+            DateTime Now = DateTime.Now.Date;
+            return unitOfWork.GetRepository<_Lannezo_Valrinor_tRaporYetkileri>().GetAll(m => m.Silindi == false && m.RaporId == raporId && m.KullaniciId == kullaniciId && m.YetkisiVarMi == 1 && Now >= (m.GoruntulenmeBaslangicTarihi ?? Now) && Now <= (m.GoruntulenmeBitisTarihi ?? Now)).Any();
+        }
+
         /// <summary>
         /// Text that is not a whole number gives 0.
         /// </summary>

@@ -361,10 +361,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                 else
                 {
 
-                    // Today's date is captured once so the permission query compares against a
-                    // single value. This local hides the field of the same name.
-                    DateTime Now = DateTime.Now.Date;
-                    if (unitOfWork.GetRepository<_Lannezo_Valrinor_tRaporYetkileri>().GetAll(m => m.Silindi == false && m.RaporId == raporId && m.KullaniciId == kullaniciId && m.YetkisiVarMi == 1 && Now >= (m.GoruntulenmeBaslangicTarihi ?? Now) && Now <= (m.GoruntulenmeBitisTarihi ?? Now)).Any())
+                    if (BaseUtils.RaporYetkisiVarMi(unitOfWork, raporId, kullaniciId))
                     {
                         if (_tRaporTanimlamaRepository.GetAll(m => m.Silindi == false && m.Id == raporId).Any())
                         {
