@@ -120,9 +120,8 @@ namespace Valrinor
                 }
                 JavaScriptSerializer js = new JavaScriptSerializer();
                 int starRow = offset == 1 ? 0 : limit * (offset - 1);
-                string responseText = "";
                 values = SatirlardaAra(values, text);
-                responseText = js.Serialize(new
+                string responseText = js.Serialize(new
                 {
                     offset,
                     limit,

@@ -265,7 +265,6 @@ namespace Valrinor
                     }
                     var javaScriptSerializer = new JavaScriptSerializer();
                     var start = offset == 1 ? 0 : (limit * (offset - 1));
-                    var rapordatas = "";
                     dyn = SatirlardaAra(dyn, search);
                     var datasource = new
                     {
@@ -275,7 +274,7 @@ namespace Valrinor
                         Toplam = dyn.Count()
                     };
                     javaScriptSerializer.MaxJsonLength = Int32.MaxValue;
-                    rapordatas = javaScriptSerializer.Serialize(datasource);
+                    var rapordatas = javaScriptSerializer.Serialize(datasource);
 
                     HttpResponse response = HttpContext.Current.Response;
 

@@ -77,10 +77,11 @@ namespace System.ServiceProcess
             catch (ArgumentException) { return 0; }
         }
 
-        internal static void Bekle(Func<bool> kosul)
+        internal static bool Bekle(Func<bool> kosul, int adet = 100)
         {
-            for (int i = 0; i < 100 && !kosul(); i++)
+            for (int i = 0; i < adet && !kosul(); i++)
                 Thread.Sleep(100);
+            return kosul();
         }
     }
 
@@ -122,13 +123,8 @@ namespace System.ServiceProcess
         /// <summary>Polls Status until it is desiredStatus; TimeoutException when timeout passes first.</summary>
         public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
         {
-            DateTime son = DateTime.UtcNow + timeout;
-            while (Status != desiredStatus)
-            {
-                if (DateTime.UtcNow >= son)
-                    throw new TimeoutException("Time out has expired and the operation has not been completed.");
-                Thread.Sleep(250);
-            }
+            if (!ServisKaydi.Bekle(() => Status == desiredStatus, (int)(timeout.TotalMilliseconds / 100)))
+                throw new TimeoutException("Time out has expired and the operation has not been completed.");
         }
 
         public void Stop()
