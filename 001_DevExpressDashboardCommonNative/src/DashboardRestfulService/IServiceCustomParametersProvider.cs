@@ -1,6 +1,5 @@
 namespace DevExpress.DashboardCommon.Native.DashboardRestfulService {
 using System.Collections.Generic;
-using DevExpress.DashboardCommon.Native.DashboardRestfulService;
 public interface IServiceCustomParametersProvider {
         /// <summary>
         /// Returns a list, so an implementation may add, drop or replace parameters.

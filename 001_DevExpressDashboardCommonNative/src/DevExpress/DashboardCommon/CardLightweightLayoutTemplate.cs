@@ -104,10 +104,10 @@ namespace DevExpress.DashboardCommon {
             }
             // The indicator shares the main row and is centered, placed after the main value.
             if(deltaIndicator.Visible) {
-                CardRowIndicatorElement indicatorElement2 = new CardRowIndicatorElement() {
+                CardRowIndicatorElement indicatorElement = new CardRowIndicatorElement() {
                     HorizontalAlignment = CardHorizontalAlignment.Center
                 };
-                mainRow.Elements.Add(indicatorElement2);
+                mainRow.Elements.Add(indicatorElement);
             }
             // Indent is set to zero explicitly on this row only.
             CardRow subRow = new CardRow() { VerticalAlignment = CardVerticalAlignment.Center, Indent = 0 };

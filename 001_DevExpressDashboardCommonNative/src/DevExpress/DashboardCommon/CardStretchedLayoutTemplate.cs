@@ -120,8 +120,8 @@ namespace DevExpress.DashboardCommon {
             // The indicator shares the top row with the top value. It is right-aligned and added
             // after the value, so it can be shown even when the top value is hidden.
             if(deltaIndicator.Visible) {
-                CardRowIndicatorElement indicatorElement1 = new CardRowIndicatorElement() { HorizontalAlignment = CardHorizontalAlignment.Right };
-                topRow.Elements.Add(indicatorElement1);
+                CardRowIndicatorElement indicatorElement = new CardRowIndicatorElement() { HorizontalAlignment = CardHorizontalAlignment.Right };
+                topRow.Elements.Add(indicatorElement);
             }
 
             CardRow mainRow = new CardRow() { VerticalAlignment = CardVerticalAlignment.Center };
