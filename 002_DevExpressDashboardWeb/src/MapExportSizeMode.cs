@@ -1,4 +1,3 @@
-using DevExpress.DashboardWeb;
 namespace DevExpress.DashboardWeb
 {
     /// <summary>

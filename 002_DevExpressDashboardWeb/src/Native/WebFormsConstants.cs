@@ -15,6 +15,6 @@ namespace DevExpress.DashboardWeb.Native {
         internal const string JQueryCheckerResourceName = ClientResourcesScriptsPath + "jquerychecker.js";
         internal const string CommonScriptResourceName = ClientResourcesScriptsPath + "Common.js";
         internal const string ClientDataAPIScriptResourceName = ClientResourcesScriptsPath + "ClientDataAPI.js";
-        internal const string DashboarDesignerScriptResourceName = ClientResourcesScriptsPath + "DashboardDesigner.js";
+        internal const string DashboardDesignerScriptResourceName = ClientResourcesScriptsPath + "DashboardDesigner.js";
     }
 }
