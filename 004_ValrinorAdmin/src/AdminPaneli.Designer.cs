@@ -16,13 +16,13 @@ namespace Valrinor.Admin
         private void InitializeComponent()
         {
             this.txtSerStatus = new System.Windows.Forms.TextBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.btnParametreEkle = new System.Windows.Forms.Button();
             this.btnServisDurdur = new System.Windows.Forms.Button();
             this.btnServisBaslat = new System.Windows.Forms.Button();
             this.btnServisKaldir = new System.Windows.Forms.Button();
             this.btnServisKur = new System.Windows.Forms.Button();
-            this.groupBox2 = new System.Windows.Forms.GroupBox();
-            this.groupBox2.SuspendLayout();
+            this.grpServisDurumu = new System.Windows.Forms.GroupBox();
+            this.grpServisDurumu.SuspendLayout();
             this.SuspendLayout();
             // 
             // txtSerStatus
@@ -35,18 +35,18 @@ namespace Valrinor.Admin
             this.txtSerStatus.Size = new System.Drawing.Size(155, 19);
             this.txtSerStatus.TabIndex = 1;
             // 
-            // button1
+            // btnParametreEkle
             // 
-            this.button1.Image = global::Valrinor.Admin.Properties.Resources._1489756572_gnome_control_center;
-            this.button1.Location = new System.Drawing.Point(608, 27);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(106, 55);
-            this.button1.TabIndex = 17;
-            this.button1.Text = "Parametreler";
-            this.button1.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.button1.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.btnParametreEkle_Click);
+            this.btnParametreEkle.Image = global::Valrinor.Admin.Properties.Resources._1489756572_gnome_control_center;
+            this.btnParametreEkle.Location = new System.Drawing.Point(608, 27);
+            this.btnParametreEkle.Name = "btnParametreEkle";
+            this.btnParametreEkle.Size = new System.Drawing.Size(106, 55);
+            this.btnParametreEkle.TabIndex = 17;
+            this.btnParametreEkle.Text = "Parametreler";
+            this.btnParametreEkle.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.btnParametreEkle.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageBeforeText;
+            this.btnParametreEkle.UseVisualStyleBackColor = true;
+            this.btnParametreEkle.Click += new System.EventHandler(this.btnParametreEkle_Click);
             // 
             // btnServisDurdur
             // 
@@ -96,33 +96,33 @@ namespace Valrinor.Admin
             this.btnServisKur.UseVisualStyleBackColor = true;
             this.btnServisKur.Click += new System.EventHandler(this.btnServisKur_Click);
             // 
-            // groupBox2
+            // grpServisDurumu
             // 
-            this.groupBox2.Controls.Add(this.btnServisDurdur);
-            this.groupBox2.Controls.Add(this.txtSerStatus);
-            this.groupBox2.Controls.Add(this.btnServisBaslat);
-            this.groupBox2.Controls.Add(this.btnServisKur);
-            this.groupBox2.Controls.Add(this.btnServisKaldir);
-            this.groupBox2.Location = new System.Drawing.Point(12, 8);
-            this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new System.Drawing.Size(568, 91);
-            this.groupBox2.TabIndex = 16;
-            this.groupBox2.TabStop = false;
-            this.groupBox2.Text = "Servis Durumu";
+            this.grpServisDurumu.Controls.Add(this.btnServisDurdur);
+            this.grpServisDurumu.Controls.Add(this.txtSerStatus);
+            this.grpServisDurumu.Controls.Add(this.btnServisBaslat);
+            this.grpServisDurumu.Controls.Add(this.btnServisKur);
+            this.grpServisDurumu.Controls.Add(this.btnServisKaldir);
+            this.grpServisDurumu.Location = new System.Drawing.Point(12, 8);
+            this.grpServisDurumu.Name = "grpServisDurumu";
+            this.grpServisDurumu.Size = new System.Drawing.Size(568, 91);
+            this.grpServisDurumu.TabIndex = 16;
+            this.grpServisDurumu.TabStop = false;
+            this.grpServisDurumu.Text = "Servis Durumu";
             // 
             // AdminPaneli
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(746, 111);
-            this.Controls.Add(this.button1);
-            this.Controls.Add(this.groupBox2);
+            this.Controls.Add(this.btnParametreEkle);
+            this.Controls.Add(this.grpServisDurumu);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedToolWindow;
             this.Name = "AdminPaneli";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "AdminPaneli";
-            this.groupBox2.ResumeLayout(false);
-            this.groupBox2.PerformLayout();
+            this.grpServisDurumu.ResumeLayout(false);
+            this.grpServisDurumu.PerformLayout();
             this.ResumeLayout(false);
 
         }
@@ -132,7 +132,7 @@ namespace Valrinor.Admin
         private System.Windows.Forms.Button btnServisKaldir;
         private System.Windows.Forms.Button btnServisKur;
         private System.Windows.Forms.TextBox txtSerStatus;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.GroupBox groupBox2;
+        private System.Windows.Forms.Button btnParametreEkle;
+        private System.Windows.Forms.GroupBox grpServisDurumu;
     }
 }
