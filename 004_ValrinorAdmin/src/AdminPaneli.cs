@@ -144,18 +144,17 @@ namespace Valrinor.Admin
             try
             {
                 ServiceProcessInstaller procInstaller = new ServiceProcessInstaller();
-                procInstaller.Account = System.ServiceProcess.ServiceAccount.LocalSystem;
+                procInstaller.Account = ServiceAccount.LocalSystem;
                 // servisi kur
                 ServiceInstaller servisKur = new ServiceInstaller();
                 // servisin hangi dizinden çalışacağı alınır.
-                InstallContext ic = new InstallContext();
                 // Builds "/assemblypath=<appPath>\Valrinor.WinService.exe", e.g.
                 // "/assemblypath=C:\Valrinor\Valrinor.WinService.exe" when appPath is "C:\Valrinor". This
                 // registers that exe as the service, so it must sit in the same folder as this
                 // panel.
                 string fileName = string.Format("/assemblypath={0}", appPath + "\\Valrinor.WinService.exe");
                 string[] cmdline = { fileName };
-                ic = new InstallContext(appPath.ToString(), cmdline);
+                InstallContext ic = new InstallContext(appPath, cmdline);
                 //servisin çalışacağı dizin
                 servisKur.Context = ic;
                 servisKur.ServiceName = "ValrinorService";
@@ -184,7 +183,7 @@ namespace Valrinor.Admin
             {
                 // servisi kaldırır
                 ServiceInstaller servisKaldir = new ServiceInstaller();
-                InstallContext ic = new InstallContext(appPath.ToString(), null);
+                InstallContext ic = new InstallContext(appPath, null);
                 servisKaldir.Context = ic;
                 servisKaldir.ServiceName = "ValrinorService";
                 // The service to remove is identified only by ServiceName.
