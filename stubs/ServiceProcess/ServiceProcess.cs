@@ -14,8 +14,6 @@ namespace System.Configuration.Install
 {
     public class InstallContext
     {
-        public InstallContext() : this(null, null) { }
-
         /// <summary>Arguments "/name=value" (or "-name=value") become Parameters["name"].</summary>
         public InstallContext(string logFilePath, string[] commandLine)
         {
