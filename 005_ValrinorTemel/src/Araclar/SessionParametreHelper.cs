@@ -18,15 +18,14 @@ namespace Valrinor.Temel.Araclar
         public static string ValrinorUrl = string.Empty;
         public static string emailIleGiris = "Hayır";
         #endregion
-        public static List<_Lannezo_Tml_tParametre> GelAll()
+        public static List<_Lannezo_Tml_tParametre> GetAll()
         {
             var parametreler = HttpContext.Current.Session["Parametreler"];
             if (parametreler != null)
             {
                 // This is the list held in session, not a copy, so changes by the caller are
                 // visible to later readers.
-                var ret = (List<_Lannezo_Tml_tParametre>)parametreler;
-                return ret;
+                return (List<_Lannezo_Tml_tParametre>)parametreler;
             }
             return new List<_Lannezo_Tml_tParametre>();
         }
@@ -42,9 +41,9 @@ namespace Valrinor.Temel.Araclar
             if (parametreler != null)
             {
                 var param = ((List<_Lannezo_Tml_tParametre>)parametreler);
-                var queries1 = param.Where(x => x.NesneAdi == nesneAdi);
-                if (queries1.Count() > 0)
-                    return (from x in ((List<_Lannezo_Tml_tParametre>)parametreler) where x.NesneAdi == nesneAdi select x).FirstOrDefault().NesneDegeri;
+                var queries = param.Where(x => x.NesneAdi == nesneAdi);
+                if (queries.Count() > 0)
+                    return (from x in param where x.NesneAdi == nesneAdi select x).FirstOrDefault().NesneDegeri;
                 else
                     return varsayilanDeger;
             }

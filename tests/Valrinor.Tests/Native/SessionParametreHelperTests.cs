@@ -20,7 +20,7 @@ namespace Valrinor.Tests.Native
             try
             {
                 Assert.Equal(-1, SessionParametreHelper.GetParamsCount());
-                Assert.Empty(SessionParametreHelper.GelAll());
+                Assert.Empty(SessionParametreHelper.GetAll());
                 Assert.Equal("yok", SessionParametreHelper.GetParamValue("ValrinorUrl", "yok"));
 
                 var liste = new List<_Lannezo_Tml_tParametre>
@@ -30,7 +30,7 @@ namespace Valrinor.Tests.Native
                 };
                 context.Session["Parametreler"] = liste;
 
-                Assert.Same(liste, SessionParametreHelper.GelAll());
+                Assert.Same(liste, SessionParametreHelper.GetAll());
                 Assert.Equal(2, SessionParametreHelper.GetParamsCount());
                 Assert.Equal("http://localhost/valrinor", SessionParametreHelper.GetParamValue("ValrinorUrl"));
                 Assert.Equal("", SessionParametreHelper.GetParamValue("Yok"));
