@@ -17,17 +17,16 @@ namespace Valrinor.Temel
                 var kullaniciRepository = unitOfWork.GetRepository<_Lannezo_Tml_tKullanici>();
                 var kullanici = kullaniciRepository.Get(m => m.KullaniciAdi == userName);
 
-                bool result = kullanici != null && kullanici.KullaniciSifresi == password;
-                return result;
+                return kullanici != null && kullanici.KullaniciSifresi == password;
             }
         }
 
         public int GetKullaniciId (string kullaniciAdi, string sifre)
         {
-            using (var w = new EFUnitOfWork(new EFContext()))
+            using (var unitOfWork = new EFUnitOfWork(new EFContext()))
             {
-                var kull = w.GetRepository<_Lannezo_Tml_tKullanici>();
-                var kullanici = kull.Get(m => m.KullaniciAdi == kullaniciAdi && m.KullaniciSifresi == sifre);
+                var kullaniciRepository = unitOfWork.GetRepository<_Lannezo_Tml_tKullanici>();
+                var kullanici = kullaniciRepository.Get(m => m.KullaniciAdi == kullaniciAdi && m.KullaniciSifresi == sifre);
                 return kullanici == null ? 0 : kullanici.Id;
             }
         }
@@ -37,16 +36,16 @@ namespace Valrinor.Temel
             var duyurular = new List<DuyuruOzetLeri>();
             using (var unitOfWork = new EFUnitOfWork(new EFContext()))
             {
-                var ddal = unitOfWork.GetRepository<_Lannezo_Valrinor_tDuyuru>();
+                var duyuruRepository = unitOfWork.GetRepository<_Lannezo_Valrinor_tDuyuru>();
                 var kullanicilar = unitOfWork.GetRepository<_Lannezo_Tml_tKullanici>();
                 DateTime _simdikizaman = DateTime.Now.Date;
                 DateTime _simdikizamanson = DateTime.Now.Date.AddDays(1).AddSeconds(-1);
 
-                int GYKullaniciTuru = (int)kullanicilar.GetById(kullaniciId).KullaniciTuru; //gelen kullanıcı id bilgisi ile duyuru için gelen kullanıcı 
-                var liste = ddal.GetAll(m => m.AktifMi == true
+                int kullaniciTuru = (int)kullanicilar.GetById(kullaniciId).KullaniciTuru; //gelen kullanıcı id bilgisi ile duyuru için gelen kullanıcı 
+                var liste = duyuruRepository.GetAll(m => m.AktifMi == true
                     && _simdikizamanson >= m.DuyuruBaslangicTarihi && _simdikizaman <= m.DuyuruBitisTarihi
                   //Kullanıcı Türü ADMİN ise listeleme, DOKTOR ve TEKNİSYEN ise kullanıcı tipine gelen duyurular listelenecek
-                  && (GYKullaniciTuru == (int)Araclar.Enums.KullaniciTuru.Admin ? true : m.tDuyuruYetkileri.Any(d => d.YetkisiVarMi == 1 && d.KullaniciId == kullaniciId))
+                  && (kullaniciTuru == (int)Araclar.Enums.KullaniciTuru.Admin ? true : m.tDuyuruYetkileri.Any(d => d.YetkisiVarMi == 1 && d.KullaniciId == kullaniciId))
 
                   );
 
