@@ -54,12 +54,12 @@ namespace Valrinor.Temel.Araclar
         /// </summary>
         static T GetItem<T>(DataRow dataRow)
         {
-            var temp = typeof(T);
+            var type = typeof(T);
             var obj = Activator.CreateInstance<T>();
 
             foreach (DataColumn column in dataRow.Table.Columns)
             {
-                foreach (var pro in temp.GetProperties())
+                foreach (var pro in type.GetProperties())
                 {
                     if (pro.Name == column.ColumnName)
                     {
@@ -82,11 +82,11 @@ namespace Valrinor.Temel.Araclar
             var hataMetodAdi = "\nHatanın oluştuğu yer :\n";
             foreach (var f in frames)
             {
-                var x = f.GetMethod();
+                var metod = f.GetMethod();
                 // Frames whose method the runtime cannot name (Mono has them in SqlClient's traces)
                 // or with no declaring type, such as dynamic methods, are left out of the list.
-                if (x != null && x.DeclaringType != null)
-                    hataMetodAdi += x.DeclaringType.FullName + " -> " + x.Name + "\n";
+                if (metod != null && metod.DeclaringType != null)
+                    hataMetodAdi += metod.DeclaringType.FullName + " -> " + metod.Name + "\n";
             }
             hataMetodAdi += "----------------------";
 
@@ -117,7 +117,7 @@ namespace Valrinor.Temel.Araclar
                         // The record is written in its own unit of work, separate from any the
                         // caller has open.
                         hataLogRepository.Ekle(modelHataLog);
-                        var kayitLOgSayisi = unitOfWork.DegisiklikleriKaydet(kullaniciId);
+                        unitOfWork.DegisiklikleriKaydet(kullaniciId);
                     }
                     break;
             }
@@ -145,7 +145,7 @@ namespace Valrinor.Temel.Araclar
                             HataDetayi = message
                         };
                         hataLogRepository.Ekle(modelHataLog);
-                        var kayitLOgSayisi = unitOfWork.DegisiklikleriKaydet(kullaniciId);
+                        unitOfWork.DegisiklikleriKaydet(kullaniciId);
                     }
                     break;
             }

@@ -14,7 +14,7 @@ namespace Valrinor.Temel.Araclar
             {
                 if (!File.Exists(filePath))
                 {
-                    DirectoryInfo di = Directory.CreateDirectory(filePath);
+                    Directory.CreateDirectory(filePath);
                 }
             }
             catch (Exception ex)

@@ -48,7 +48,7 @@ namespace Valrinor.Temel.Araclar
             StringBuilder temp = new StringBuilder(255);
             // A missing key yields the empty default, which SifreCoz turns back into an empty
             // string.
-            int i = GetPrivateProfileString(Section, Key, "", temp, 255, this.path);
+            GetPrivateProfileString(Section, Key, "", temp, 255, this.path);
             return Sifreli ? SifreCoz(temp.ToString(), Encoding.Unicode) : temp.ToString();
         }
 

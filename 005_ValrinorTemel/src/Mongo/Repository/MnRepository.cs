@@ -61,7 +61,7 @@ namespace Valrinor.Temel.Mongo.Repository
         {
             try
             {               
-                return _icollection.Find(predicate).ToEnumerable();;
+                return _icollection.Find(predicate).ToEnumerable();
             }
             catch (Exception ex)
             {
@@ -74,7 +74,7 @@ namespace Valrinor.Temel.Mongo.Repository
         {
             try
             {
-                return _icollection.Find(k=>true).ToEnumerable(); ;
+                return _icollection.Find(k=>true).ToEnumerable();
             }
             catch (Exception ex)
             {

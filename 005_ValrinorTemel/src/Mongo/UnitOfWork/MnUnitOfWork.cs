@@ -55,12 +55,10 @@ namespace Valrinor.Temel.Mongo.UnitOfWork
         }
         public IMongoCollection<T> GetCollection<T>(string collectionPrefix) where T : MnBase
         {
-            var prefix = collectionPrefix;
-            return _dbContext.idatabase.GetCollection<T>(prefix + typeof(T).Name);
+            return _dbContext.idatabase.GetCollection<T>(collectionPrefix + typeof(T).Name);
         }
         public IMongoCollection<T> GetCollection<T>(StokhareketTipi collectionPrefix) where T : MnBase
         {
-            var prefix = collectionPrefix;
             return _dbContext.idatabase.GetCollection<T>(typeof(T).Name + "_" + collectionPrefix.ToString());
         }
 

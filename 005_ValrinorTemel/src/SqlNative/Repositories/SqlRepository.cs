@@ -96,8 +96,7 @@ namespace Valrinor.Temel.SqlNative.Repositories
         public object ExecuteScalar(string query)
         {
             SetSqlCommand(query);
-            object scalar = _sqlCommand.ExecuteScalar();
-            return scalar;
+            return _sqlCommand.ExecuteScalar();
         }
 
         public void OpenConnection()
