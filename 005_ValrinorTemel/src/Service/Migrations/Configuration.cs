@@ -3,7 +3,7 @@ namespace Valrinor.Temel.Service.Migrations
     using static Valrinor.Temel.Araclar.Enums;
     using Valrinor.Temel.Entity.Context;
     using Valrinor.Temel.Entity.Models;
-    using Service.Entity.Models;
+    using Valrinor.Temel.Service.Entity.Models;
     using System;
     using System.Data.Entity.Migrations;
     using System.Linq;
