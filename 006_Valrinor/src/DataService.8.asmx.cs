@@ -1,6 +1,0 @@
-namespace Valrinor
-{
-    public partial class DataService : System.Web.Services.WebService
-    {
-    }
-}
