@@ -516,7 +516,7 @@ namespace Valrinor
 
                     if (query == "AnasayfaBarChart")
                     {
-                        #region TOHOKU-TOKYO BAR CHART ÖZELLİKLERİ
+                        #region ANASAYFA BAR CHART ÖZELLİKLERİ
 
                         /* OBJECT LERİN İÇİNE VERİ ATANIYOR */
                         var bars1 = new bars()
