@@ -85,7 +85,7 @@
         <div id="cardRaporGorselleri" runat="server" class="card" visible="false">
             <asp:Literal ID="ltrlGeri" runat="server" />
             <asp:Repeater ID="rptDokumanlar" runat="server">
-                <ItemTemplate><a href="#" data-id='<%# Eval("Deger3") %>' data-image='<%# Eval("Deger1") %>' onclick="GrupResimGoster(this)"><img src='<%# Eval("Deger2") %>' /></a></ItemTemplate>
+                <ItemTemplate><a href="#" data-id='<%# Eval("Item3") %>' data-image='<%# Eval("Item1") %>' onclick="GrupResimGoster(this)"><img src='<%# Eval("Item2") %>' /></a></ItemTemplate>
             </asp:Repeater>
         </div>
         <div class="card"><div class="card-header"><div id="FilterDiv" runat="server" visible="false"></div></div></div>

@@ -316,7 +316,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                             dokumanlar.Add(new _Lannezo_Valrinor_tRaporDokumanlari() { Veri = defaultImgData });
                         }
 
-                        var model = dokumanlar.Select(b => new ad<string, string, int>(
+                        var model = dokumanlar.Select(b => new Tuple<string, string, int>(
                             ByteToImageSrc(b.Veri, "*", "image"), ByteToImageSrc(ResimBoyutlandir(b.Veri, 115, 100), "*", "image"), b.Id
                             ));
                         rptDokumanlar.DataSource = model;
@@ -377,7 +377,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                                 dokumanlar.Add(new _Lannezo_Valrinor_tRaporDokumanlari() { Veri = defaultImgData });
                             }
 
-                            var model = dokumanlar.Select(b => new ad<string, string, int>(
+                            var model = dokumanlar.Select(b => new Tuple<string, string, int>(
                                 ByteToImageSrc(b.Veri, "*", "image"), ByteToImageSrc(b.Veri, "*", "image"), b.Id
                                 ));
                             rptDokumanlar.DataSource = model;
