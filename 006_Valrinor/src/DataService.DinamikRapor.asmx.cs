@@ -144,11 +144,11 @@ namespace Valrinor
                     if (raporId == 0 && !databaseName.Contains("raporGrupId_"))
                         if (!String.IsNullOrEmpty(url))
                         {
-                            System.Collections.Specialized.NameValueCollection quert = GetQueryStringCollection(url);
-                            if (quert != null)
+                            System.Collections.Specialized.NameValueCollection urlParametreleri = GetQueryStringCollection(url);
+                            if (urlParametreleri != null)
                             {
-                                if (quert.Count > 0)
-                                    raporId = BaseUtils.strToInt(HttpContext.Current.Server.UrlDecode(quert["ToListRaporId"]));
+                                if (urlParametreleri.Count > 0)
+                                    raporId = BaseUtils.strToInt(HttpContext.Current.Server.UrlDecode(urlParametreleri["ToListRaporId"]));
                             }
                         }
 
@@ -193,10 +193,10 @@ namespace Valrinor
                         }
                         else
                         {
-                            var zcolumnName = dtraporKolon.AsEnumerable().Where(x => (string)x["DATA_TYPE"] != "image").FirstOrDefault();
+                            var ilkKolon = dtraporKolon.AsEnumerable().Where(x => (string)x["DATA_TYPE"] != "image").FirstOrDefault();
 
-                            if (zcolumnName != null)
-                                sort = zcolumnName[2].ToString();
+                            if (ilkKolon != null)
+                                sort = ilkKolon[2].ToString();
                             else
                                 sort = "1";
                         }
@@ -204,8 +204,8 @@ namespace Valrinor
                     }
                     else
                     {
-                        var colon = dtraporKolon.AsEnumerable().Where(b => ((string)b[0]).Contains(sort)).FirstOrDefault();
-                        sort = colon == null ? "1" : " [" + colon["COLUMN_NAME"].ToString() + "] ";
+                        var kolon = dtraporKolon.AsEnumerable().Where(b => ((string)b[0]).Contains(sort)).FirstOrDefault();
+                        sort = kolon == null ? "1" : " [" + kolon["COLUMN_NAME"].ToString() + "] ";
                     }
                     #endregion
                     // CariBazlıRapor mu kontrolüde buradan sağlanıyorç
@@ -384,11 +384,9 @@ namespace Valrinor
                         if (!AramayaUyar(dr.ItemArray, search))
                             continue;
                         IDictionary<string, Object> row = new ExpandoObject() as IDictionary<string, Object>;
-                        int i = -1;
                         for (int j = 0; j < columncount; j++)
                         {
-                            i++;
-                            string columnname = dr.Table.Columns[j].ColumnName.ToString();
+                            string columnname = dr.Table.Columns[j].ColumnName;
                             string value = HttpUtility.HtmlEncode(dr[columnname].ToString());
 
                             if (columnname == "BAGLANTIDEGERI" || columnname.StartsWith("_")) //baglanti stildekullanilmiyorsa bunu otomatik gizle
@@ -409,8 +407,7 @@ namespace Valrinor
                                 {
                                     row[columnname] = value;
 
-                                    Byte[] fileBytes = null;
-                                    fileBytes = (Byte[])dr[i];
+                                    Byte[] fileBytes = (Byte[])dr[j];
                                     if (fileBytes != null)
                                     {
                                         value = Convert.ToBase64String(fileBytes);
@@ -425,8 +422,7 @@ namespace Valrinor
                             {
                                 row[columnname] = value;
 
-                                Byte[] fileBytes = null;
-                                fileBytes = (Byte[])dr[i];
+                                Byte[] fileBytes = (Byte[])dr[j];
                                 if (fileBytes != null)
                                 {
                                     value = Convert.ToBase64String(fileBytes);
@@ -580,7 +576,7 @@ namespace Valrinor
                 httpResponse.AppendHeader("Content-Encoding", "gzip");
                 httpResponse.ContentEncoding = Encoding.UTF8;
                 httpResponse.ContentType = "application/json; charset=UTF-8";
-                string Result = json.Serialize("Bir hata oluştu. Hata: " + ex.Message.ToString());
+                string Result = json.Serialize("Bir hata oluştu. Hata: " + ex.Message);
                 httpResponse.Write(Result);
             }
         }

@@ -103,12 +103,12 @@ namespace Valrinor
 
                 using (var uow = new EFUnitOfWork(new EFContext()))
                 {
-                    var olanakRepo = uow.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>();
-                    var KullaniciOlanakRepo = uow.GetRepository<_Lannezo_Valrinor_tRaporYetkileri>();
-                    var rapor = olanakRepo.GetById(raporId);
+                    var raporRepo = uow.GetRepository<_Lannezo_Valrinor_tRaporTanimlama>();
+                    var raporYetkileriRepo = uow.GetRepository<_Lannezo_Valrinor_tRaporYetkileri>();
+                    var rapor = raporRepo.GetById(raporId);
 
                     var cariBazliRapor = rapor.CariBazliRaporMu;
-                    var RaporadiOlanak = rapor.RaporViewAdi;
+                    var raporViewAdi = rapor.RaporViewAdi;
                     var CariAlanAdi = rapor.FieldAdi;
                     var raporGrupId = rapor.RaporGrupId;
 
@@ -122,7 +122,7 @@ namespace Valrinor
                         {
                             var order =
                                 uow.ExecuteSql("SELECT top 1 ORDINAL_POSITION FROM " + databaseName +
-                                              ".INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME='" + RaporadiOlanak + "' and DATA_TYPE <> 'image'")
+                                              ".INFORMATION_SCHEMA.COLUMNS WHERE TABLE_NAME='" + raporViewAdi + "' and DATA_TYPE <> 'image'")
                                    .Rows[0][0].ToString();
                             sortField = order == "" ? "1" : order;
                         }
@@ -154,16 +154,16 @@ namespace Valrinor
                             {
                                 where += " AND [" + CariAlanAdi + "] = '" + TedarikciKarti + "'";
 
-                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + raporViewAdi + where + " Order by " + sortField + " " + sortOrder);
                             }
                             else
                             {
-                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + raporViewAdi + where + " Order by " + sortField + " " + sortOrder);
                             }
                         }
                         else
                         {
-                            dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                            dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + raporViewAdi + where + " Order by " + sortField + " " + sortOrder);
                         }
                     }
                     else
@@ -174,18 +174,18 @@ namespace Valrinor
                             {
                                 where += " AND " + filter + " and [" + CariAlanAdi + "]='" + TedarikciKarti + "'";
 
-                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + raporViewAdi + where + " Order by " + sortField + " " + sortOrder);
                             }
                             else
                             {
                                 where += " AND " + filter;
-                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                                dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + raporViewAdi + where + " Order by " + sortField + " " + sortOrder);
                             }
                         }
                         else
                         {
                             where += " AND " + filter;
-                            dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + RaporadiOlanak + where + " Order by " + sortField + " " + sortOrder);
+                            dt = uow.ExecuteSql("SELECT * FROM " + databaseName + ".dbo." + raporViewAdi + where + " Order by " + sortField + " " + sortOrder);
                         }
                     }
 
@@ -200,13 +200,9 @@ namespace Valrinor
                     {
                         IDictionary<string, object> exo = new ExpandoObject();
 
-                        var s = -1;
-
                         for (var i = 0; i < columnCount; i++)
                         {
-                            s = s + 1;
-
-                            var columnName = row.Table.Columns[i].ColumnName.ToString();
+                            var columnName = row.Table.Columns[i].ColumnName;
                             var columnData = (row[columnName]).ToString();
 
                             if (columnName != "BAGLANTIDEGERI")
@@ -215,8 +211,7 @@ namespace Valrinor
                                 {
                                     exo[columnName] = columnData;
 
-                                    byte[] fileData = null;
-                                    fileData = (byte[])row[s];
+                                    byte[] fileData = (byte[])row[i];
 
                                     if (fileData != null)
                                     {
@@ -232,8 +227,7 @@ namespace Valrinor
                                 {
                                     exo[columnName] = columnData;
 
-                                    byte[] fileData = null;
-                                    fileData = (byte[])row[s];
+                                    byte[] fileData = (byte[])row[i];
 
                                     if (fileData != null)
                                     {
@@ -307,7 +301,7 @@ namespace Valrinor
 
                 response.ContentType = "application/json; charset=UTF-8";
 
-                var data = javaScriptSerializer.Serialize("Bir hata oluştu. Hata: " + exc.Message.ToString());
+                var data = javaScriptSerializer.Serialize("Bir hata oluştu. Hata: " + exc.Message);
 
                 response.Write(data);
             }
@@ -439,8 +433,8 @@ namespace Valrinor
                     response.AddHeader("Content-Type", "application/json");
                     response.ContentEncoding = System.Text.Encoding.UTF8;
                     response.ContentType = "application/json; charset=UTF-8";
-                    var destek = new { Satir = 1, Mesaj = "Kayıt başarılı bir şekilde silindi." };
-                    response.Write(JsonConvert.SerializeObject(destek));
+                    var sonuc = new { Satir = 1, Mesaj = "Kayıt başarılı bir şekilde silindi." };
+                    response.Write(JsonConvert.SerializeObject(sonuc));
                 }
             }
             catch (Exception exc)
@@ -449,8 +443,8 @@ namespace Valrinor
                 response.AddHeader("Content-Type", "application/json");
                 response.ContentEncoding = System.Text.Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                var destek = new { Satir = 0, Mesaj = exc.Message };
-                response.Write(JsonConvert.SerializeObject(destek));
+                var sonuc = new { Satir = 0, Mesaj = exc.Message };
+                response.Write(JsonConvert.SerializeObject(sonuc));
             }
         }
     }
