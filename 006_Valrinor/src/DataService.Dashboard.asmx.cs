@@ -110,8 +110,8 @@ namespace Valrinor
                 ");
                 }
 
-                var a = new { tabloAdi, liste = liste.ToString(), raporId, DDID, BabaID, gridName, KolonIsmi, RaporZorunluFiltre };
-                String returnValue = JsonConvert.SerializeObject(a);
+                var model = new { tabloAdi, liste = liste.ToString(), raporId, DDID, BabaID, gridName, KolonIsmi, RaporZorunluFiltre };
+                String returnValue = JsonConvert.SerializeObject(model);
                 HttpResponse response = HttpContext.Current.Response;
                 response.AddHeader("Content-Type", "application/json");
                 response.Filter = new GZipStream(response.Filter, CompressionMode.Compress);
@@ -153,8 +153,8 @@ namespace Valrinor
                     response.AddHeader("Content-Type", "application/json");
                     response.ContentEncoding = Encoding.UTF8;
                     response.ContentType = "application/json; charset=UTF-8";
-                    var a = new { returnValue = 1, msg = "Kayıt başarılı bir şekilde silindi." };
-                    response.Write(JsonConvert.SerializeObject(a));
+                    var model = new { returnValue = 1, msg = "Kayıt başarılı bir şekilde silindi." };
+                    response.Write(JsonConvert.SerializeObject(model));
                 }
             }
             catch (Exception exception)
@@ -164,8 +164,8 @@ namespace Valrinor
                 response.AddHeader("Content-Type", "application/json");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                var a = new { returnValue = 0, msg = exception.Message };
-                response.Write(JsonConvert.SerializeObject(a));
+                var model = new { returnValue = 0, msg = exception.Message };
+                response.Write(JsonConvert.SerializeObject(model));
             }
 
 
@@ -191,8 +191,8 @@ namespace Valrinor
                     response.AddHeader("Content-Type", "application/json");
                     response.ContentEncoding = Encoding.UTF8;
                     response.ContentType = "application/json; charset=UTF-8";
-                    var a = new { returnValue = 1, msg = "Kayıt başarılı bir şekilde silindi." };
-                    response.Write(JsonConvert.SerializeObject(a));
+                    var model = new { returnValue = 1, msg = "Kayıt başarılı bir şekilde silindi." };
+                    response.Write(JsonConvert.SerializeObject(model));
                 }
             }
             catch (Exception exception)
@@ -202,8 +202,8 @@ namespace Valrinor
                 response.AddHeader("Content-Type", "application/json");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                var a = new { returnValue = 0, msg = exception.Message };
-                response.Write(JsonConvert.SerializeObject(a));
+                var model = new { returnValue = 0, msg = exception.Message };
+                response.Write(JsonConvert.SerializeObject(model));
             }
 
 
@@ -218,20 +218,20 @@ namespace Valrinor
                 {
                     int Id = Convert.ToInt32(HttpContext.Current.Request.Params["Id"]);
 
-                    var RList = unitOfWork.GetRepository<_Lannezo_Valrinor_tTekEkran>();
-                    var RdeList = unitOfWork.GetRepository<_Lannezo_Valrinor_tTekEkranDetay>();
+                    var dashboardRepository = unitOfWork.GetRepository<_Lannezo_Valrinor_tTekEkran>();
+                    var detayRepository = unitOfWork.GetRepository<_Lannezo_Valrinor_tTekEkranDetay>();
 
 
 
-                    var dashboardDetaylari = RdeList.GetAll(x => x.TekEkranID == Id).ToList();
+                    var dashboardDetaylari = detayRepository.GetAll(x => x.TekEkranID == Id).ToList();
                     foreach (var detay in dashboardDetaylari)
                     {
-                        RdeList.Sil(detay);
+                        detayRepository.Sil(detay);
                     }
 
 
 
-                    RList.Sil(Id);
+                    dashboardRepository.Sil(Id);
 
                     unitOfWork.DegisiklikleriKaydet(BaseUtils.strToInt(HttpContext.Current.User.Identity.Name));
 
@@ -239,8 +239,8 @@ namespace Valrinor
                     response.AddHeader("Content-Type", "application/json");
                     response.ContentEncoding = Encoding.UTF8;
                     response.ContentType = "application/json; charset=UTF-8";
-                    var a = new { returnValue = 1, msg = "Kayıt başarılı bir şekilde silindi." };
-                    response.Write(JsonConvert.SerializeObject(a));
+                    var model = new { returnValue = 1, msg = "Kayıt başarılı bir şekilde silindi." };
+                    response.Write(JsonConvert.SerializeObject(model));
                 }
             }
             catch (Exception exception)
@@ -250,8 +250,8 @@ namespace Valrinor
                 response.AddHeader("Content-Type", "application/json");
                 response.ContentEncoding = Encoding.UTF8;
                 response.ContentType = "application/json; charset=UTF-8";
-                var a = new { returnValue = 0, msg = exception.Message };
-                response.Write(JsonConvert.SerializeObject(a));
+                var model = new { returnValue = 0, msg = exception.Message };
+                response.Write(JsonConvert.SerializeObject(model));
             }
         }
     }

@@ -86,7 +86,7 @@ namespace Valrinor
                         IDictionary<string, object> expando = new ExpandoObject();
                         for (int j = 0; j < columnCount; j++)
                         {
-                            string columnName = row.Table.Columns[j].ColumnName.ToString();
+                            string columnName = row.Table.Columns[j].ColumnName;
                             string value = row[columnName].ToString();
                             expando[columnName] = value;
                         }
@@ -102,7 +102,7 @@ namespace Valrinor
                             IDictionary<string, object> expando = new ExpandoObject();
                             for (int j = 0; j < columnCount; j++)
                             {
-                                string columnName = row.Table.Columns[j].ColumnName.ToString();
+                                string columnName = row.Table.Columns[j].ColumnName;
                                 string value = row[columnName].ToString();
                                 expando[columnName] = value;
                             }
@@ -119,13 +119,13 @@ namespace Valrinor
                     limit = 10;
                 }
                 JavaScriptSerializer js = new JavaScriptSerializer();
-                int starRow = offset == 1 ? 0 : limit * (offset - 1);
+                int startRow = offset == 1 ? 0 : limit * (offset - 1);
                 values = SatirlardaAra(values, text);
                 string responseText = js.Serialize(new
                 {
                     offset,
                     limit,
-                    rows = values.Skip(starRow).Take(limit).ToArray(),
+                    rows = values.Skip(startRow).Take(limit).ToArray(),
                     total = values.Count()
                 });
                 var response = HttpContext.Current.Response;
@@ -295,9 +295,9 @@ namespace Valrinor
             try
             {
                 using EFUnitOfWork unitOfWork = new EFUnitOfWork(new Valrinor.Temel.Entity.Context.EFContext());
-                var parametreList = unitOfWork.GetRepository<_Lannezo_Tml_tKullaniciGrup>().GetAll(where, search);
+                var kullaniciGrupList = unitOfWork.GetRepository<_Lannezo_Tml_tKullaniciGrup>().GetAll(where, search);
                 var data =
-                    parametreList.Select(x => new
+                    kullaniciGrupList.Select(x => new
                     {
                         x.Id,
                         x.GrupAdi

@@ -36,13 +36,13 @@ namespace Valrinor
                     {
                         int Id = (int)dictionary["Id"];
                         int kullaniciId = (int)dictionary["KullaniciId"];
-                        int raporId = (int)dictionary["RaporId"];
+                        int duyuruId = (int)dictionary["RaporId"];
                         int YetkisiVarMi = (int)dictionary["YetkisiVarMi"];
                         if (Id == 0)
                         {
                             _Lannezo_Valrinor_tDuyuruYetkileri duyuruYetkileri = new _Lannezo_Valrinor_tDuyuruYetkileri();
                             duyuruYetkileri.KullaniciId = kullaniciId;
-                            duyuruYetkileri.DuyuruId = raporId;
+                            duyuruYetkileri.DuyuruId = duyuruId;
                             duyuruYetkileri.YetkisiVarMi = (byte)YetkisiVarMi;
                             rep.Ekle(duyuruYetkileri);
                             uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
@@ -65,16 +65,16 @@ namespace Valrinor
                         Dictionary<string, object> dictionary = (Dictionary<string, object>)data;
                         int Id = (int)dictionary["Id"];
                         int KullaniciGrupId = (int)dictionary["KullaniciId"];
-                        int RaporId = (int)dictionary["RaporId"];
+                        int duyuruId = (int)dictionary["RaporId"];
                         int YetkisiVarMi = (int)dictionary["YetkisiVarMi"];
                         var kullanicilarListesi = repKullanici.GetAll(m => m.KullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.StandartKullanici && m.KullaniciGrupId == KullaniciGrupId).ToList();
-                        if (KullaniciGrupId != 0 && RaporId != 0)
+                        if (KullaniciGrupId != 0 && duyuruId != 0)
                         {
                             foreach (var kullanici in kullanicilarListesi)
                             {
-                                if (rep.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.DuyuruId == RaporId).Any())
+                                if (rep.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.DuyuruId == duyuruId).Any())
                                 {
-                                    var entity = rep.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.DuyuruId == RaporId).FirstOrDefault();
+                                    var entity = rep.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.DuyuruId == duyuruId).FirstOrDefault();
                                     entity.YetkisiVarMi = (byte)YetkisiVarMi;
                                     rep.Guncelle(entity);
                                     uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
@@ -83,7 +83,7 @@ namespace Valrinor
                                 {
                                     _Lannezo_Valrinor_tDuyuruYetkileri duyuruYetkileri = new _Lannezo_Valrinor_tDuyuruYetkileri();
                                     duyuruYetkileri.KullaniciId = kullanici.Id;
-                                    duyuruYetkileri.DuyuruId = RaporId;
+                                    duyuruYetkileri.DuyuruId = duyuruId;
                                     duyuruYetkileri.YetkisiVarMi = (byte)YetkisiVarMi;
                                     rep.Ekle(duyuruYetkileri);
                                     uow.DegisiklikleriKaydet(HttpContext.Current.User.Identity.Name.strToInt());
@@ -101,21 +101,21 @@ namespace Valrinor
             int offset = 0, limit = 0;
             string search = "", sort = "", order = "";
 
-            var listeler = HttpContext.Current.Request.Params;
-            if (listeler.AllKeys.Any(m => m.Contains("offset")))
-                offset = Convert.ToInt32(listeler["offset"]);
+            var parametreler = HttpContext.Current.Request.Params;
+            if (parametreler.AllKeys.Any(m => m.Contains("offset")))
+                offset = Convert.ToInt32(parametreler["offset"]);
 
-            if (listeler.AllKeys.Any(m => m.Contains("limit")))
-                limit = Convert.ToInt32(listeler["limit"]);
+            if (parametreler.AllKeys.Any(m => m.Contains("limit")))
+                limit = Convert.ToInt32(parametreler["limit"]);
 
-            if (listeler.AllKeys.Any(m => m.Contains("search")))
-                search = listeler["search"];
+            if (parametreler.AllKeys.Any(m => m.Contains("search")))
+                search = parametreler["search"];
 
-            if (listeler.AllKeys.Any(m => m.Contains("sort")))
-                sort = listeler["sort"];
+            if (parametreler.AllKeys.Any(m => m.Contains("sort")))
+                sort = parametreler["sort"];
 
-            if (listeler.AllKeys.Any(m => m.Contains("order")))
-                order = listeler["order"];
+            if (parametreler.AllKeys.Any(m => m.Contains("order")))
+                order = parametreler["order"];
 
             if (string.IsNullOrEmpty(sort))
                 sort = "Id";
@@ -138,7 +138,7 @@ namespace Valrinor
                             x.FileData
                         })
                         .OrderBy(GetSiralama(sort, order));
-                    var agirYuk = raporGrupList.Select(g => new
+                    var raporGruplari = raporGrupList.Select(g => new
                     {
                         g.Id,
                         g.GrupAdi,
@@ -148,8 +148,8 @@ namespace Valrinor
                     });
                     string json = JsonConvert.SerializeObject(new
                     {
-                        rows = agirYuk.Skip(offset).Take(limit).ToArray(),
-                        total = agirYuk.Count()
+                        rows = raporGruplari.Skip(offset).Take(limit).ToArray(),
+                        total = raporGruplari.Count()
                     });
 
                     var response = HttpContext.Current.Response;

@@ -50,16 +50,16 @@ namespace Valrinor
                         throw new Exception("");
 
                     List<_Lannezo_Valrinor_tRaporYetkileri> gosterilecekler = new List<_Lannezo_Valrinor_tRaporYetkileri>();
-                    foreach (var raporYetkileri in tumRaporlar)
+                    foreach (var rapor in tumRaporlar)
                     {
-                        var kayit = yetkiList.Find(x => x.RaporId == raporYetkileri.Id);
+                        var kayit = yetkiList.Find(x => x.RaporId == rapor.Id);
 
                         if (kayit == null)
                         {
                             _Lannezo_Valrinor_tRaporYetkileri YeniKayit = new _Lannezo_Valrinor_tRaporYetkileri();
                             YeniKayit.KullaniciId = Id;
-                            YeniKayit.RaporId = raporYetkileri.Id;
-                            YeniKayit.tRaporTanimlama = raporYetkileri;
+                            YeniKayit.RaporId = rapor.Id;
+                            YeniKayit.tRaporTanimlama = rapor;
                             YeniKayit.YetkisiVarMi = 0;
                             YeniKayit.YetkisiVarMiButon1 = 0;
                             YeniKayit.YetkisiVarMiButon2 = 0;
@@ -70,7 +70,7 @@ namespace Valrinor
                         }
                         else
                         {
-                            kayit.tRaporTanimlama.RaporAdi = raporYetkileri.RaporAdi;
+                            kayit.tRaporTanimlama.RaporAdi = rapor.RaporAdi;
                             gosterilecekler.Add(kayit);
                         }
 
@@ -148,7 +148,7 @@ namespace Valrinor
 
             using (EFUnitOfWork UOW = new EFUnitOfWork(new EFContext()))
             {
-                var YeniRaporYetkileri = UOW.GetRepository<_Lannezo_Valrinor_tRaporYetkileri>();
+                var raporYetkileriRepo = UOW.GetRepository<_Lannezo_Valrinor_tRaporYetkileri>();
                 if (Type == "Kullanici")
                 {
                     foreach (Dictionary<string, object> rapor in valuesList)
@@ -177,28 +177,28 @@ namespace Valrinor
 
                         if (id == 0)
                         {
-                            _Lannezo_Valrinor_tRaporYetkileri YeniCikti = new _Lannezo_Valrinor_tRaporYetkileri();
-                            YeniCikti.KullaniciId = kullaniciId;
-                            YeniCikti.RaporId = raporId;
-                            YeniCikti.YetkisiVarMi = (byte)yetkisiVarMi;
-                            YeniCikti.YetkisiVarMiButon1 = (byte)yetkisiVarMiButon1;
-                            YeniCikti.YetkisiVarMiButon2 = (byte)yetkisiVarMiButon2;
-                            YeniCikti.YetkisiVarMiButon3 = (byte)yetkisiVarMiButon3;
-                            YeniCikti.GoruntulenmeBaslangicTarihi = gorBaslangic;
-                            YeniCikti.GoruntulenmeBitisTarihi = gorBitis;
-                            YeniRaporYetkileri.Ekle(YeniCikti);
+                            _Lannezo_Valrinor_tRaporYetkileri yeniYetki = new _Lannezo_Valrinor_tRaporYetkileri();
+                            yeniYetki.KullaniciId = kullaniciId;
+                            yeniYetki.RaporId = raporId;
+                            yeniYetki.YetkisiVarMi = (byte)yetkisiVarMi;
+                            yeniYetki.YetkisiVarMiButon1 = (byte)yetkisiVarMiButon1;
+                            yeniYetki.YetkisiVarMiButon2 = (byte)yetkisiVarMiButon2;
+                            yeniYetki.YetkisiVarMiButon3 = (byte)yetkisiVarMiButon3;
+                            yeniYetki.GoruntulenmeBaslangicTarihi = gorBaslangic;
+                            yeniYetki.GoruntulenmeBitisTarihi = gorBitis;
+                            raporYetkileriRepo.Ekle(yeniYetki);
                             UOW.DegisiklikleriKaydet(BaseUtils.strToInt(HttpContext.Current.User.Identity.Name));
                         }
                         else
                         {
-                            var mevcutDeger = YeniRaporYetkileri.GetById(id);
+                            var mevcutDeger = raporYetkileriRepo.GetById(id);
                             mevcutDeger.YetkisiVarMi = (byte)yetkisiVarMi;
                             mevcutDeger.YetkisiVarMiButon1 = (byte)yetkisiVarMiButon1;
                             mevcutDeger.YetkisiVarMiButon2 = (byte)yetkisiVarMiButon2;
                             mevcutDeger.YetkisiVarMiButon3 = (byte)yetkisiVarMiButon3;
                             mevcutDeger.GoruntulenmeBaslangicTarihi = gorBaslangic;
                             mevcutDeger.GoruntulenmeBitisTarihi = gorBitis;
-                            YeniRaporYetkileri.Guncelle(mevcutDeger);
+                            raporYetkileriRepo.Guncelle(mevcutDeger);
                             UOW.DegisiklikleriKaydet(BaseUtils.strToInt(HttpContext.Current.User.Identity.Name));
                         }
                     }
@@ -236,30 +236,30 @@ namespace Valrinor
 
                             foreach (var kullanici in kullaniciList)
                             {
-                                if (YeniRaporYetkileri.GetAll().Where(m => m.KullaniciId==kullanici.Id && m.RaporId == raporId).Any()) 
+                                if (raporYetkileriRepo.GetAll().Where(m => m.KullaniciId==kullanici.Id && m.RaporId == raporId).Any()) 
                                 {
-                                    var yetki = YeniRaporYetkileri.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.RaporId == raporId).FirstOrDefault();
+                                    var yetki = raporYetkileriRepo.GetAll().Where(m => m.KullaniciId == kullanici.Id && m.RaporId == raporId).FirstOrDefault();
                                     yetki.YetkisiVarMi = (byte)yetkisiVarMi;
                                     yetki.YetkisiVarMiButon1 = (byte)yetkisiVarMiButon1;
                                     yetki.YetkisiVarMiButon2 = (byte)yetkisiVarMiButon2;
                                     yetki.YetkisiVarMiButon3 = (byte)yetkisiVarMiButon3;
                                     yetki.GoruntulenmeBaslangicTarihi = gorBaslangic;
                                     yetki.GoruntulenmeBitisTarihi = gorBitis;
-                                    YeniRaporYetkileri.Guncelle(yetki);
+                                    raporYetkileriRepo.Guncelle(yetki);
                                     UOW.DegisiklikleriKaydet(BaseUtils.strToInt(HttpContext.Current.User.Identity.Name));
                                 }
                                 else
                                 {
-                                    _Lannezo_Valrinor_tRaporYetkileri YeniCikti = new _Lannezo_Valrinor_tRaporYetkileri();
-                                    YeniCikti.KullaniciId = kullanici.Id;
-                                    YeniCikti.RaporId = raporId;
-                                    YeniCikti.YetkisiVarMi = (byte)yetkisiVarMi;
-                                    YeniCikti.YetkisiVarMiButon1 = (byte)yetkisiVarMiButon1;
-                                    YeniCikti.YetkisiVarMiButon2 = (byte)yetkisiVarMiButon2;
-                                    YeniCikti.YetkisiVarMiButon3 = (byte)yetkisiVarMiButon3;
-                                    YeniCikti.GoruntulenmeBaslangicTarihi = gorBaslangic;
-                                    YeniCikti.GoruntulenmeBitisTarihi = gorBitis;
-                                    YeniRaporYetkileri.Ekle(YeniCikti);
+                                    _Lannezo_Valrinor_tRaporYetkileri yeniYetki = new _Lannezo_Valrinor_tRaporYetkileri();
+                                    yeniYetki.KullaniciId = kullanici.Id;
+                                    yeniYetki.RaporId = raporId;
+                                    yeniYetki.YetkisiVarMi = (byte)yetkisiVarMi;
+                                    yeniYetki.YetkisiVarMiButon1 = (byte)yetkisiVarMiButon1;
+                                    yeniYetki.YetkisiVarMiButon2 = (byte)yetkisiVarMiButon2;
+                                    yeniYetki.YetkisiVarMiButon3 = (byte)yetkisiVarMiButon3;
+                                    yeniYetki.GoruntulenmeBaslangicTarihi = gorBaslangic;
+                                    yeniYetki.GoruntulenmeBitisTarihi = gorBitis;
+                                    raporYetkileriRepo.Ekle(yeniYetki);
                                     UOW.DegisiklikleriKaydet(BaseUtils.strToInt(HttpContext.Current.User.Identity.Name));
                                 }
                             }
@@ -301,22 +301,22 @@ namespace Valrinor
                         throw new Exception("");
 
                     List<_Lannezo_Valrinor_tDuyuruYetkileri> gosterilecekler = new List<_Lannezo_Valrinor_tDuyuruYetkileri>();
-                    foreach (var duyuruYetkileri in tumDuyurular)
+                    foreach (var duyuru in tumDuyurular)
                     {
-                        var kayit = yetkiList.Find(x => x.DuyuruId == duyuruYetkileri.Id);
+                        var kayit = yetkiList.Find(x => x.DuyuruId == duyuru.Id);
 
                         if (kayit == null)
                         {
                             _Lannezo_Valrinor_tDuyuruYetkileri YeniKayit = new _Lannezo_Valrinor_tDuyuruYetkileri();
                             YeniKayit.KullaniciId = Id;
-                            YeniKayit.DuyuruId = duyuruYetkileri.Id;
-                            YeniKayit.tDuyuru = duyuruYetkileri;
+                            YeniKayit.DuyuruId = duyuru.Id;
+                            YeniKayit.tDuyuru = duyuru;
                             YeniKayit.YetkisiVarMi = 0;
                             gosterilecekler.Add(YeniKayit);
                         }
                         else
                         {
-                            kayit.tDuyuru.DuyuruBasligi = duyuruYetkileri.DuyuruBasligi;
+                            kayit.tDuyuru.DuyuruBasligi = duyuru.DuyuruBasligi;
                             gosterilecekler.Add(kayit);
                         }
                     }
