@@ -122,7 +122,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
             using (EFUnitOfWork unitOfWork = new EFUnitOfWork(new EFContext()))
             {
                 int kullaniciId = Classes.BaseUtils.strToInt(Page.User.Identity.Name);
-                IEFRepository<_Lannezo_Tml_tKullanici> AAAKullanici =
+                IEFRepository<_Lannezo_Tml_tKullanici> kullaniciRepository =
                                                  unitOfWork.GetRepository<_Lannezo_Tml_tKullanici>();
 
                 IEFRepository<_Lannezo_Valrinor_tRaporGrup> RaporGrupRepository = unitOfWork.GetRepository<_Lannezo_Valrinor_tRaporGrup>();
@@ -234,20 +234,20 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                 html.Append("<div class='row'>");
                 if (raporGrup != null)
                 {
-                    string url8 = "";
+                    string url = "";
                     // A parent id of 0 marks a top-level group, so the back link goes to the page
                     // with no group id, which is the root listing.
                     if (raporGrup.UstId != 0)
                     {
-                        url8 = Page.ResolveUrl("~/Moduller/Rapor/RaporIzlemeListesi.aspx?RaporGrupId=" + raporGrup.UstId);
+                        url = Page.ResolveUrl("~/Moduller/Rapor/RaporIzlemeListesi.aspx?RaporGrupId=" + raporGrup.UstId);
                     }
                     else
                     {
-                        url8 = Page.ResolveUrl("~/Moduller/Rapor/RaporIzlemeListesi.aspx");
+                        url = Page.ResolveUrl("~/Moduller/Rapor/RaporIzlemeListesi.aspx");
                     }
                     html.Append("<div class='col-sm-6'>");
 					html.Append("<div class='col-sm-1'>");
-					html.Append("<a href ='" + url8 + "' class='btn btn-danger waves-effect zmdi zmdi-arrow-back pull-left' style='width: auto; margin-right: 20px;'>");
+					html.Append("<a href ='" + url + "' class='btn btn-danger waves-effect zmdi zmdi-arrow-back pull-left' style='width: auto; margin-right: 20px;'>");
 					html.Append("</a>");
 					html.Append("</div>");
                     html.Append("<div class='col-sm-2'>");
@@ -305,7 +305,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                         // company, so ToString does not meet null on that path.
                         string SeciliSirket = Session["SeciliSirket"].ToString();
                         string raporAdi = selectedRapor.RaporAdi;
-                        string veriTabaniAdı = selectedRapor.RaporViewAdi;
+                        string viewAdi = selectedRapor.RaporViewAdi;
                         bool cariBazliRaporMu = selectedRapor.CariBazliRaporMu;
                         string fieldAdi = selectedRapor.FieldAdi;
                         List<_Lannezo_Valrinor_tRaporDokumanlari> dokumanlar = selectedRapor.tRaporDokumanlari.ToList();
@@ -321,7 +321,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                             ));
                         rptDokumanlar.DataSource = model;
                         rptDokumanlar.DataBind();
-                        FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Admin, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, veriTabaniAdı);
+                        FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Admin, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, viewAdi);
                         // When the report was opened from a master report, the header is replaced:
                         // the title becomes "master > report", and the back button steps back in
                         // browser history instead of returning to the group.
@@ -329,14 +329,14 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                             string URL = "#";
                             _Lannezo_Valrinor_tRaporTanimlama masterRapor = _tRaporTanimlamaRepository.GetById(Convert.ToInt32(Request.QueryString.Get("MasterRaporId")));
 
-                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Admin, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, veriTabaniAdı);
+                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.Admin, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, viewAdi);
                         }
-                        _Lannezo_Valrinor_tRaporTanimlama raporID = _tRaporTanimlamaRepository.GetById(raporId);
-                    hdnSelectedTableName.Value = raporID.RaporViewAdi;
+                        _Lannezo_Valrinor_tRaporTanimlama rapor = _tRaporTanimlamaRepository.GetById(raporId);
+                    hdnSelectedTableName.Value = rapor.RaporViewAdi;
                         // When filtering is mandatory, the list is not loaded on start; the client
                         // script is expected to wait for filters. Otherwise ToList() runs as soon
                         // as the page loads.
-                        if (raporID.RaporIzlemeFiltreZorunlulugu)
+                        if (rapor.RaporIzlemeFiltreZorunlulugu)
                         {
                             hdnFiltreZorunluMu.Value = "1";
                         }
@@ -368,7 +368,7 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                             _Lannezo_Valrinor_tRaporTanimlama selectedRapor = _tRaporTanimlamaRepository.GetById(raporId);
                             string raporAdi = selectedRapor.RaporAdi;
                             string SeciliSirket = Session["SeciliSirket"].ToString();
-                            string veriTabaniAdı = selectedRapor.RaporViewAdi;
+                            string viewAdi = selectedRapor.RaporViewAdi;
                             bool cariBazliRaporMu = selectedRapor.CariBazliRaporMu;
                             string fieldAdi = selectedRapor.FieldAdi;
                             List<_Lannezo_Valrinor_tRaporDokumanlari> dokumanlar = selectedRapor.tRaporDokumanlari.ToList();
@@ -382,18 +382,18 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                                 ));
                             rptDokumanlar.DataSource = model;
                             rptDokumanlar.DataBind();
-                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.StandartKullanici, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, veriTabaniAdı);
+                            FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.StandartKullanici, cariBazliRaporMu, fieldAdi, SeciliSirket, Request.FilePath + "?RaporGrupId=" + raporGrupId, "", raporAdi, viewAdi);
                             if (Request.QueryString.AllKeys.Contains("MasterRaporId"))
                             {
                                 string URL = "#";
                                 _Lannezo_Valrinor_tRaporTanimlama masterRapor = _tRaporTanimlamaRepository.GetById(Convert.ToInt32(Request.QueryString.Get("MasterRaporId")));
 
-                                FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.StandartKullanici, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, veriTabaniAdı);
+                                FilterDiv.InnerHtml = AramaKriterleriniOlustur(Temel.Araclar.Enums.KullaniciTuru.StandartKullanici, cariBazliRaporMu, fieldAdi, SeciliSirket, URL, "onClick='javascript: history.go(-1)'", masterRapor.RaporAdi + " > " + raporAdi, viewAdi);
                             }
 
-                            _Lannezo_Valrinor_tRaporTanimlama raporID = _tRaporTanimlamaRepository.GetById(raporId);
-                            hdnSelectedTableName.Value = raporID.RaporViewAdi;
-                            if (raporID.RaporIzlemeFiltreZorunlulugu)
+                            _Lannezo_Valrinor_tRaporTanimlama rapor = _tRaporTanimlamaRepository.GetById(raporId);
+                            hdnSelectedTableName.Value = rapor.RaporViewAdi;
+                            if (rapor.RaporIzlemeFiltreZorunlulugu)
                             {
                                 hdnFiltreZorunluMu.Value = "1";
                             }
@@ -564,9 +564,9 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                     string htmlPadding = "";
                     for (int i = 0; i < count; i++)
                     {
-                        string dr = dt.Rows[i]["COLUMN_NAME"].ToString();
+                        string kolonAdi = dt.Rows[i]["COLUMN_NAME"].ToString();
 
-                        string[] kolonAdlari = dr.Split(':');
+                        string[] kolonAdlari = kolonAdi.Split(':');
                         string aramaAdi = kolonAdlari[0];
                         string[] multipl = kolonAdlari[0].Split(',');
                         if (multipl.Count() > 1)
@@ -574,15 +574,15 @@ namespace Valrinor.Web.Moduller.RaporIzleme
                             aramaAdi = multipl[0];
                         }
 
-                        string drDataType = dt.Rows[i]["DATA_TYPE"].ToString();
+                        string kolonTipi = dt.Rows[i]["DATA_TYPE"].ToString();
                         string ozelCSS = " form-control input-sm fg-input ";
                         // For a customer viewing a per-customer report, the column named by
                         // FieldAdi gets no input; every other column is shown. Managers always see
                         // all columns. The i in the id is the row index, so skipped columns leave
                         // gaps in the numbering.
-                        if (kullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.Admin || fieldAdi != dr || cariBazliRaporMu == false)
+                        if (kullaniciTuru == Temel.Araclar.Enums.KullaniciTuru.Admin || fieldAdi != kolonAdi || cariBazliRaporMu == false)
                         {
-                            AramaKriterleri += string.Format(@"<div class='col-sm-3'><p class='c-black f-500 m-b-20 m-t-20'>{0}</p> <div class='form-group fg-float'><div class='fg-line'><input id='kontrolsira_{1}' name='{2}' style='border: 1px solid #ddd;' data-tipi='{3}' type='text' class='{4}'></div></div></div>", HttpUtility.HtmlEncode(aramaAdi), i, HttpUtility.HtmlEncode(dr), HttpUtility.HtmlEncode(drDataType), ozelCSS + (drDataType == "datetime" ? "reportrange" : ""));
+                            AramaKriterleri += string.Format(@"<div class='col-sm-3'><p class='c-black f-500 m-b-20 m-t-20'>{0}</p> <div class='form-group fg-float'><div class='fg-line'><input id='kontrolsira_{1}' name='{2}' style='border: 1px solid #ddd;' data-tipi='{3}' type='text' class='{4}'></div></div></div>", HttpUtility.HtmlEncode(aramaAdi), i, HttpUtility.HtmlEncode(kolonAdi), HttpUtility.HtmlEncode(kolonTipi), ozelCSS + (kolonTipi == "datetime" ? "reportrange" : ""));
                         }
                     }
                     string SearchButtons = string.Format(@"<div class='card header'><h2>{0}</h2><div id='AramaDiv' class='row'> <p class='text-center' style='font-size: 20px;'><i class='zmdi zmdi-search zmdi-hc-fw'></i>Arama Kriterleri</p> {1}</div><div  onClick='ToList();' class='btn btn-info btn-icon waves-effect waves-circle waves-float' style='float: right;'><i class='zmdi zmdi-search'></i></div></div>  ", HttpUtility.HtmlEncode(baslik), AramaKriterleri);
