@@ -222,12 +222,12 @@ namespace Valrinor
 
             if (string.IsNullOrEmpty(query))
             {
-                var result5 = new
+                var result = new
                 {
                     total = result_list.ToArray()
                 };
-                var responseBody2 = JsonConvert.SerializeObject(result5);
-                response.Write(responseBody2);
+                var responseBody = JsonConvert.SerializeObject(result);
+                response.Write(responseBody);
             }
             else
             {
@@ -238,12 +238,12 @@ namespace Valrinor
                 {
                     using (IEFUnitOfWork unitofwork = new EFUnitOfWork(new Temel.Entity.Context.EFContext()))
                     {
-                        var result_tmp = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporTanimlama>().GetAll(b => b.RaporAdi.Contains(query) && b.ListelerdeGozukme == false && b.Silindi == false).Select(x => new { RaporId = x.Id, x.RaporAdi, GrupId = x.RaporGrupId, GrupAdi = x.tRaporGrup.GrupAdi })
+                        var raporlar = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporTanimlama>().GetAll(b => b.RaporAdi.Contains(query) && b.ListelerdeGozukme == false && b.Silindi == false).Select(x => new { RaporId = x.Id, x.RaporAdi, GrupId = x.RaporGrupId, GrupAdi = x.tRaporGrup.GrupAdi })
                           .OrderBy(GetSiralama(sort, order)).ToList();
 
-                        if (result_tmp.Count > 0)
+                        if (raporlar.Count > 0)
                         {
-                            foreach (var item in result_tmp)
+                            foreach (var item in raporlar)
                             {
                                 result_list.Add(new RaporArama()
                                 {
@@ -257,11 +257,11 @@ namespace Valrinor
                         }
 
 
-                        var result_tmp2 = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporGrup>().GetAll(criteria, query).Select(x => new { GrupId = x.Id, GrupAdi = x.GrupAdi }).ToList();
+                        var raporGruplari = unitofwork.GetRepository<Temel.Service.Entity.Models._Lannezo_Valrinor_tRaporGrup>().GetAll(criteria, query).Select(x => new { GrupId = x.Id, GrupAdi = x.GrupAdi }).ToList();
 
-                        if (result_tmp2.Count > 0)
+                        if (raporGruplari.Count > 0)
                         {
-                            foreach (var item in result_tmp2)
+                            foreach (var item in raporGruplari)
                             {
                                 result_list.Add(new RaporArama()
                                 {
@@ -271,12 +271,12 @@ namespace Valrinor
                                 });
                             }
                         }
-                        var result5 = new
+                        var result = new
                         {
                             total = result_list.ToArray()
                         };
-                        var responseBody2 = JsonConvert.SerializeObject(result5);
-                        response.Write(responseBody2);
+                        var responseBody = JsonConvert.SerializeObject(result);
+                        response.Write(responseBody);
                     }
                 }
                 catch (Exception ex)
