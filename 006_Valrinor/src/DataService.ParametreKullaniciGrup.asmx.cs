@@ -76,7 +76,6 @@ namespace Valrinor
                 string databasePart = string.IsNullOrEmpty(databaseName) ? "" : "[" + databaseName.Replace("]", "]]") + "]";
                 string tablePart = (tableName ?? "").Replace("'", "''");
                 var data = unitOfWork.ExecuteSql("SELECT COLUMN_NAME, DATA_TYPE FROM " + databasePart + ".information_schema.columns WHERE table_name ='" + tablePart + "' and COLUMN_NAME like '[_]%'");
-                var myEnum = data.AsEnumerable().Select(row => new DynamicRow(row));
                 List<object> values = new List<object>();
                 int columnCount = data.Columns.Count;
                 if (kullanici.KullaniciTuru == Valrinor.Temel.Araclar.Enums.KullaniciTuru.Admin)

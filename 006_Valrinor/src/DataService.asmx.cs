@@ -190,8 +190,6 @@ namespace Valrinor
                     }
 
 
-                    var raporAktar = dt.AsEnumerable().Select(row => new DynamicRow(row));
-
                     var dyn = new List<object>();
 
                     var columnCount = dt.Columns.Count;
