@@ -292,20 +292,6 @@ namespace Valrinor
             return parameters;
         }
 
-        private sealed class DynamicRow : DynamicObject
-        {
-            private readonly DataRow _row;
-
-            internal DynamicRow(DataRow row) => _row = row;
-
-            public override bool TryGetMember(GetMemberBinder binder, out object result)
-            {
-                var found = _row.Table.Columns.Contains(binder.Name);
-                result = found ? _row[binder.Name] : null;
-                return found;
-            }
-        }
-
         private static string SqlMetin(string deger)
         {
             return deger == null ? string.Empty : deger.Replace("'", "''");
